@@ -1,0 +1,9 @@
+namespace Buisness.Core.AutoTask
+{
+    public interface IAutoTask
+    {
+        object UpdateStatus();
+        void SendWeeklyTripsNotifications();
+        void SendTwoDayBeforNotfication();
+    }
+}

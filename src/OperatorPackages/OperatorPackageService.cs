@@ -1,0 +1,482 @@
+using Buisness.Core.DbContext;
+using DataEntites.GeneraicRepositroy;
+using DataEntites.Model.OperatorPackages;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Web;
+using Utilties.Genral;
+
+namespace Buisness.Core.OperatorPackages
+{
+   public class OperatorPackageService : IOperatorPackage
+    {
+        /// <summary>
+        /// One context lives as long as this service, so entities loaded by one call stay tracked
+        /// and are reused by later calls on the same instance.
+        /// </summary>
+        SelriRixEntities db = new SelriRixEntities();
+        public object GetAllPackages()
+        {
+            List<OperatorPackagesModel> packages = new List<OperatorPackagesModel>();
+            // Is_Delete is nullable, so "!= true" keeps rows where it is false or null; only rows
+            // soft-deleted with true are dropped.
+            var Packages = db.OperatorPackages.Where(x => x.Is_Delete != true).ToList();
+
+            // ToList never returns null, so this is always true; an empty table gives an empty
+            // list, not a failure response.
+            if (Packages != null)
+            {
+                foreach (var p in Packages)
+                {
+                    OperatorPackagesModel opm = new OperatorPackagesModel();
+                    opm.Id = p.Id;
+                    opm.Name = p.Name;
+                    opm.LimitaionTrips = p.LimitaionTrips;
+                    opm.Price = p.Price;
+                    opm.IsActive = p.IsActive;
+                    // CurrentPrice is the discounted price only when Is_Discount is true; when it
+                    // is false or null it falls back to Price, or 0 if Price is null.
+                    if (p.Is_Discount.HasValue)
+                    {
+                        if (p.Is_Discount.Value)
+                        {
+
+                            opm.CurrentPrice = DiscountCalculator.Discount(Convert.ToInt32(p.Discount), Convert.ToDouble(p.Price));
+                        }
+                        else
+                        {
+                            opm.CurrentPrice = p.Price.HasValue ? p.Price.Value : 0;
+                        }
+                    }
+                    else
+                    {
+                        opm.CurrentPrice = p.Price.HasValue ? p.Price.Value : 0;
+                    }
+                    opm.Discount = p.Discount;
+                    opm.CreatedDate = p.CreatedDate;
+                    opm.IS_Discount = p.Is_Discount;
+                    opm.Details = p.Details;
+                    packages.Add(opm);
+                }
+            }
+            // The list is returned with success true even when it is empty.
+            return ObjectSerilization.GetSerilizedObject("Packages", true, packages);
+        }
+
+        /// <summary>
+        /// pid is an OperatorPackage id and uid a user id; a user holds at most one active
+        /// subscription at a time.
+        /// </summary>
+        public object PackageSubscription(long pid, long uid)
+        {
+           // Any earlier row for this user and package blocks a new one, whether it is active or
+           // not.
+           var aid = db.SubscriptionPackages.Where(s => s.UId == uid && s.OId == pid).FirstOrDefault();
+            if (aid != null)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("Package Already in your subscription list", false);
+            }
+            try
+            {
+                // The user's current active subscription is switched off and marked unpaid before
+                // the new one is added, so only the new row stays active.
+                var activepkg = db.SubscriptionPackages.Where(x => x.UId == uid && x.IsActive == true).FirstOrDefault();
+                if (activepkg != null)
+                {
+                    activepkg.IsActive = false;
+                    activepkg.IS_Payment = false;
+                    // This save is separate from the one below, so if the insert fails the old
+                    // subscription is left inactive.
+                    db.SaveChanges();
+                }
+                var c = new SubscriptionPackage() { CreatedDate = DateTime.Now,
+                    IS_Payment = false,
+                    ModifyDate = DateTime.Now,
+                    IsActive = true,OId = pid,
+                    UId = uid
+                };
+                db.SubscriptionPackages.Add(c);
+                // After SaveChanges, c.OperatorPackage is read at line 86 to build the email; if
+                // that navigation is not filled in, the access throws and the caller gets the
+                // generic failure message.
+                db.SaveChanges();
+              // Find returns null for an unknown uid; the later FullName access then throws, and
+              // the catch reports a generic failure after the subscription has already been saved.
+              var user =  db.Users.Find(uid);
+                string htm = EmailTemplates.profilePkgSubscription(user.FullName, c.OperatorPackage.Name, c.OperatorPackage.Price.ToString(), c.OperatorPackage.LimitaionTrips.ToString());
+                SelriRix.Notification.Services.EmailSender.SendEmail(user.Email, "Package subscription",htm);
+               // The new subscription starts with IS_Payment false, so it waits for payment even
+               // though IsActive is true.
+               return ObjectSerilization.GetSerilizedWithoutObject("Your subscription request send to Admin for review, Package will be active when you payment is done.", true);
+
+            }
+            catch (Exception)
+            {
+                // Every exception, including a failed email send after both saves, ends up here,
+                // so a failure reply does not mean nothing was written.
+                return ObjectSerilization.GetSerilizedWithoutObject("Some thing went wrong please try again latter", false);
+
+            }
+
+            
+        }
+
+        /// <summary>
+        /// The response text says a package was created, but the work is done on the entity loaded
+        /// by Find.
+        /// </summary>
+        public object UpdatePackage(OperatorPackagesModel operatorPackage)
+        {
+            try
+            {
+                var package = db.OperatorPackages.Find(operatorPackage.Id);
+                if (package != null)
+                {
+                    package.IsActive = false;
+                    package.LimitaionTrips = operatorPackage.LimitaionTrips;
+                    package.ModifyById = operatorPackage.ModifyById;
+                    package.ModifyDate = DateTime.Now;
+                    package.Name = operatorPackage.Name;
+                    package.CreatedDate = DateTime.Now;
+                    // package is already tracked through Find, and Add marks it as a new insert
+                    // instead of an update.
+                    db.OperatorPackages.Add(package);
+                    db.SaveChanges();
+                    return ObjectSerilization.GetSerilizedWithoutObject("New Packages created", true);
+                }
+                return ObjectSerilization.GetSerilizedWithoutObject("No Package Avaiable for given Id", false);
+
+            }
+            catch (Exception e)
+            {
+                // The exception message goes straight back to the caller as the response text.
+                return ObjectSerilization.GetSerilizedWithoutObject(e.Message, false);
+            }
+        }
+
+        /// <summary>
+        /// Paging runs in the stored procedure; pageNo and pageSize are passed through without
+        /// checks.
+        /// </summary>
+        public object GetBoostPackageByUser(long uid, int pageNo, int pageSize)
+        {
+
+            SqlParameter uID = new SqlParameter("UserId", System.Data.SqlDbType.BigInt) { Value = uid };
+            SqlParameter p1 = new SqlParameter("PageNumber", System.Data.SqlDbType.Int) { Value = pageNo };
+            SqlParameter p2 = new SqlParameter("RowOfPage", System.Data.SqlDbType.Int) { Value = pageSize };
+            var list = SpRepository<BoostPackagesUserModal>.GetListWithStoreProcedure("exec GetBoostPackageSubscriptonById @UserId,@PageNumber,@RowOfPage", uID, p1, p2);
+            if (list.Count > 0)
+            {
+                // Page size, number and total pages come from the first row, so the procedure must
+                // repeat them on every row.
+                return ObjectSerilization.GetSerilizedObject("Boost Packages Found", true, list, list[0].PageSize, list[0].PageNo, list[0].TotalPage);
+            }
+            else
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("Boost Packages Not Found", false);
+            }
+        }
+
+        /// <summary>
+        /// Find ignores Is_Delete, so a soft-deleted package can still be fetched by id.
+        /// </summary>
+        public object GetOperatorPackageById(long Id)
+        {
+            OperatorPackagesModel packages = new OperatorPackagesModel();
+            var Packages = db.OperatorPackages.Find(Id);
+            if (Packages != null)
+            {
+                packages.Id = Packages.Id;
+                packages.Name = Packages.Name;
+                packages.LimitaionTrips = Packages.LimitaionTrips;
+                packages.Price = Packages.Price;
+                packages.IsActive = Packages.IsActive;
+                // Same price rule as GetAllPackages: the discount applies only when Is_Discount is
+                // true.
+                if (Packages.Is_Discount.HasValue)
+                {
+                    if (Packages.Is_Discount.Value)
+                    {
+
+                        packages.CurrentPrice = DiscountCalculator.Discount(Convert.ToInt32(Packages.Discount), Convert.ToDouble(Packages.Price));
+                    }
+                    else
+                    {
+                        packages.CurrentPrice = Packages.Price.HasValue ? Packages.Price.Value : 0;
+                    }
+
+                }
+                else
+                {
+                    packages.CurrentPrice = Packages.Price.HasValue ? Packages.Price.Value : 0;
+                }
+
+                packages.Discount = Packages.Discount;
+                packages.CreatedDate = Packages.CreatedDate;
+                packages.IS_Discount = Packages.Is_Discount;
+                packages.Details = Packages.Details;
+                return ObjectSerilization.GetSerilizedObject("Packages", true, packages);
+            }
+            else
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("No Package Found", false);
+            }
+        }
+
+        /// <summary>
+        /// UserId is stored as ModifyBy; new boost packages always start active and not deleted.
+        /// </summary>
+        public object AddBoostPackage(BoostPackage boostPackage, long UserId)
+        {
+            if (boostPackage != null)
+            {
+
+
+                boostPackage.CreatedDate = DateTime.Now;
+                boostPackage.ModifyDate = DateTime.Now;
+                boostPackage.ModifyBy = UserId;
+                boostPackage.IsActive = true;
+                boostPackage.IsDeleted = false;
+                db.BoostPackages.Add(boostPackage);
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Boost Package Added", true);
+
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("Data should be supplied", false);
+        }
+
+        public object UpdateBoostPackage(BoostPackage boostPackage, long UserId)
+        {
+            if (boostPackage != null)
+            {
+                var bp = db.BoostPackages.Find(boostPackage.Id);
+                if (bp != null)
+                {
+                    // An update also resets CreatedDate and turns the package active and undeleted
+                    // again.
+                    bp.CreatedDate = DateTime.Now;
+                    bp.ModifyDate = DateTime.Now;
+                    bp.ModifyBy = UserId;
+                    bp.IsActive = true;
+                    bp.IsDeleted = false;
+                    bp.Is_Promo = boostPackage.Is_Promo;
+                    bp.NoTrips = boostPackage.NoTrips;
+                    bp.Is_Promo = boostPackage.Is_Promo;
+                    bp.Price = boostPackage.Price;
+                    bp.PromoId = boostPackage.PromoId;
+                    bp.Title = boostPackage.Title;
+                    bp.Discount = boostPackage.Discount;
+                    db.SaveChanges();
+                    return ObjectSerilization.GetSerilizedWithoutObject("Boost Package Updated", true);
+                }
+                else
+                    return ObjectSerilization.GetSerilizedWithoutObject("Id not Valid", false);
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("Data should be supplied", false);
+        }
+
+        /// <summary>
+        /// Soft delete: the row stays, and ModifyDate is not touched.
+        /// </summary>
+        public object DeleteBoostPackage(long Id, long UserId)
+        {
+            var bp = db.BoostPackages.Find(Id);
+            if (bp != null)
+            {
+
+                bp.IsDeleted = true;
+                bp.ModifyBy = UserId;
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Package Deleted", true);
+
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("Values no avaiable", false);
+        }
+
+        public object AddBoostPromo(BoostPackagesPromo boostPackagesPromo, long UserId)
+        {
+            // Only EndDate is checked; a StartDate after EndDate is let through.
+            if (boostPackagesPromo.EndDate < DateTime.Now)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("End date must be greater then current date", false);
+
+            }
+            else
+            {
+                // Codes must be unique among rows whose Is_Delete is false; a row with Is_Delete
+                // null does not count, and this check-then-insert can race with a parallel
+                // request.
+                var promode = db.BoostPackagesPromoes.Where(x => x.PromoCode == boostPackagesPromo.PromoCode && x.Is_Delete == false).FirstOrDefault();
+                if (promode != null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Promo Code Already Exsit", false);
+                }
+                else
+                {
+                    boostPackagesPromo.IsActive = true;
+                    boostPackagesPromo.CreatedBy = UserId;
+                    boostPackagesPromo.ModifyBy = UserId;
+                    boostPackagesPromo.CreatedDate = DateTime.Now;
+                    boostPackagesPromo.ModifyDate = DateTime.Now;
+                    db.BoostPackagesPromoes.Add(boostPackagesPromo);
+                    db.SaveChanges();
+                    return ObjectSerilization.GetSerilizedWithoutObject("Promo code added", true);
+                }
+            }
+        }
+
+        public object DeletePromoPackage(long Id, long UserId)
+        {
+            var bp = db.BoostPackagesPromoes.Find(Id);
+            // Find returns null for an unknown Id, which throws here; UserId is not used.
+            bp.Is_Delete = true;
+            db.SaveChanges();
+            return ObjectSerilization.GetSerilizedWithoutObject("Promo Code Deleted", true);
+        }
+
+
+        public object UpdateBoostPromo(BoostPackagesPromo boostPackagesPromo, long UserId)
+        {
+            if (boostPackagesPromo.EndDate < DateTime.Now)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("End date must be greater then current date", false);
+
+            }
+            else
+            {
+                // The record being edited is left out so that it can keep its own code.
+                var promode = db.BoostPackagesPromoes.Where(x => x.PromoCode == boostPackagesPromo.PromoCode && x.Is_Delete == false && x.Id != boostPackagesPromo.Id).FirstOrDefault();
+                if (promode != null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Promo Code Already Exsit", false);
+                }
+                else
+                {
+
+                    var Prm = db.BoostPackagesPromoes.Find(boostPackagesPromo.Id);
+                    if (Prm == null)
+                    {
+                        return ObjectSerilization.GetSerilizedWithoutObject("Promo code not found", false);
+                    }
+                    Prm.IsActive = true;
+                    // An update overwrites CreatedBy and CreatedDate too, so they end up showing
+                    // the last editor.
+                    Prm.CreatedBy = UserId;
+                    Prm.ModifyBy = UserId;
+                    Prm.CreatedDate = DateTime.Now;
+                    Prm.ModifyDate = DateTime.Now;
+                    Prm.StartDate = boostPackagesPromo.StartDate;
+                    Prm.EndDate = boostPackagesPromo.EndDate;
+                    Prm.PromoCode = boostPackagesPromo.PromoCode;
+                    Prm.Discount = boostPackagesPromo.Discount;
+                    db.SaveChanges();
+                    return ObjectSerilization.GetSerilizedWithoutObject("Promo code updated", true);
+                }
+            }
+        }
+
+        public object UpdateBoostStatus(bool status, long Id, long UserId)
+        {
+            var bp = db.BoostPackages.Find(Id);
+            // Find returns null for an unknown Id, which throws here since there is no check.
+            bp.IsActive = status;
+            bp.ModifyBy = UserId;
+            bp.ModifyDate = DateTime.Now;
+            db.SaveChanges();
+            return ObjectSerilization.GetSerilizedWithoutObject("Boost Pacakge Status Updated", true);
+        }
+
+        public object AddNewPackage(OperatorPackagesModel operatorPackage)
+        {
+            try
+            {
+                // Id > 0 means update an existing row; 0 or below means insert a new one.
+                if (operatorPackage.Id > 0)
+                {
+                    var package = db.OperatorPackages.Find(operatorPackage.Id);
+                    if (package != null)
+                    {
+                        package.IsActive = operatorPackage.IsActive;
+                        // Is_Discount follows Discount: true only when Discount is above 0; zero
+                        // or null clears it.
+                        if(operatorPackage.Discount > 0)
+                        {
+                            package.Is_Discount = true;
+                            package.Discount = operatorPackage.Discount;
+                        }
+                        else
+                        {
+                            package.Is_Discount = false;
+                            package.Discount = operatorPackage.Discount;
+                        }                        
+                        package.LimitaionTrips = operatorPackage.LimitaionTrips;
+                        package.Name = operatorPackage.Name;
+                        package.Price = operatorPackage.Price;
+                        package.Details = operatorPackage.Details;
+                        package.ModifyDate = DateTime.Now;
+                        package.ModifyById = operatorPackage.ModifyById;
+                        db.SaveChanges();
+                        return ObjectSerilization.GetSerilizedWithoutObject("Package upated", true);
+                    }
+                }
+                else
+                {
+                    var package = new OperatorPackage();
+                    package.IsActive = true;
+                    package.LimitaionTrips = operatorPackage.LimitaionTrips;
+                    package.ModifyById = operatorPackage.ModifyById;
+                    package.ModifyDate = DateTime.Now;
+                    package.Name = operatorPackage.Name;
+                    package.CreatedDate = DateTime.Now;
+                    package.Price = operatorPackage.Price;
+                    if (operatorPackage.Discount > 0)
+                    {
+                        package.Is_Discount = true;
+                        package.Discount = operatorPackage.Discount;
+                    }
+                    else
+                    {
+                        package.Is_Discount = false;
+                        package.Discount = operatorPackage.Discount;
+                    }
+                    
+                    db.OperatorPackages.Add(package);
+                    db.SaveChanges();
+                    return ObjectSerilization.GetSerilizedWithoutObject("New Packages created", true);
+                }
+                // Reached only when a positive Id matches no row.
+                return ObjectSerilization.GetSerilizedWithoutObject("Some thing went wrong", false);
+
+            }
+            catch (Exception e)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject(e.Message, false);
+            }
+        }
+
+        /// <summary>
+        /// Soft delete; GetAllPackages then hides the row, but GetOperatorPackageById still returns
+        /// it.
+        /// </summary>
+        public object DeleteOperatorPackage(long Id, long UserId)
+        {
+            var op = db.OperatorPackages.Find(Id);
+            if (op != null)
+            {
+                op.Is_Delete = true;
+                op.ModifyById = UserId;
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Package Deleted", true);
+
+
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("No Package Deleted", false);
+        }
+    }
+}

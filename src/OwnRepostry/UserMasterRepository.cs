@@ -1,0 +1,23 @@
+using Buisness.Core.DbContext;
+using System;
+using System.Linq;
+
+namespace Buisness.Core.OwnRepostry
+{
+    public class UserMasterRepository : IDisposable, IUserMaster
+    {
+        private SelriRixEntities context = new SelriRixEntities();
+
+       
+        public void Dispose()
+        {
+            context.Dispose();
+        }
+
+        public User ValidateUser(string Email, string Password)
+        {
+            return context.Users.FirstOrDefault(user => user.Email.Equals(Email, StringComparison.OrdinalIgnoreCase) && user.Password == Password);
+        }
+    }
+    
+}

@@ -1,0 +1,7 @@
+namespace Buisness.Core.Trip
+{
+    public class DefultTripModal
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,783 @@
+using Buisness.Core.DbContext;
+using DataEntites.GeneraicRepositroy;
+using DataEntites.Model.Utilities;
+using DataEntites.Model.VistPlace;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Net.Http.Headers;
+using System.Threading.Tasks;
+using TripJero.Notification.Services;
+using Utilties.Genral;
+
+namespace Buisness.Core.UtitliesSection
+{
+    public class UtilitiesService : IUtilities
+    {
+        private TripJeroEntities db = new TripJeroEntities();
+        public object GetTripStatus()
+        {
+            List<TripStatu> status = db.TripStatus.ToList();
+            var model = new List<TripStatusDropDown>();
+            foreach (var item in status)
+            {
+                var s = new TripStatusDropDown();
+                s.Id = item.Id;
+                s.StatusName = item.Name;
+                model.Add(s);
+            }
+            return ObjectSerilization.GetSerilizedObject("Trip Status Found", true, model);
+        }
+        public object GetVisitPlaces()
+        {
+            List<VistPlaces> vistPlaces = new List<VistPlaces>();
+            var pl = db.VisitPlaces.Where(x => x.IsDeleted != true).ToList();
+            if(pl.Count > 0)
+            {
+                foreach(var item in pl)
+                {
+                    VistPlaces model = new VistPlaces();
+                    model.Id = item.Id;
+                    model.trips = db.Trips.Where(x => x.ToVistId == item.Id).Count();
+                    model.VistPlace = item.Place + ", " + item.City.Name + " , " + item.City.Province.Country.Name;
+                    model.CityId = item.CityId;
+                    model.CountryId = item.City.Province.Country.Id;
+                    model.CountryName = item.City.Province.Country.Name;
+                    model.ProviceId = item.City.ProvincesId;
+                    model.PartialVisitPlace = item.Place;
+                    model.ImgPath = item.img_path;
+                    vistPlaces.Add(model);
+                }
+
+                return ObjectSerilization.GetSerilizedObject("Vist Placess found", true, vistPlaces.OrderByDescending(o => o.trips).ToList());
+            }
+            else
+            return ObjectSerilization.GetSerilizedWithoutObject("No Vist Place Found", false);
+            
+        }
+        public object GetVistPlacesWithCount()
+        {
+           
+            List<VistPlaces> vistPlaces = new List<VistPlaces>();
+            var pl = db.VisitPlaces.Where(x=>x.IsDeleted != true).ToList();
+            if(pl.Count > 0)
+            {
+
+                foreach (var item in pl)
+                {
+                    VistPlaces model = new VistPlaces();
+                    model.Id = item.Id;
+                    model.trips = db.Trips.Where(x => x.ToVistId == item.Id).Count();
+                    model.VistPlace = item.Place + ", " + item.City.Name + " , " + item.City.Province.Country.Name;
+                    model.CityId = item.CityId;
+                    model.CountryId = item.City.Province.Country.Id;
+                    model.CountryName = item.City.Province.Country.Name;
+                    model.ProviceId = item.City.ProvincesId;
+                    model.PartialVisitPlace = item.Place;
+                    model.ImgPath = item.img_path;
+                    vistPlaces.Add(model);
+                }
+                // Return the Places
+                return ObjectSerilization.GetSerilizedObject("Vist Placess found", true, vistPlaces);
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("No Vist Place Found", false);
+        }
+        public object GetVisitPlacesByCity(int cityId)
+        {
+
+
+            List<VistPlaces> vistPlaces = new List<VistPlaces>();
+            var pl = db.VisitPlaces.Where(x => x.CityId == cityId && x.IsDeleted != true).ToList();
+
+            if (pl.Count > 0)
+            {
+
+                foreach (var item in pl)
+                {
+                    VistPlaces model = new VistPlaces();
+                    model.Id = item.Id;
+                    model.trips = db.Trips.Where(x => x.ToVistId == item.Id).Count();
+                    model.VistPlace = item.Place + ", " + item.City.Name + " , " + item.City.Province.Country.Name;
+                    model.CityId = item.CityId;
+                    model.CountryId = item.City.Province.Country.Id;
+                    model.CountryName = item.City.Province.Country.Name;
+                    model.ProviceId = item.City.ProvincesId;
+                    model.PartialVisitPlace = item.Place;
+                    model.ImgPath = item.img_path;
+                    vistPlaces.Add(model);
+                }
+
+                return ObjectSerilization.GetSerilizedObject(
+                    "Visit Places found for the specified city", 
+                    true, 
+                    vistPlaces.OrderByDescending(o => o.trips).ToList());
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject(
+                    "No Visit Places found for the specified city", 
+                    false);
+        }
+
+        public object AddNewVisitPlace(VisitplaceModal visitplaceModal)
+        {
+            if(visitplaceModal.Id > 0)
+            {
+                var vp = db.VisitPlaces.Find(visitplaceModal.Id);
+                vp.Place = visitplaceModal.VisitPlace;
+                vp.CityId = visitplaceModal.CityId;
+                vp.img_path = visitplaceModal.ImgPath;
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Visit Places Updated", true);
+            }
+            else
+            {
+                var vp = new VisitPlace();
+                vp.Place = visitplaceModal.VisitPlace;
+                vp.CityId = visitplaceModal.CityId;
+                vp.img_path = visitplaceModal.ImgPath;
+                vp.IsDeleted = false;
+                db.VisitPlaces.Add(vp);
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Visit Places Updated", true);
+            }
+
+        }
+        public object UpdateCity(City city)
+        {
+            if (city.Id > 0)
+            {
+                var ct = db.Cities.Find(city.Id);
+                ct.Name = city.Name;
+                ct.ProvincesId = city.ProvincesId;
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("City Updated", true);
+            }
+            else
+            {
+                var ct = new City();
+                ct.Name = city.Name;
+                ct.ProvincesId = city.ProvincesId;
+                db.Cities.Add(ct);
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("City Updated", true);
+            }
+
+        }
+
+        public object GetTripCategories()
+        {
+            var cat = db.TripCategories.Where(x => x.IS_Delted != true).ToList();
+            var model = new List<TripCategoresModel>();
+            if(cat != null)
+            {
+                foreach (var item in cat)
+                {
+                    var ca = new TripCategoresModel();
+                    ca.Id = item.Id;
+                    ca.Name = item.Name;
+                    model.Add(ca);
+                }
+            }
+            return ObjectSerilization.GetSerilizedObject("Catagories Found", true, model);
+        }
+        public object GetNotificationHistory(long UId, int pageNo, int pageSize)
+        {
+            var udOut = new SqlParameter("UserId", SqlDbType.Int) { Value = UId };
+            var s2 = new SqlParameter("PageNumber", SqlDbType.Int) { Value = pageNo };
+            var s3 = new SqlParameter("RowOfPage", SqlDbType.Int) { Value = pageSize };
+            var lst = SpRepository<NotificationHistoryDTO>.GetListWithStoreProcedure("exec Get_Notifications_By_UID @UserId,@PageNumber,@RowOfPage", udOut, s2, s3);
+            if (lst.Count > 0)
+            {
+                return ObjectSerilization.GetSerilizedObject("Notification Founds", true, lst,lst[0].PageSize,pageNo,lst[0].TotalPage);
+            }
+            else
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("No Notification Found", false);
+            }
+        }
+
+        public object DeletNotificationById(long NId)
+        {
+            var lst = db.NotificationHistories.Find(NId);
+            if (lst != null)
+            {
+                db.NotificationHistories.Remove(lst);
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Notification Deleted", true);
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("No Notification Deleted", false);
+        }
+
+        public object DeleteAllNotification(long UId)
+        {
+            var lst = db.NotificationHistories.Where(x=>x.UId == UId);
+            if (lst != null)
+            {
+                db.NotificationHistories.RemoveRange(lst);
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("All Notification Deleted", true);
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("No Notification Deleted", false);
+        }
+
+        public object AddTripCategories(TripCategory tripCategory)
+        {
+            if (tripCategory != null)
+            {
+                tripCategory.IS_Delted = false;
+                db.TripCategories.Add(tripCategory);
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Categories has been Added", true);
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("Categories has been Added", false);
+        }
+
+        public object UpdateTripCategory(TripCategory tripCategory)
+        {
+            if(tripCategory != null)
+            {
+                var tp = db.TripCategories.Find(tripCategory.Id);
+                tp.Name = tripCategory.Name;
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Categories has been updatetd", true);
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("Some thing wrong please try again", false);
+        }
+
+        public object DeleteCategory(int Id)
+        {
+            var tp = db.TripCategories.Find(Id);
+            tp.IS_Delted = true;
+            db.SaveChanges();
+            return ObjectSerilization.GetSerilizedWithoutObject("Categories has been deleted", true);
+        }
+
+        public object DeleteVisitPlace(int id)
+        {
+            var visitPlace = db.VisitPlaces.Find(id);
+            if (visitPlace != null)
+            {
+                visitPlace.IsDeleted = true;
+                db.SaveChanges();
+                return ObjectSerilization.GetSerilizedWithoutObject("Visit Place Deleted Successfully", true);
+            }
+            else
+                return ObjectSerilization.GetSerilizedWithoutObject("Visit Place Not Found", false);
+        }
+
+        public object AllTravPushNotification(NotificationHistory noti)
+        {
+            var users = db.Users.Where(x => x.RoleId == noti.Id).ToList();
+            try
+            {
+                foreach(var item in users)
+                {
+                    if (item.FirebaseToken != null && item.FirebaseToken != "")
+                    {
+                        NotificationSender.SendNotification(item.FirebaseToken, noti.Body, noti.Title);
+                    }
+                }
+                return ObjectSerilization.GetSerilizedWithoutObject("Notification sent successfuly", true);
+            }
+            catch(Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject(ex.Message, false);
+            }
+        }
+
+        public object GetTravCounters()
+        {
+            var lst = SpRepository<TravCounterModel>.GetSingleObjectWithStoreProcedure("exec TravellerCounter");
+            if (lst != null)
+            {
+                return ObjectSerilization.GetSerilizedObject("Counter", true, lst);
+            }
+            else
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("Not Found", false);
+            }
+        }
+
+        public  object getCurrency()
+        {
+           
+                var curency = GetRates().Result;
+                var value = new Dictionary<string, double>();
+                value.Add("EURO", 0.23);
+                value.Add("USD", 0.27);
+                value.Add("PKR", 75.13);
+                value.Add("SAR", 1);
+                return ObjectSerilization.GetSerilizedObject("Rates",true, value);
+        }
+
+        public async static Task<string> GetRates()
+        {
+            string URL = "http://data.fixer.io/api/latest?access_key=YOUR_FIXER_ACCESS_KEY&symbols=PKR,USD,EU";
+            var client = new System.Net.Http.HttpClient();
+            client.BaseAddress = new Uri(URL);
+           // HTTP GET
+            client.DefaultRequestHeaders.Accept.Add(
+            new MediaTypeWithQualityHeaderValue("application/json"));
+            try
+            {
+                System.Net.Http.HttpResponseMessage response = client.GetAsync("").Result;
+                response.EnsureSuccessStatusCode();
+                string result = await response.Content.ReadAsStringAsync();
+                
+                client.Dispose();
+                return result;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public object getFcmTokenByEmail(string email)
+        {
+            var user = db.Users.Where(x => x.Email == email).FirstOrDefault();
+            if (user != null)
+            {
+                return ObjectSerilization.GetSerilizedObject("Token found", true, user.FirebaseToken);
+            }
+            else
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("Not Found", false);
+            }
+        }
+
+        public object AddImageToLibrary(System.Web.HttpPostedFile postedFile, string fileName, string mimeType, int fileSize)
+        {
+            try
+            {
+                // Validate inputs
+                if (postedFile == null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Posted file cannot be null", false);
+                }
+
+                if (string.IsNullOrEmpty(fileName))
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("File name cannot be null or empty", false);
+                }
+
+                var img = DocumentManager.SaveFileImage(postedFile, fileName, mimeType, fileSize);
+                if (img == null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Failed to save file", false);
+                }
+
+                var il = new ImageLibarary()
+                {
+                    ImagePath = img.ImagePath,
+                    MimeType = img.MimeType,
+                    Name = img.Name,
+                    Size = img.Size
+                };
+
+                db.ImageLibararies.Add(il);
+                db.SaveChanges();
+                img.Id = il.Id;
+                return ObjectSerilization.GetSerilizedObject("Image saved to library successfully", true, img);
+            }
+            catch (InvalidOperationException ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("File operation failed: " + ex.Message, false);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while saving image to library: " + ex.Message, false);
+            }
+        }
+        public object getLibraryImages(int pageNo = 1, int pageSize = 10)
+        {
+            try
+            {
+                // Validate pagination parameters
+                if (pageNo < 1) pageNo = 1;
+                if (pageSize < 1) pageSize = 10;
+                if (pageSize > 100) pageSize = 100; // Prevent excessive data retrieval
+
+                // Get total count for pagination info
+                var totalCount = db.ImageLibararies.Count();
+                
+                if (totalCount == 0)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("No images Found", false);
+                }
+
+                // Calculate pagination
+                var skip = (pageNo - 1) * pageSize;
+                var totalPages = (int)Math.Ceiling((double)totalCount / pageSize);
+
+                // Get paginated results
+                var lst = db.ImageLibararies
+                    .OrderByDescending(o => o.Id) // Latest first
+                    .Skip(skip)
+                    .Take(pageSize)
+                    .ToList();
+
+                // Convert to model
+                var model = new List<ImageLibraryDataModel>();
+                foreach (var item in lst)
+                {
+                    var im = new ImageLibraryDataModel();
+                    im.Id = item.Id;
+                    im.ImagePath = item.ImagePath;
+                    im.Size = item.Size;
+                    im.MimeType = item.MimeType;
+                    im.Name = item.Name;
+                    model.Add(im);
+                }
+
+                return ObjectSerilization.GetSerilizedObject("Images found", true, model, pageSize, pageNo, totalPages);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while retrieving images: " + ex.Message, false);
+            }
+        }
+        public object delLibraryImage(int id)
+        {
+           var img = db.ImageLibararies.Find(id);
+            db.ImageLibararies.Remove(img);
+            db.SaveChanges();
+            return ObjectSerilization.GetSerilizedWithoutObject("Image has been deleted", true);
+        }
+
+        public object GetVisitPlacesByCountry(int countryId)
+        {
+            try
+            {
+                List<VistPlaces> vistPlaces = new List<VistPlaces>();
+
+                // Get visit places by country ID using the existing relationship structure
+                // First get all visit places, then filter by country ID through the City relationship
+                var visitPlaces = db.VisitPlaces
+                    .Where(x => x.IsDeleted != true)
+                    .ToList()
+                    .Where(x => x.City != null && x.City.Province != null && x.City.Province.CountryId == countryId)
+                    .ToList();
+
+                if (visitPlaces.Count > 0)
+                {
+                    foreach (var item in visitPlaces)
+                    {
+                        VistPlaces model = new VistPlaces();
+                        model.Id = item.Id;
+                        model.trips = db.Trips.Where(x => x.ToVistId == item.Id).Count();
+                        model.VistPlace = item.Place + ", " + item.City.Name + " , " + item.City.Province.Country.Name;
+                        model.CityId = item.CityId;
+                        model.ProviceId = item.City.ProvincesId;
+                        model.PartialVisitPlace = item.Place;
+                        model.CountryId = item.City.Province.Country.Id;
+                        model.CountryName = item.City.Province.Country.Name;
+                        model.ImgPath = item.img_path;
+                        vistPlaces.Add(model);
+                    }
+
+                    return ObjectSerilization.GetSerilizedObject(
+                        "Visit Places found for the specified country", 
+                        true, 
+                        vistPlaces.OrderByDescending(o => o.trips).ToList());
+                }
+                else
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject(
+                        "No Visit Places found for the specified country", 
+                        false);
+                }
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject(
+                    "An error occurred while retrieving visit places by country: " + ex.Message, 
+                    false);
+            }
+        }
+        #region Cancellation Options Management
+
+        /// <summary>
+        /// Gets paginated list of cancellation options
+        /// </summary>
+        public object GetCancellationOptions(int pageNo = 1, int pageSize = 10)
+        {
+            try
+            {
+                // Validate pagination parameters
+                if (pageNo < 1) pageNo = 1;
+                if (pageSize < 1) pageSize = 10;
+                if (pageSize > 100) pageSize = 100; // Prevent excessive data retrieval
+
+                // Get total count for pagination info
+                var totalCount = db.CancellationOptions
+                    .Where(x => x.IsDeleted != true)
+                    .Count();
+
+                if (totalCount == 0)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("No cancellation options found", false);
+                }
+
+                // Calculate pagination
+                var skip = (pageNo - 1) * pageSize;
+                var totalPages = (int)Math.Ceiling((double)totalCount / pageSize);
+
+                // Get paginated results
+                var lst = db.CancellationOptions
+                    .Where(x => x.IsDeleted != true)
+                    .OrderByDescending(o => o.Id) // Latest first
+                    .Skip(skip)
+                    .Take(pageSize)
+                    .ToList();
+
+                // Convert to model
+                var model = new List<CancellationOptionDataModel>();
+                foreach (var item in lst)
+                {
+                    var cancellationOption = new CancellationOptionDataModel();
+                    cancellationOption.Id = item.Id;
+                    cancellationOption.Name = item.Name;
+                    cancellationOption.PercentageToApply = item.PercentageToApply;
+                    cancellationOption.DurationBeforeTripStart = item.DurationBeforeTripStart;
+                    cancellationOption.Charges = item.Charges;
+                    cancellationOption.Description = item.Description;
+                    cancellationOption.IsActive = item.IsActive ?? false;
+                    cancellationOption.IsDeleted = item.IsDeleted ?? true;
+                    cancellationOption.CreatedDate = item.CreatedDate ?? DateTime.Now;
+                    cancellationOption.ModifiedDate = item.ModifiedDate;
+                    model.Add(cancellationOption);
+                }
+
+                return ObjectSerilization.GetSerilizedObject("Cancellation options found", true, model, pageSize, pageNo, totalPages);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while retrieving cancellation options: " + ex.Message, false);
+            }
+        }
+
+        /// <summary>
+        /// Gets a specific cancellation option by ID
+        /// </summary>
+        public object GetCancellationOptionById(int id)
+        {
+            try
+            {
+                var cancellationOption = db.CancellationOptions
+                    .FirstOrDefault(x => x.Id == id && x.IsDeleted != true);
+
+                if (cancellationOption == null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option not found", false);
+                }
+
+                var model = new CancellationOptionDataModel();
+                model.Id = cancellationOption.Id;
+                model.Name = cancellationOption.Name;
+                model.PercentageToApply = cancellationOption.PercentageToApply;
+                model.DurationBeforeTripStart = cancellationOption.DurationBeforeTripStart;
+                model.Charges = cancellationOption.Charges;
+                model.Description = cancellationOption.Description;
+                model.IsActive = cancellationOption.IsActive ?? false;
+                model.IsDeleted = cancellationOption.IsDeleted ?? true;
+                model.CreatedDate = cancellationOption.CreatedDate ?? DateTime.Now;
+                model.ModifiedDate = cancellationOption.ModifiedDate;
+
+                return ObjectSerilization.GetSerilizedObject("Cancellation option found", true, model);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while retrieving cancellation option: " + ex.Message, false);
+            }
+        }
+
+        /// <summary>
+        /// Adds a new cancellation option
+        /// </summary>
+        public object AddCancellationOption(CancellationOptionDataModel cancellationOption, long userId)
+        {
+            try
+            {
+                // Check if name already exists
+                var existingOption = db.CancellationOptions
+                    .FirstOrDefault(x => x.Name == cancellationOption.Name && x.IsDeleted != true);
+
+                if (existingOption != null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("A cancellation option with this name already exists", false);
+                }
+
+                // Validate input
+                if (cancellationOption.DurationBeforeTripStart < 0)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Duration before trip start must be non-negative", false);
+                }
+
+                if (cancellationOption.PercentageToApply < 0 || cancellationOption.PercentageToApply > 100)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Percentage to apply must be between 0 and 100", false);
+                }
+
+                if (cancellationOption.Charges < 0)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Charges must be non-negative", false);
+                }
+
+                var newOption = new CancellationOption();
+                newOption.Name = cancellationOption.Name;
+                newOption.PercentageToApply = cancellationOption.PercentageToApply;
+                newOption.DurationBeforeTripStart = cancellationOption.DurationBeforeTripStart;
+                newOption.Charges = cancellationOption.Charges;
+                newOption.Description = cancellationOption.Description;
+                newOption.IsActive = cancellationOption.IsActive;
+                newOption.IsDeleted = false;
+                newOption.CreatedDate = DateTime.Now;
+
+                db.CancellationOptions.Add(newOption);
+                db.SaveChanges();
+
+                return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option added successfully", true);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while adding cancellation option: " + ex.Message, false);
+            }
+        }
+
+        /// <summary>
+        /// Updates an existing cancellation option
+        /// </summary>
+        public object UpdateCancellationOption(CancellationOptionDataModel cancellationOption, long userId)
+        {
+            try
+            {
+                var existingOption = db.CancellationOptions
+                    .FirstOrDefault(x => x.Id == cancellationOption.Id && x.IsDeleted != true);
+
+                if (existingOption == null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option not found", false);
+                }
+
+                // Check if name already exists for another record
+                var nameExists = db.CancellationOptions
+                    .FirstOrDefault(x => x.Name == cancellationOption.Name && x.Id != cancellationOption.Id && x.IsDeleted != true);
+
+                if (nameExists != null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("A cancellation option with this name already exists", false);
+                }
+
+                // Validate input
+                if (cancellationOption.DurationBeforeTripStart < 0)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Duration before trip start must be non-negative", false);
+                }
+
+                if (cancellationOption.PercentageToApply < 0 || cancellationOption.PercentageToApply > 100)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Percentage to apply must be between 0 and 100", false);
+                }
+
+                if (cancellationOption.Charges < 0)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Charges must be non-negative", false);
+                }
+
+                existingOption.Name = cancellationOption.Name;
+                existingOption.PercentageToApply = cancellationOption.PercentageToApply;
+                existingOption.DurationBeforeTripStart = cancellationOption.DurationBeforeTripStart;
+                existingOption.Charges = cancellationOption.Charges;
+                existingOption.Description = cancellationOption.Description;
+                existingOption.IsActive = cancellationOption.IsActive;
+                existingOption.ModifiedDate = DateTime.Now;
+
+                db.SaveChanges();
+
+                return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option updated successfully", true);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while updating cancellation option: " + ex.Message, false);
+            }
+        }
+
+        /// <summary>
+        /// Deletes a cancellation option (soft delete)
+        /// </summary>
+        public object DeleteCancellationOption(int id, long userId)
+        {
+            try
+            {
+                var cancellationOption = db.CancellationOptions
+                    .FirstOrDefault(x => x.Id == id && x.IsDeleted != true);
+
+                if (cancellationOption == null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option not found", false);
+                }
+
+                // Check if this cancellation option is being used by any trips
+                var tripsUsingOption = db.Trips
+                    .Where(x => x.CancellationPolicy == id.ToString())
+                    .Count();
+
+                if (tripsUsingOption > 0)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject(
+                        "Cannot delete this cancellation option as it is being used by " + tripsUsingOption + " trip(s)", 
+                        false);
+                }
+
+                // Soft delete
+                cancellationOption.IsDeleted = true;
+                cancellationOption.ModifiedDate = DateTime.Now;
+                db.SaveChanges();
+
+                return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option deleted successfully", true);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while deleting cancellation option: " + ex.Message, false);
+            }
+        }
+
+        /// <summary>
+        /// Activates or deactivates a cancellation option
+        /// </summary>
+        public object ActivateDeactivateCancellationOption(int id, bool isActive, long userId)
+        {
+            try
+            {
+                var cancellationOption = db.CancellationOptions
+                    .FirstOrDefault(x => x.Id == id && x.IsDeleted != true);
+
+                if (cancellationOption == null)
+                {
+                    return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option not found", false);
+                }
+
+                cancellationOption.IsActive = isActive;
+                cancellationOption.ModifiedDate = DateTime.Now;
+                db.SaveChanges();
+
+                var status = isActive ? "activated" : "deactivated";
+                return ObjectSerilization.GetSerilizedWithoutObject("Cancellation option " + status + " successfully", true);
+            }
+            catch (Exception ex)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("An error occurred while updating cancellation option status: " + ex.Message, false);
+            }
+        }
+
+        #endregion
+    }
+}
