@@ -88,7 +88,7 @@ namespace Buisness.Core.Account
                         roleVM.Name = role.Name;
 
 
-                        User obj = new User();
+                        DbContext.User obj = new DbContext.User();
                         obj.Email = exlink.Email;
                         obj.FullName = exlink.Name;
                         obj.ProfileImagePath = exlink.Picture;

@@ -1,7 +1,6 @@
 using Buisness.Core;
 using Buisness.Core.DbContext;
 using DataEntites.Model.Address;
-using DataEntites.Model.Product;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

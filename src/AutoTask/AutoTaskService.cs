@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using TripJero.Notification.Services;
+using SelriRix.Notification.Services;
 using Utilties.Genral;
 
 namespace Buisness.Core.AutoTask
@@ -17,7 +17,7 @@ namespace Buisness.Core.AutoTask
     public class AutoTaskService : IAutoTask
     {
         #region declaration
-        TripJeroEntities db = new TripJeroEntities();
+        SelriRixEntities db = new SelriRixEntities();
         TripService TripService = new TripService();
         #endregion
         public object UpdateStatus()

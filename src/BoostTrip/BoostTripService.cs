@@ -6,7 +6,7 @@ using DataEntites.Model.BoostTrip;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TripJero.Notification.Services;
+using SelriRix.Notification.Services;
 using Utilties.Genral;
 
 namespace Buisness.Core.BoostTrip
@@ -14,7 +14,7 @@ namespace Buisness.Core.BoostTrip
     public class BoostTripService : IBoostTrip
     {
         #region declaration
-        TripJeroEntities db = new TripJeroEntities();
+        SelriRixEntities db = new SelriRixEntities();
         #endregion
 
         public object GetAllBoostPackages(string callFrom="")

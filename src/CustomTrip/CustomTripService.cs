@@ -15,7 +15,7 @@ namespace Buisness.Core.CustomTrip
 {
     public class CustomTripService : ICustomTripService
     {
-        Buisness.Core.DbContext.TripJeroEntities db = new Buisness.Core.DbContext.TripJeroEntities();
+        Buisness.Core.DbContext.SelriRixEntities db = new Buisness.Core.DbContext.SelriRixEntities();
         public async Task<object> CreateCustomTripRequest(CustomTripDTO trip, long userId)
         {
             try
@@ -318,7 +318,7 @@ namespace Buisness.Core.CustomTrip
         {
             try
             {
-                using (var db = new Buisness.Core.DbContext.TripJeroEntities())
+                using (var db = new Buisness.Core.DbContext.SelriRixEntities())
                 {
                     using (var transaction = db.Database.BeginTransaction())
                     {
@@ -441,7 +441,7 @@ namespace Buisness.Core.CustomTrip
         {
             try
             {
-                using (var db = new Buisness.Core.DbContext.TripJeroEntities())
+                using (var db = new Buisness.Core.DbContext.SelriRixEntities())
                 {
                     // Validate offer exists
                     var offer = db.CustomTripOffers.FirstOrDefault(o => o.OfferId == reviseOffer.OfferId);
@@ -494,7 +494,7 @@ namespace Buisness.Core.CustomTrip
         {
             try
             {
-                using (var db = new Buisness.Core.DbContext.TripJeroEntities())
+                using (var db = new Buisness.Core.DbContext.SelriRixEntities())
                 {
                     using (var transaction = db.Database.BeginTransaction())
                     {
@@ -620,7 +620,7 @@ namespace Buisness.Core.CustomTrip
         {
             try
             {
-                using (var db = new Buisness.Core.DbContext.TripJeroEntities())
+                using (var db = new Buisness.Core.DbContext.SelriRixEntities())
                 {
                     using (var transaction = db.Database.BeginTransaction())
                     {
@@ -734,7 +734,7 @@ namespace Buisness.Core.CustomTrip
         {
             try
             {
-                using (var db = new Buisness.Core.DbContext.TripJeroEntities())
+                using (var db = new Buisness.Core.DbContext.SelriRixEntities())
                 {
                     var command = db.Database.Connection.CreateCommand();
                     command.CommandText = "Get_CustomTrip_Details";

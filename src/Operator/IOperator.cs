@@ -2,7 +2,6 @@ namespace Buisness.Core.Operator
 {
     public interface IOperator
     {
-        object UpdateTripStatus(long operatorId);
         object GetOperatorTripsWithStatus(long operatorId, int statusId);
         object GetOperatorPackageInfo(long operatorId);
     }

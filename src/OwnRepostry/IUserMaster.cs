@@ -4,6 +4,6 @@ namespace Buisness.Core.OwnRepostry
 {
     public interface IUserMaster
     {
-        User ValidateUser(string Email, string Password);
+        DbContext.User ValidateUser(string Email, string Password);
     }
 }

@@ -14,7 +14,7 @@ namespace Buisness.Core.OwnRepostry
             context.Dispose();
         }
 
-        public User ValidateUser(string Email, string Password)
+        public DbContext.User ValidateUser(string Email, string Password)
         {
             return context.Users.FirstOrDefault(user => user.Email.Equals(Email, StringComparison.OrdinalIgnoreCase) && user.Password == Password);
         }

@@ -1,4 +1,3 @@
-using Buisness.Core.Booking;
 using Buisness.Core.DbContext;
 using Buisness.Core.Promo;
 
@@ -6,10 +5,8 @@ using DataEntites.GeneraicRepositroy;
 using DataEntites.Model.Admin.Trip;
 using DataEntites.Model.AutoTask;
 using DataEntites.Model.OperatorPackages;
-using DataEntites.Model.Pact;
 using DataEntites.Model.Trip;
 using DataEntites.Model.Trip.EmailModal;
-using DataEntites.Model.Trip.OperatorReview;
 using DataEntites.Model.Trip.OperatorReviews;
 using DataEntites.Model.Trip.ReportModel;
 using DataEntites.Model.Trip.TripComparsion;

@@ -9,14 +9,14 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using TripJero.Notification.Services;
+using SelriRix.Notification.Services;
 using Utilties.Genral;
 
 namespace Buisness.Core.UtitliesSection
 {
     public class UtilitiesService : IUtilities
     {
-        private TripJeroEntities db = new TripJeroEntities();
+        private SelriRixEntities db = new SelriRixEntities();
         public object GetTripStatus()
         {
             List<TripStatu> status = db.TripStatus.ToList();

@@ -1,0 +1,8 @@
+namespace Constant
+{
+    public enum PaymentStatus
+    {
+        Paid,
+        UnPaid
+    }
+}

@@ -1,0 +1,8 @@
+namespace DataEntites.Model.BoostTrip
+{
+    public class SubscirptionResponse
+    {
+        public long Id { get; set; }
+        public bool Is_payment { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DataEntites.Model.CustomTrip
+{
+    public class AcceptOfferDTO
+    {
+        public long OfferId { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace DataEntites.Model.Operators
+{
+    public class UsersSocialLinksToShow
+    {
+        public string Url { get; set; }
+        public int TypeId { get; set; }
+        public string Type { get; set; }
+    }
+}

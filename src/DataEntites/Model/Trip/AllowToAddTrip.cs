@@ -1,0 +1,7 @@
+namespace DataEntites.Model.Trip
+{
+    public class AllowToAddTrip
+    {
+        public bool IsAllow { get; set; }
+    }
+}

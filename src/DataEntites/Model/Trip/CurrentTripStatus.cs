@@ -1,0 +1,9 @@
+using System;
+
+namespace DataEntites.Model.Trip
+{
+    public class CurrentTripStatus
+    {
+        public DateTime StartDateTime { get; set; }
+    }
+}

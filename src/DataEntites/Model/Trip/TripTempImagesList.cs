@@ -1,0 +1,7 @@
+namespace DataEntites.Model.Trip
+{
+    public class TripTempImagesList
+    {
+        public string ImageString { get; set; }
+    }
+}

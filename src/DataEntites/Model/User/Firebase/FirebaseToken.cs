@@ -1,0 +1,7 @@
+namespace DataEntites.Model.User.Firebase
+{
+    public class FirebaseToken
+    {
+        public string Token { get; set; }
+    }
+}

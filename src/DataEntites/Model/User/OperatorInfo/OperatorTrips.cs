@@ -1,0 +1,8 @@
+namespace DataEntites.Model.User.OperatorInfo
+{
+    public class OperatorTrips
+    {
+        public long Id { get; set; }
+        public string Title { get; set; }
+    }
+}
