@@ -16,6 +16,9 @@ namespace SelriRix.Notification.Services
             using (var message = new MailMessage(settings.From, to, subject, htmlBody) { IsBodyHtml = true })
             using (var client = new SmtpClient())
             {
+                // Mono's SmtpClient reads the host but not the delivery method from the settings.
+                client.DeliveryMethod = settings.DeliveryMethod;
+                client.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
                 client.Send(message);
             }
         }

@@ -2,7 +2,7 @@ using Buisness.Core.DbContext;
 using Buisness.Core.Promo;
 using Xunit;
 
-namespace Buisness.Core.Tests
+namespace BuisnessCore.Tests
 {
     public class PromoServiceTests : ServiceTest
     {

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Buisness.Core.Tests
+namespace BuisnessCore.Tests
 {
     /// <summary>
     /// Each test gets a fresh database: the stand-in creates it from Database/Schema.sql in a new
@@ -17,6 +19,19 @@ namespace Buisness.Core.Tests
             string dataDirectory = Path.Combine(Path.GetTempPath(), "buisness-core-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataDirectory);
             AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
+            Directory.CreateDirectory(MailFolder);
+        }
+
+        /// <summary>The pickup folder of the test configuration's SMTP settings.</summary>
+        protected const string MailFolder = "/tmp/buisness-core-tests/mail";
+
+        /// <summary>The text of each mail sent to this address, oldest first.</summary>
+        protected static List<string> MailsTo(string address)
+        {
+            return new DirectoryInfo(MailFolder).GetFiles("*.eml").OrderBy(f => f.LastWriteTimeUtc)
+                .Select(f => File.ReadAllText(f.FullName))
+                .Where(text => text.Contains("To: " + address))
+                .ToList();
         }
 
         /// <summary>A member of a service's result object (IsSuccess, Message, Data, ...).</summary>

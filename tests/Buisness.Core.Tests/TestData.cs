@@ -1,0 +1,47 @@
+using Buisness.Core.DbContext;
+using System;
+
+namespace BuisnessCore.Tests
+{
+    /// <summary>Rows that tests need before they call a service, written through the context.</summary>
+    public static class TestData
+    {
+        public const int Operator = 3;
+        public const int Traveller = 4;
+
+        public static User User(int roleId, string name, string firebaseToken = null)
+        {
+            using (var db = new SelriRixEntities())
+            {
+                var user = db.Users.Add(new User
+                {
+                    FullName = name,
+                    Email = name.Replace(" ", ".").ToLower() + "." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@mail.example",
+                    Password = "secret-1",
+                    Gender = "F",
+                    RoleId = roleId,
+                    IsActive = true,
+                    CreatedDate = DateTime.Now,
+                    ModifyDate = DateTime.Now,
+                    FirebaseToken = firebaseToken
+                });
+                db.SaveChanges();
+                return user;
+            }
+        }
+
+        /// <summary>A visit place in a new country, province and city of the same name.</summary>
+        public static VisitPlace Place(string name)
+        {
+            using (var db = new SelriRixEntities())
+            {
+                var country = db.Countries.Add(new Country { Name = name + " Land", IsActive = true });
+                var province = db.Provinces.Add(new Province { Name = name + " Province", Country = country });
+                var city = db.Cities.Add(new City { Name = name, Province = province });
+                var place = db.VisitPlaces.Add(new VisitPlace { Place = name + " Lake", City = city });
+                db.SaveChanges();
+                return place;
+            }
+        }
+    }
+}
