@@ -5,7 +5,6 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 
 dotnet build tests/Buisness.Core.Tests -c Release -nologo -v q -clp:ErrorsOnly || exit 1
-rm -rf /tmp/buisness-core-tests
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 cd tests/Buisness.Core.Tests/bin/Release/net48
 mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" Buisness.Core.Tests.dll -noshadow | tee /tmp/buisness-core-tests.log

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net.Configuration;
+using OutsideServicesStandIn;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,16 +17,34 @@ namespace BuisnessCore.Tests
     /// </summary>
     public abstract class ServiceTest
     {
+        /// <summary>The pickup folder of the test configuration's SMTP settings.</summary>
+        protected static readonly string MailFolder =
+            ((SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp")).SpecifiedPickupDirectory.PickupDirectoryLocation;
+
+        /// <summary>The folder of this run's databases, mails and web application.</summary>
+        public static readonly string RunFolder = Path.GetDirectoryName(MailFolder);
+
+        /// <summary>
+        /// The push and profile stand-in at the address the test configuration names; it keeps
+        /// every push received during the run.
+        /// </summary>
+        protected static OutsideServicesServer Outside { get; private set; }
+
         protected ServiceTest()
         {
-            string dataDirectory = Path.Combine(Path.GetTempPath(), "buisness-core-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dataDirectory);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
-            Directory.CreateDirectory(MailFolder);
+            if (Outside == null)
+            {
+                if (Directory.Exists(RunFolder)) Directory.Delete(RunFolder, true);
+                Directory.CreateDirectory(MailFolder);
+                Outside = new OutsideServicesServer(new Uri(ConfigurationManager.AppSettings["FcmSendUrl"]).GetLeftPart(UriPartial.Authority) + "/");
+            }
+            DataDirectory = Path.Combine(RunFolder, Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataDirectory);
+            AppDomain.CurrentDomain.SetData("DataDirectory", DataDirectory);
         }
 
-        /// <summary>The pickup folder of the test configuration's SMTP settings.</summary>
-        protected const string MailFolder = "/tmp/buisness-core-tests/mail";
+        /// <summary>This test's database folder.</summary>
+        protected string DataDirectory { get; }
 
         /// <summary>The text of each mail sent to this address, oldest first.</summary>
         protected static List<string> MailsTo(string address)

@@ -43,5 +43,44 @@ namespace BuisnessCore.Tests
                 return place;
             }
         }
+    
+
+        /// <summary>
+        /// An active trip of the operator, starting in the given number of days and lasting four,
+        /// whose current status is statusId (3 Schedule, 2 In Progress, 1 Complete, 4 Hold, 5 Cancel).
+        /// </summary>
+        public static Trip Trip(long operatorId, VisitPlace from, VisitPlace to, string title, double amount,
+            int startInDays = 10, int statusId = 3, Action<Trip> setup = null)
+        {
+            using (var db = new SelriRixEntities())
+            {
+                var trip = new Trip
+                {
+                    Title = title,
+                    Details = title + " details",
+                    FromVistId = from.Id,
+                    ToVistId = to.Id,
+                    FromCountry = from.City.Province.CountryId,
+                    ToCountry = to.City.Province.CountryId,
+                    StartDateTime = DateTime.Today.AddDays(startInDays).AddHours(9),
+                    EndDateTime = DateTime.Today.AddDays(startInDays + 4).AddHours(18),
+                    Duration = "4",
+                    Amount = amount,
+                    UId = operatorId,
+                    CreatedDate = DateTime.Now,
+                    ModifyDate = DateTime.Now,
+                    ModifyById = operatorId,
+                    IsActive = true,
+                    Is_Boost = false,
+                    CategoriesId = 1,
+                    FeaturesImage = "/Trip/TripImage/" + title.Replace(" ", "") + ".jpg"
+                };
+                setup?.Invoke(trip);
+                db.Trips.Add(trip);
+                db.TripCurrentStatus.Add(new TripCurrentStatu { Trip = trip, TripStatusId = statusId, IsAcive = true, CreatedDate = DateTime.Now, ModifyDate = DateTime.Now });
+                db.SaveChanges();
+                return trip;
+            }
+        }
     }
 }

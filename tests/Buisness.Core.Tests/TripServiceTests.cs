@@ -3,6 +3,7 @@ using Buisness.Core.Trip;
 using DataEntites.Model.Trip;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -97,6 +98,20 @@ namespace BuisnessCore.Tests
                 Assert.Equal(3, db.BoostPackageSubscriptions.Find(boostCode).RemningBoostTrips);
                 Assert.Empty(db.Trips);
             }
+        }
+    
+
+        [Fact]
+        public void Temporary_trip_images_are_saved_under_the_web_folder_and_deleted_again()
+        {
+            string path = WebHost.Instance.Run(DataDirectory, image =>
+                Get<string>(new TripService().TempTripImageUpload(image, "mobile", 7), "Message"), Convert.ToBase64String(new byte[] { 1, 2, 3 }));
+
+            Assert.StartsWith("/Trip/TripImage/7/", path);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(WebHost.Folder + path));
+            string deleted = WebHost.Instance.Run(DataDirectory, file => Get<string>(new TripService().DeleteTempTripImage(file), "Message"), path);
+            Assert.Equal("Image deleted to server", deleted);
+            Assert.False(File.Exists(WebHost.Folder + path));
         }
     }
 }
