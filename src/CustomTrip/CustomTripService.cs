@@ -143,6 +143,8 @@ namespace Buisness.Core.CustomTrip
                 }
                 else
                 {
+                    db.CustomTripRequests.Remove(customTripRequest);
+                    db.SaveChanges();
                     throw new InvalidOperationException("No attachments provided or attachments could not be processed");
                 }
 
