@@ -276,7 +276,7 @@ namespace Buisness.Core.Address
 
                 // Check for cities through provinces
                 var hasCities = db.Provinces
-                    .Where(x => x.CountryId == id && !x.IsDeleted)
+                    .Where(x => x.CountryId == id)
                     .Any(province => db.Cities.Any(city => city.ProvincesId == province.Id && !city.IsDeleted));
                 
                 if (hasCities)
