@@ -73,7 +73,7 @@ namespace Buisness.Core.User
 
         public UserModel GetUserByEmailAndPassword(string Email, string Password)
         {
-            Buisness.Core.DbContext.User dbUser = db.Users.FirstOrDefault(x => x.Email == Email && x.Password == Password && x.IsActive == true && x.IsDeleted == true);
+            Buisness.Core.DbContext.User dbUser = db.Users.FirstOrDefault(x => x.Email == Email && x.Password == Password && x.IsActive == true && x.IsDeleted == false);
             return UserHelper(dbUser);
         }
 
@@ -663,7 +663,7 @@ namespace Buisness.Core.User
                 var completedTrips= db.GetAllCompletedTripByUserId(Id, 1, 1, 10).ToList();
                 if(completedTrips.Count > 0)
                 {
-                    operatorInfo.CompletedTrips = completedTrips.Count();
+                    operatorInfo.CompletedTrips = db.GetAllCompletedTripByUserId(Id, 1, 1, int.MaxValue).Count;
                     foreach (var comTrips in completedTrips)
                     {
                         var trip = new OperatorTrips();
@@ -1015,12 +1015,12 @@ namespace Buisness.Core.User
                     return ObjectSerilization.GetSerilizedWithoutObject("User Updated", true);
 
                 }
-                return ObjectSerilization.GetSerilizedWithoutObject("No user found", true);
+                return ObjectSerilization.GetSerilizedWithoutObject("No user found", false);
 
             }
 
 
-            return ObjectSerilization.GetSerilizedWithoutObject("Values requried", true);
+            return ObjectSerilization.GetSerilizedWithoutObject("Values requried", false);
 
         }
 
