@@ -637,3 +637,33 @@ VALUES (1, 'Basic', 1, 5, '2020-01-01 00:00:00', '2020-01-01 00:00:00', 1, 0, 0,
 INSERT INTO [NotificationTrayTbl] ([Title], [NotificationMessage], [NotificationTitle]) VALUES
     ('BookTripNotification', 'You have a new booking of your trip', 'Trip Booking'),
     ('TripCancelled', 'A trip you booked has been cancelled by its operator', 'Trip Cancelled');
+
+-- TripDetail (view; the trip procedures select from it): one row per trip with its current status
+-- and display names, under the names of TripBasicInfo, plus its activity flags and counts.
+CREATE VIEW [TripDetail] AS
+SELECT t.[Id], t.[Title], t.[Details], t.[FromVistId], t.[ToVistId], t.[StartDateTime], t.[EndDateTime], t.[Duration],
+    t.[Amount], t.[UId], t.[CreatedDate], t.[ModifyDate], t.[FeaturesImage], t.[FromCountry], t.[ToCountry],
+    fc.[Name] AS [FromCountryName], tc.[Name] AS [ToCountryName], fci.[Name] AS [FromPlaceName], tci.[Name] AS [ToPlaceName],
+    t.[CancellationPolicy], t.[DocumentsRequired], t.[AgeRestrictions], t.[PetsAllowed], t.[SmokingAllowed], t.[PartiesAllowed],
+    u.[FullName] AS [TripOperator], lic.[LicenceNo1] AS [OperatorLicNumer], lic.[Status] AS [OperatorLicActive],
+    oi.[BuisnessName] AS [TripBuisnessName], st.[Name] AS [TripStatus], cs.[TripStatusId],
+    COALESCE(t.[NO_MORE_BOOKING], 0) AS [NO_MORE_BOOKING], t.[PROMO_ID] AS [PromoId],
+    COALESCE(t.[IS_PROMO_ACTIVE], 0) AS [Is_Promo], CASE WHEN t.[IS_PROMO_ACTIVE] = 1 THEN p.[Promo_Key] END AS [PromoCode],
+    t.[DiscountPercentage], COALESCE(t.[Is_Boost], 0) AS [IsBoost], t.[CategoriesId], cat.[Name] AS [CategoriesName],
+    COALESCE(t.[IsActive], 0) AS [IsActive], COALESCE(t.[IsDelete], 0) AS [IsDelete],
+    (SELECT COUNT(*) FROM [TripView] v WHERE v.[TId] = t.[Id]) AS [TotalViews],
+    (SELECT COUNT(*) FROM [TripBooking] b WHERE b.[TId] = t.[Id] AND COALESCE(b.[IsCanclled], 0) = 0 AND COALESCE(b.[IsDeleted], 0) = 0) AS [TotalBookings]
+FROM [Trip] t
+LEFT JOIN [TripCurrentStatu] cs ON cs.[Id] = (SELECT MAX(s.[Id]) FROM [TripCurrentStatu] s WHERE s.[TripId] = t.[Id] AND s.[IsAcive] = 1)
+LEFT JOIN [TripStatu] st ON st.[Id] = cs.[TripStatusId]
+LEFT JOIN [User] u ON u.[Id] = t.[UId]
+LEFT JOIN [OperatorInfo] oi ON oi.[Id] = t.[UId]
+LEFT JOIN [LicenceNo] lic ON lic.[Id] = (SELECT MAX(l.[Id]) FROM [LicenceNo] l WHERE l.[UId] = t.[UId])
+LEFT JOIN [Country] fc ON fc.[Id] = t.[FromCountry]
+LEFT JOIN [Country] tc ON tc.[Id] = t.[ToCountry]
+LEFT JOIN [VisitPlace] fv ON fv.[Id] = t.[FromVistId]
+LEFT JOIN [City] fci ON fci.[Id] = fv.[CityId]
+LEFT JOIN [VisitPlace] tv ON tv.[Id] = t.[ToVistId]
+LEFT JOIN [City] tci ON tci.[Id] = tv.[CityId]
+LEFT JOIN [PromoTbl] p ON p.[Id] = t.[PROMO_ID]
+LEFT JOIN [TripCategory] cat ON cat.[Id] = t.[CategoriesId];

@@ -813,7 +813,7 @@ namespace Buisness.Core.Trip
                     {
                         int insertPosition = 1;
                         tripModels.Insert(insertPosition, getGenaricTrip(BoostTrip.First(), false, 4, Id));
-                        foreach (var Boost in BoostTrip)
+                        foreach (var Boost in BoostTrip.Skip(1))
                         {
                             insertPosition = insertPosition + 3;
                             if (OtherTrip.Count() >= insertPosition - 1)
@@ -883,11 +883,11 @@ namespace Buisness.Core.Trip
                     {
                         int insertPosition = 1;
                         tripModels.Insert(insertPosition, getGenaricTrip(BoostTrip.First(), false, 4, Id));
-                        foreach (var Boost in BoostTrip)
+                        foreach (var Boost in BoostTrip.Skip(1))
                         {
                             insertPosition = insertPosition + 3;
                             if (OtherTrip.Count() >= insertPosition - 1)
-                            { tripModels.Add(getGenaricTrip(Boost, false, 4, Id)); }
+                            { tripModels.Insert(insertPosition, getGenaricTrip(Boost, false, 4, Id)); }
                             else { tripModels.Add(getGenaricTrip(Boost, false, 4, Id)); }
                         }
                     }
@@ -933,7 +933,7 @@ namespace Buisness.Core.Trip
                     {
                         int insertPosition = 1;
                         tripModels.Insert(insertPosition, getGenaricTrip(BoostTrip.First(), false, 4, loggInId));
-                        foreach (var Boost in BoostTrip)
+                        foreach (var Boost in BoostTrip.Skip(1))
                         {
                             insertPosition = insertPosition + 3;
                             if (OtherTrip.Count() >= insertPosition - 1)
@@ -993,7 +993,7 @@ namespace Buisness.Core.Trip
                 var tripModels = new List<TripModel>();
                 foreach (var trip in tripBasicInfo)
                 {
-                    tripModels.Add(getGenaricTrip(trip, false, 4, 0));
+                    tripModels.Add(getGenaricTrip(trip, false, 4, user_id));
                 }
 
                 return ObjectSerilization.GetSerilizedObject("Trips Found", true, tripModels, tripBasicInfo[0].PageSize, tripBasicInfo[0].PageNo, tripBasicInfo[0].TotalPage);
@@ -1252,6 +1252,7 @@ namespace Buisness.Core.Trip
         {
             try
             {
+                using var db = new SelriRixEntities();
                 var q = db.TripViews.FirstOrDefault(x => x.UId == UId && x.TId == TId);
                 if (q == null)
                 {
