@@ -106,7 +106,7 @@ namespace Buisness.Core.BoostTrip
                         {
                             if (boostPackage.Is_Promo != null && boostPackage.Is_Promo == true)
                             {
-                                if (boostPackage.BoostPackagesPromo != null && boostPackage.BoostPackagesPromo.PromoCode.Trim() == boostPackageSubscription.PromoCode.Trim() && boostPackage.IsActive == true && boostPackage.IsDeleted == false)
+                                if (boostPackage.BoostPackagesPromo != null && boostPackage.BoostPackagesPromo.PromoCode.Trim() == boostPackageSubscription.PromoCode.Trim() && boostPackage.BoostPackagesPromo.IsActive == true && boostPackage.BoostPackagesPromo.Is_Delete != true)
                                 {
                                     PromoDiscount = boostPackage.BoostPackagesPromo.Discount;
                                     Currentamount = DiscountCalculator.Discount(boostPackage.BoostPackagesPromo.Discount, Currentamount);
@@ -206,6 +206,7 @@ namespace Buisness.Core.BoostTrip
             else
             {
                 boostPackagesPromo.ModifyDate = DateTime.Now;
+                boostPackagesPromo.CreatedDate = DateTime.Now;
                 boostPackagesPromo.Is_Delete = false;
                 boostPackagesPromo.IsActive = true;
                 db.BoostPackagesPromoes.Add(boostPackagesPromo);

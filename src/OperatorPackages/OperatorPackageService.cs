@@ -94,13 +94,10 @@ namespace Buisness.Core.OperatorPackages
                 var c = new SubscriptionPackage() { CreatedDate = DateTime.Now,
                     IS_Payment = false,
                     ModifyDate = DateTime.Now,
-                    IsActive = true,OId = pid,
+                    IsActive = true,OId = pid, OperatorPackage = db.OperatorPackages.Find(pid),
                     UId = uid
                 };
                 db.SubscriptionPackages.Add(c);
-                // After SaveChanges, c.OperatorPackage is read at line 86 to build the email; if
-                // that navigation is not filled in, the access throws and the caller gets the
-                // generic failure message.
                 db.SaveChanges();
               // Find returns null for an unknown uid; the later FullName access then throws, and
               // the catch reports a generic failure after the subscription has already been saved.
@@ -140,9 +137,6 @@ namespace Buisness.Core.OperatorPackages
                     package.ModifyDate = DateTime.Now;
                     package.Name = operatorPackage.Name;
                     package.CreatedDate = DateTime.Now;
-                    // package is already tracked through Find, and Add marks it as a new insert
-                    // instead of an update.
-                    db.OperatorPackages.Add(package);
                     db.SaveChanges();
                     return ObjectSerilization.GetSerilizedWithoutObject("New Packages created", true);
                 }
@@ -319,6 +313,7 @@ namespace Buisness.Core.OperatorPackages
                 else
                 {
                     boostPackagesPromo.IsActive = true;
+                    boostPackagesPromo.Is_Delete = false;
                     boostPackagesPromo.CreatedBy = UserId;
                     boostPackagesPromo.ModifyBy = UserId;
                     boostPackagesPromo.CreatedDate = DateTime.Now;
@@ -434,6 +429,7 @@ namespace Buisness.Core.OperatorPackages
                     package.Name = operatorPackage.Name;
                     package.CreatedDate = DateTime.Now;
                     package.Price = operatorPackage.Price;
+                    package.Details = operatorPackage.Details;
                     if (operatorPackage.Discount > 0)
                     {
                         package.Is_Discount = true;

@@ -62,11 +62,11 @@ namespace Buisness.Core.TripBooking
                     return ObjectSerilization.GetSerilizedWithoutObject("You have already Booked this Trip! To Rebook please cancel your booking of Trip from Booking Page and re-book this trip again", false);
 
                 }
-                if (db.Trips.Find(tripBooking.TId).NO_MORE_BOOKING == true)
+                if (db.Trips.Find(tripBooking.TId)?.NO_MORE_BOOKING == true)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("This tirp no more avaible for booking , Please select other one", false);
                 }
-                if ( db.Trips.Find(tripBooking.TId).StartDateTime.Date <= DateTime.Now.Date)
+                if ( db.Trips.Find(tripBooking.TId)?.StartDateTime.Date <= DateTime.Now.Date)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("This tirp cannot accept more booking ", false);
                 }
@@ -151,7 +151,7 @@ namespace Buisness.Core.TripBooking
                 {
 
                     string paymentStatus = PaymentStatus.Paid.ToString();
-                    if (tripBookingOBJ.IsActive)
+                    if (tripBookingOBJ.PaymentStatus == PaymentStatus.Paid.ToString())
                     {
                         paymentStatus = PaymentStatus.Paid.ToString();
                     }

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net.Configuration;
+using System.Text;
 using OutsideServicesStandIn;
 using Xunit;
 
@@ -46,12 +47,15 @@ namespace BuisnessCore.Tests
         /// <summary>This test's database folder.</summary>
         protected string DataDirectory { get; }
 
-        /// <summary>The text of each mail sent to this address, oldest first.</summary>
+        /// <summary>The text of each mail sent to this address (a base64 body decoded), oldest first.</summary>
         protected static List<string> MailsTo(string address)
         {
             return new DirectoryInfo(MailFolder).GetFiles("*.eml").OrderBy(f => f.LastWriteTimeUtc)
                 .Select(f => File.ReadAllText(f.FullName))
                 .Where(text => text.Contains("To: " + address))
+                .Select(text => text.Contains("Content-Transfer-Encoding: base64")
+                    ? text.Substring(0, text.IndexOf("\r\n\r\n") + 4) + Encoding.UTF8.GetString(Convert.FromBase64String(text.Substring(text.IndexOf("\r\n\r\n") + 4)))
+                    : text)
                 .ToList();
         }
 
