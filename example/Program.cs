@@ -39,7 +39,8 @@ public static class Program
             }));
             Show("Register traveller", users.UserRegistraion(new UserModel
             {
-                Name = "Tom Walker", Email = "tom@walker.example", Password = "walk-2026", RoleId = 4, ContactNumber = "+44 7700 900123"
+                Name = "Tom Walker", Email = "tom@walker.example", Password = "walk-2026", RoleId = 4, ContactNumber = "+44 7700 900123",
+                PhoneNumber = "+44 7700 900123"
             }));
             // As in the web API, each request gets new services (and so a new context).
             long operatorId = new UserSerivce().GetUserByEmail("nora@fjordtours.example").Id;
@@ -72,9 +73,15 @@ public static class Program
             trip.tripPrices.ActualAmount = 850;
             var posted = trips.Addtrip(trip, operatorId);
             Show("Post trip", posted);
-            Show("Search \"glacier\"", trips.SearchTrip("glacier", travellerId));
+            var found = trips.SearchTrip("glacier", travellerId);
+            Console.WriteLine("Search \"glacier\": " + Member(found, "Message"));
+            foreach (TripModel model in (System.Collections.IEnumerable)Member(found, "Data"))
+            {
+                var info = model.TripBasicInfo;
+                Console.WriteLine($"  #{info.Id} {info.Title}: {info.FromPlaceName} to {info.ToPlaceName}, {info.StartDateTime:d}, {model.tripPrices.CurrentAmount} per person, by {info.TripBuisnessName} ({info.TripStatus})");
+            }
 
-            long tripId = (long)posted.GetType().GetProperty("Id").GetValue(posted);
+            long tripId = (long)Member(posted, "Id");
             Show("Book trip", new TripBookingService().BookTrip(new DataEntites.Model.TripBooking.TripBooking
             {
                 TId = tripId, UId = travellerId, NoPersons = 2, Name = "Tom Walker", Email = "tom@walker.example", PhoneNumber = "+44 7700 900123", IsBookForMySelf = true
@@ -83,14 +90,21 @@ public static class Program
             foreach (var mail in Directory.GetFiles(Path.Combine(Folder, "mail")).OrderBy(File.GetLastWriteTimeUtc))
             {
                 var lines = File.ReadAllLines(mail);
+                string body = string.Join("", lines.SkipWhile(l => l.Length > 0));
+                if (lines.Contains("Content-Transfer-Encoding: base64")) body = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(body));
                 Console.WriteLine("E-mail " + lines.First(l => l.StartsWith("To:")) + " | " + lines.First(l => l.StartsWith("Subject:")));
-                Console.WriteLine("  " + lines.Last());
+                Console.WriteLine("  " + body.Trim());
             }
             foreach (var push in outside.Pushes)
             {
                 Console.WriteLine("Push to " + push.To + ": " + push.Title + " | " + push.Body);
             }
         }
+    }
+
+    private static object Member(object result, string name)
+    {
+        return result.GetType().GetProperty(name).GetValue(result);
     }
 
     private static void Show(string job, object result)
