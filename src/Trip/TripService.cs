@@ -1252,16 +1252,18 @@ namespace Buisness.Core.Trip
         {
             try
             {
-                using var db = new SelriRixEntities();
-                var q = db.TripViews.FirstOrDefault(x => x.UId == UId && x.TId == TId);
-                if (q == null)
+                using (var db = new SelriRixEntities())
                 {
-                    var tripView = new DbContext.TripView();
-                    tripView.TId = TId;
-                    tripView.UId = UId;
-                    tripView.CreatedDate = DateTime.Now;
-                    db.TripViews.Add(tripView);
-                    db.SaveChanges();
+                    var q = db.TripViews.FirstOrDefault(x => x.UId == UId && x.TId == TId);
+                    if (q == null)
+                    {
+                        var tripView = new DbContext.TripView();
+                        tripView.TId = TId;
+                        tripView.UId = UId;
+                        tripView.CreatedDate = DateTime.Now;
+                        db.TripViews.Add(tripView);
+                        db.SaveChanges();
+                    }
                 }
             }
             catch (Exception e)
