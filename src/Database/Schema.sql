@@ -632,6 +632,7 @@ CREATE TABLE [UsersSocialLink] (
 -- The lookup rows the code refers to by id or by title.
 INSERT INTO [Role] ([Id], [Name]) VALUES (1, 'Admin'), (3, 'Operator'), (4, 'Traveller');
 INSERT INTO [TripStatu] ([Id], [Name]) VALUES (1, 'Complete'), (2, 'In Progress'), (3, 'Schedule'), (4, 'Hold'), (5, 'Cancel');
+INSERT INTO [SocailType] ([Id], [Name]) VALUES (1, 'Facebook'), (2, 'Instagram'), (3, 'Twitter'), (4, 'LinkedIn'), (5, 'YouTube');
 INSERT INTO [OperatorPackage] ([Id], [Name], [IsActive], [LimitaionTrips], [CreatedDate], [ModifyDate], [ModifyById], [Is_Discount], [Discount], [Price], [Details], [Is_Delete])
 VALUES (1, 'Basic', 1, 5, '2020-01-01 00:00:00', '2020-01-01 00:00:00', 1, 0, 0, 0, 'Default package of every operator', 0);
 INSERT INTO [NotificationTrayTbl] ([Title], [NotificationMessage], [NotificationTitle]) VALUES

@@ -952,6 +952,11 @@ namespace Buisness.Core.User
 
         public object GetAllUsersByIdForAdmin(long Id)
         {
+            Buisness.Core.DbContext.User dbUser = db.Users.FirstOrDefault(x => x.Id == Id && x.IsDeleted == false);
+            if (dbUser != null)
+            {
+                return ObjectSerilization.GetSerilizedObject("Users Founds", true, UserHelper(dbUser));
+            }
             return ObjectSerilization.GetSerilizedWithoutObject("No Users Founds", false);
         }
 

@@ -148,7 +148,7 @@ namespace BuisnessCore.Tests
         public void Profiles_are_updated_and_read_back()
         {
             var voss = TestData.Place("Voss").City;
-            int instagram = Read(db => { var type = db.Set<SocailType>().Add(new SocailType { Name = "Instagram" }); db.SaveChanges(); return type.Id; });
+            const int instagram = 2;
             var ann = Register("Ann", Traveller, "100");
             var olga = Register("Olga", Operator, "200");
 
@@ -319,6 +319,17 @@ namespace BuisnessCore.Tests
             Assert.Equal((false, "Email Already Exist"), (Get<bool>(taken, "isSuccess"), Get<string>(taken, "message")));
             AssertResult(users.UpdateAdminUser(new UserModel { Id = 999, Email = "x@mail.example" }), false, "No user found");
             AssertResult(users.UpdateAdminUser(null), false, "Values requried");
+        }
+
+        [Fact]
+        public void Admin_reads_one_user_by_id()
+        {
+            var olga = Register("Olga", Operator);
+            var found = users.GetAllUsersByIdForAdmin(olga.Id);
+            AssertResult(found, true, "Users Founds");
+            var o = Get<UserModel>(found, "Data");
+            Assert.Equal((olga.Id, "Olga", olga.Email, "Operator"), (o.Id, o.Name, o.Email, o.RoleName));
+            AssertResult(users.GetAllUsersByIdForAdmin(999), false, "No Users Founds");
         }
 
         [Fact]
