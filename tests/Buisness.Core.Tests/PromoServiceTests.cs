@@ -35,26 +35,26 @@ namespace BuisnessCore.Tests
         }
 
         [Fact]
-        public void Promos_are_verified_for_the_operator_and_for_a_trip()
+        public void Promos_are_verified_for_the_operator_and_for_a_trip_by_the_key_the_trip_carries()
         {
-            var trip = Trip("Coast", 500);
+            Func<PromoTbl, bool, long> trip = (promo, on) => Trip(promo.PromoCode, 500, setup: t => (t.PROMO_ID, t.IS_PROMO_ACTIVE) = (promo.Id, on)).Id;
             Promo(olga.Id, "LIVE", 10);
-            Promo(olga.Id, "COAST", 25);
+            var coast = Promo(olga.Id, "COAST", 25);
             var soon = Promo(olga.Id, "SOON", 5, 3);
-            Promo(olga.Id, "GONE", 50, -10, -1);
-            Promo(olga.Id, "OFF", 30, active: false);
-            Promo(otto.Id, "OTTO", 40);
+            var gone = Promo(olga.Id, "GONE", 50, -10, -1);
+            var off = Promo(olga.Id, "OFF", 30, active: false);
             var s = new PromoService();
             var found = s.VarifyPromo("LIVEK", olga.Id);
             AssertResult(found, true, "Promo Code Founds");
             Assert.Equal("LIVE 10", Show<PromoModel>(found, x => $"{x.PromoCode} {x.DiscountPercentage}"));
             Each(false, "Promo code not valid or expire", s.VarifyPromo("GONEK", olga.Id), s.VarifyPromo("OFFK", olga.Id), s.VarifyPromo("LIVEK", otto.Id),
-                s.VerifyPromoTravller("GONE", trip.Id), s.VerifyPromoTravller("OFF", trip.Id), s.VerifyPromoTravller("OTTO", trip.Id));
+                s.VerifyPromoTravller("GONEK", trip(gone, true)), s.VerifyPromoTravller("OFFK", trip(off, true)), s.VerifyPromoTravller("LIVEK", trip(coast, true)),
+                s.VerifyPromoTravller("COASTK", trip(coast, false)), s.VerifyPromoTravller("COAST", trip(coast, true)));
 
-            found = s.VerifyPromoTravller("COAST", trip.Id);
+            found = s.VerifyPromoTravller("coastk", trip(coast, true));
             AssertResult(found, true, "Promo Code Founds");
             Assert.Equal("COAST 25", $"{Get<PromoModel>(found, "Data").PromoCode} {Get<PromoModel>(found, "Data").DiscountPercentage}");
-            AssertResult(s.VerifyPromoTravller("SOON", trip.Id), false, "Promo will be applicable on " + soon.StartDate.ToString("MMMM dd, yyyy"));
+            AssertResult(s.VerifyPromoTravller("SOONK", trip(soon, true)), false, "Promo will be applicable on " + soon.StartDate.ToString("MMMM dd, yyyy"));
         }
     }
 }

@@ -27,13 +27,12 @@ namespace BuisnessCore.Tests
         [Fact]
         public void BookTrip_prices_the_booking_and_tells_traveller_and_operator()
         {
-            var trip = Trip("Fjord Cruise", 100, setup: t => t.DiscountPercentage = 10);
-            Promo(olga.Id, "FJORD", 20);
-            Promo(otto.Id, "OTHER", 50);
+            var fjord = Promo(olga.Id, "FJORD", 20);
+            var trip = Trip("Fjord Cruise", 100, setup: t => (t.DiscountPercentage, t.PROMO_ID, t.IS_PROMO_ACTIVE) = (10, fjord.Id, true));
             var s = new TripBookingService();
             const string news = "You have new Booking of Trip Fjord Cruise";
             var first = s.BookTrip(new Booking { TId = trip.Id, UId = anna.Id, NoPersons = 2 }, null);
-            Each(true, "Thank you for booking. Your trip has been booked.", first, s.BookTrip(new Booking { TId = trip.Id, UId = ben.Id, NoPersons = 3, Is_Promo = true, PromoCode = "fjord" }, null));
+            Each(true, "Thank you for booking. Your trip has been booked.", first, s.BookTrip(new Booking { TId = trip.Id, UId = ben.Id, NoPersons = 3, Is_Promo = true, PromoCode = "fjordk" }, null));
 
             long id = Get<long>(Get<object>(first, "Data"), "bId");
             Assert.Equal($"{id} 180 False UnPaid,{id + 1} 210 True UnPaid", Rows<DbBooking>(x => $"{x.Id} {x.TotalPrice} {x.Is_PromoApplyed} {x.PaymentStatus}"));
@@ -50,7 +49,7 @@ namespace BuisnessCore.Tests
             AssertResult(s.BookTrip(new Booking { TId = trip.Id, UId = anna.Id }, null), false,
                 "You have already Booked this Trip! To Rebook please cancel your booking of Trip from Booking Page and re-book this trip again");
             AssertResult(s.BookTrip(new Booking { TId = 9999, UId = anna.Id }, null), false, "Trip not found");
-            AssertResult(s.BookTrip(new Booking { TId = Trip("Other", 50).Id, UId = anna.Id, Is_Promo = true, PromoCode = "OTHER" }, null), false, "Promo code no valid please try an other");
+            AssertResult(s.BookTrip(new Booking { TId = Trip("Other", 50).Id, UId = anna.Id, Is_Promo = true, PromoCode = "FJORDK" }, null), false, "Promo code no valid please try an other");
         }
 
         [Fact]

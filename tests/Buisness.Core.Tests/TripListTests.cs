@@ -95,6 +95,21 @@ namespace BuisnessCore.Tests
         }
 
         [Fact]
+        public void Offers_list_trips_only_while_the_promo_they_carry_is_valid()
+        {
+            Func<string, int, PromoTbl> promo = (code, endInDays) => new PromoTbl { UId = operatorUser.Id, PromoCode = code, Promo_Key = code + "1", DiscountPercentage = 20, StartDate = DateTime.Today, EndDate = DateTime.Today.AddDays(endInDays), IsActive = true };
+            var (live, off, gone) = (promo("LIVE", 30), promo("OFF", 30), promo("GONE", -1));
+            Add(live, off, gone);
+            foreach (var (title, p, on) in new[] { ("Live", live, true), ("Off", off, true), ("Gone", gone, true), ("Unflagged", live, false) })
+                AddTrip(title, 100, setup: t => (t.PROMO_ID, t.IS_PROMO_ACTIVE) = (p.Id, on));
+            AssertResult(new Buisness.Core.Promo.PromoService().ChnageStatus(off.Id, false, operatorUser.Id), true, "Promo status updated");
+            ITrip service = new TripService();
+
+            Assert.Equal(new[] { "Live" }, Titles(service.GetBestOffers(0, 1, 10)));
+            Assert.Equal(new[] { "Live" }, Titles(service.WebTripFiltraion(new TripFilter(), 0, "offers")));
+        }
+
+        [Fact]
         public void Traveller_lists_show_recommended_favourite_and_place_trips()
         {
             var arctic = AddTrip("Arctic", 1000);
