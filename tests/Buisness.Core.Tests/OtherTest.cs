@@ -39,9 +39,5 @@ namespace BuisnessCore.Tests
         protected static string Paging(object result) => J(new[] { "PageSize", "PageNo", "TotalPage" }.Select(x => Get<int?>(result, x)));
 
         protected static void Each(bool isSuccess, string message, params object[] results) => Array.ForEach(results, r => AssertResult(r, isSuccess, message));
-
-
-        protected static PromoTbl Promo(long userId, string code, double percent, int start = -1, int end = 30, bool active = true) =>
-            Add(new PromoTbl { UId = userId, PromoCode = code, Promo_Key = code + "K", DiscountPercentage = percent, StartDate = DateTime.Today.AddDays(start), EndDate = DateTime.Today.AddDays(end), IsActive = active });
     }
 }

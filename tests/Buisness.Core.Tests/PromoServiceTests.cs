@@ -38,11 +38,11 @@ namespace BuisnessCore.Tests
         public void Promos_are_verified_for_the_operator_and_for_a_trip_by_the_key_the_trip_carries()
         {
             Func<PromoTbl, bool, long> trip = (promo, on) => Trip(promo.PromoCode, 500, setup: t => (t.PROMO_ID, t.IS_PROMO_ACTIVE) = (promo.Id, on)).Id;
-            Promo(olga.Id, "LIVE", 10);
-            var coast = Promo(olga.Id, "COAST", 25);
-            var soon = Promo(olga.Id, "SOON", 5, 3);
-            var gone = Promo(olga.Id, "GONE", 50, -10, -1);
-            var off = Promo(olga.Id, "OFF", 30, active: false);
+            TestData.Promo(olga.Id, "LIVE", 10);
+            var coast = TestData.Promo(olga.Id, "COAST", 25);
+            var soon = TestData.Promo(olga.Id, "SOON", 5, 3);
+            var gone = TestData.Promo(olga.Id, "GONE", 50, -10, -1);
+            var off = TestData.Promo(olga.Id, "OFF", 30, active: false);
             var s = new PromoService();
             var found = s.VarifyPromo("LIVEK", olga.Id);
             AssertResult(found, true, "Promo Code Founds");

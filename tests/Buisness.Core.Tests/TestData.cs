@@ -82,5 +82,16 @@ namespace BuisnessCore.Tests
                 return trip;
             }
         }
+
+        /// <summary>A promo of the user with the key code + "K", starting and ending the given number of days from today.</summary>
+        public static PromoTbl Promo(long userId, string code, double percent, int start = -1, int end = 30, bool active = true)
+        {
+            using (var db = new SelriRixEntities())
+            {
+                var promo = db.PromoTbls.Add(new PromoTbl { UId = userId, PromoCode = code, Promo_Key = code + "K", DiscountPercentage = percent, StartDate = DateTime.Today.AddDays(start), EndDate = DateTime.Today.AddDays(end), IsActive = active });
+                db.SaveChanges();
+                return promo;
+            }
+        }
     }
 }

@@ -27,7 +27,7 @@ namespace BuisnessCore.Tests
         [Fact]
         public void BookTrip_prices_the_booking_and_tells_traveller_and_operator()
         {
-            var fjord = Promo(olga.Id, "FJORD", 20);
+            var fjord = TestData.Promo(olga.Id, "FJORD", 20);
             var trip = Trip("Fjord Cruise", 100, setup: t => (t.DiscountPercentage, t.PROMO_ID, t.IS_PROMO_ACTIVE) = (10, fjord.Id, true));
             var s = new TripBookingService();
             const string news = "You have new Booking of Trip Fjord Cruise";

@@ -97,9 +97,7 @@ namespace BuisnessCore.Tests
         [Fact]
         public void Offers_list_trips_only_while_the_promo_they_carry_is_valid()
         {
-            Func<string, int, PromoTbl> promo = (code, endInDays) => new PromoTbl { UId = operatorUser.Id, PromoCode = code, Promo_Key = code + "1", DiscountPercentage = 20, StartDate = DateTime.Today, EndDate = DateTime.Today.AddDays(endInDays), IsActive = true };
-            var (live, off, gone) = (promo("LIVE", 30), promo("OFF", 30), promo("GONE", -1));
-            Add(live, off, gone);
+            var (live, off, gone) = (TestData.Promo(operatorUser.Id, "LIVE", 20), TestData.Promo(operatorUser.Id, "OFF", 20), TestData.Promo(operatorUser.Id, "GONE", 20, -10, -1));
             foreach (var (title, p, on) in new[] { ("Live", live, true), ("Off", off, true), ("Gone", gone, true), ("Unflagged", live, false) })
                 AddTrip(title, 100, setup: t => (t.PROMO_ID, t.IS_PROMO_ACTIVE) = (p.Id, on));
             AssertResult(new Buisness.Core.Promo.PromoService().ChnageStatus(off.Id, false, operatorUser.Id), true, "Promo status updated");
