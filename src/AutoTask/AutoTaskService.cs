@@ -76,7 +76,7 @@ namespace Buisness.Core.AutoTask
                             try
                             {
                                 NotificationSender.SendNotification(item.FirebaseToken, "There is " + totalTripCount.Count.ToString() + " upcoming trips waiting you.", "Upcoming Trips");
-                                Task n = Task.Run(() => NotificationLog(item.Id, "There is " + totalTripCount.Count.ToString() + " upcoming trips waiting you.", "Upcoming Trips"));
+                                Task n = Task.Run(() => NotificationLog(item.Id, "Upcoming Trips", "There is " + totalTripCount.Count.ToString() + " upcoming trips waiting you."));
                                 n.Wait();
                             }
                             catch (Exception)
@@ -99,7 +99,7 @@ namespace Buisness.Core.AutoTask
                     if (item.FirebaseToken != null && !string.IsNullOrEmpty(item.FirebaseToken))
                     {
                         NotificationSender.SendNotification(item.FirebaseToken, "Two days left to start trip " + item.Title, "Be ready to go");
-                        Task n = Task.Run(() => NotificationLog(item.UserId, "Two days left to start trip " + item.Title, "Be ready to go"));
+                        Task n = Task.Run(() => NotificationLog(item.UserId, "Be ready to go", "Two days left to start trip " + item.Title));
                         n.Wait();
                     }
                 }

@@ -16,6 +16,8 @@ namespace Buisness.Core.CustomTrip
     public class CustomTripService : ICustomTripService
     {
         Buisness.Core.DbContext.SelriRixEntities db = new Buisness.Core.DbContext.SelriRixEntities();
+        // Uploads are kept under web-served folders: only images and documents are accepted, never a file the server could run
+        private static readonly string[] allowedAttachmentExtensions = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".tiff", ".webp", ".pdf", ".doc", ".docx", ".xls", ".xlsx", ".txt" };
         public async Task<object> CreateCustomTripRequest(CustomTripDTO trip, long userId)
         {
             try
@@ -80,81 +82,91 @@ namespace Buisness.Core.CustomTrip
                     IsDeleted = false
                 };
 
-                // Save to database
-                db.CustomTripRequests.Add(customTripRequest);
-                db.SaveChanges();
-
-
-                // Get the generated ReferenceId
-                long generatedReferenceId = customTripRequest.ReferenceId;
-
-                var savedAttachments = new List<DataEntites.Model.CustomTrip.CustomTripReqAttachmentDTO>();
-
-                if (trip.CustomTripReqAttachments != null && trip.CustomTripReqAttachments.Any())
+                using (var transaction = db.Database.BeginTransaction())
                 {
-                    foreach (var attachment in trip.CustomTripReqAttachments)
+                    try
                     {
-                        if (attachment.AttachmentFile != null && attachment.AttachmentFile is HttpPostedFile postedFile)
+                        // Save to database
+                        db.CustomTripRequests.Add(customTripRequest);
+                        db.SaveChanges();
+
+
+                        // Get the generated ReferenceId
+                        long generatedReferenceId = customTripRequest.ReferenceId;
+
+                        var savedAttachments = new List<DataEntites.Model.CustomTrip.CustomTripReqAttachmentDTO>();
+
+                        if (trip.CustomTripReqAttachments != null && trip.CustomTripReqAttachments.Any())
                         {
-                            try
+                            foreach (var attachment in trip.CustomTripReqAttachments)
                             {
-                                // Save file to server
-                                var savedAttachment = await SaveAttachment(postedFile, generatedReferenceId);
-
-                                if (savedAttachment != null)
+                                if (attachment.AttachmentFile != null && attachment.AttachmentFile is HttpPostedFile postedFile)
                                 {
-                                    // Determine attachment type based on file extension
-                                    var attachmentType = GetAttachmentType(postedFile.FileName);
-
-                                    // Create database entity
-                                    var attachmentEntity = new Buisness.Core.DbContext.CustomTripReqAttachment()
+                                    try
                                     {
-                                        ReqId = generatedReferenceId,
-                                        FileType = attachmentType,
-                                        MimeType = savedAttachment.MimeType ?? "",
-                                        FilePath = savedAttachment.AttachmentPath ?? "",
-                                        CreatedAt = DateTime.Now,
-                                        IsDeleted = false
-                                    };
+                                        // Save file to server
+                                        var savedAttachment = await SaveAttachment(postedFile, generatedReferenceId);
 
-                                    // Add to database
-                                    db.CustomTripReqAttachments.Add(attachmentEntity);
-                                    savedAttachments.Add(savedAttachment);
+                                        if (savedAttachment != null)
+                                        {
+                                            // Determine attachment type based on file extension
+                                            var attachmentType = GetAttachmentType(postedFile.FileName);
+
+                                            // Create database entity
+                                            var attachmentEntity = new Buisness.Core.DbContext.CustomTripReqAttachment()
+                                            {
+                                                ReqId = generatedReferenceId,
+                                                FileType = attachmentType,
+                                                MimeType = savedAttachment.MimeType ?? "",
+                                                FilePath = savedAttachment.AttachmentPath ?? "",
+                                                CreatedAt = DateTime.Now,
+                                                IsDeleted = false
+                                            };
+
+                                            // Add to database
+                                            db.CustomTripReqAttachments.Add(attachmentEntity);
+                                            savedAttachments.Add(savedAttachment);
+                                        }
+                                    }
+                                    catch (Exception attachmentEx)
+                                    {
+                                        throw new InvalidOperationException($"Failed to save attachment '{postedFile.FileName}': {attachmentEx.Message}", attachmentEx);
+                                    }
                                 }
                             }
-                            catch (Exception attachmentEx)
+
+                            if (savedAttachments.Any())
                             {
-                                throw new InvalidOperationException($"Failed to save attachment '{postedFile.FileName}': {attachmentEx.Message}", attachmentEx);
+                                try
+                                {
+                                    db.SaveChanges();
+                                }
+                                catch (Exception saveEx)
+                                {
+                                    throw new InvalidOperationException($"Failed to save attachments to database: {saveEx.Message}", saveEx);
+                                }
                             }
                         }
-                    }
+                        else
+                        {
+                            throw new InvalidOperationException("No attachments provided or attachments could not be processed");
+                        }
 
-                    if (savedAttachments.Any())
+                        // Prepare response object
+                        var responseData = new
+                        {
+                            referenceId = generatedReferenceId
+                        };
+
+                        transaction.Commit();
+                        return Utilties.Genral.ObjectSerilization.GetSerilizedObject("Custom trip request created successfully", true, responseData);
+                    }
+                    catch (Exception)
                     {
-                        try
-                        {
-                            db.SaveChanges();
-                        }
-                        catch (Exception saveEx)
-                        {
-                            throw new InvalidOperationException($"Failed to save attachments to database: {saveEx.Message}", saveEx);
-                        }
+                        transaction.Rollback();
+                        throw;
                     }
                 }
-                else
-                {
-                    db.CustomTripRequests.Remove(customTripRequest);
-                    db.SaveChanges();
-                    throw new InvalidOperationException("No attachments provided or attachments could not be processed");
-                }
-
-                // Prepare response object
-                var responseData = new
-                {
-                    referenceId = generatedReferenceId
-                };
-
-                return Utilties.Genral.ObjectSerilization.GetSerilizedObject("Custom trip request created successfully", true, responseData);
             }
             catch (Exception ex)
             {
@@ -171,6 +183,11 @@ namespace Buisness.Core.CustomTrip
                 if (postedFile == null || postedFile.ContentLength == 0)
                 {
                     return null;
+                }
+
+                if (!allowedAttachmentExtensions.Contains(Path.GetExtension(postedFile.FileName).ToLower()))
+                {
+                    throw new InvalidOperationException("This file type is not allowed");
                 }
 
                 // Create upload directory if it doesn't exist under the Uploads folder
@@ -244,6 +261,11 @@ namespace Buisness.Core.CustomTrip
                 if (postedFile == null || postedFile.ContentLength == 0)
                 {
                     return null;
+                }
+
+                if (!allowedAttachmentExtensions.Contains(Path.GetExtension(postedFile.FileName).ToLower()))
+                {
+                    throw new InvalidOperationException("This file type is not allowed");
                 }
 
                 // Create upload directory if it doesn't exist
@@ -654,6 +676,11 @@ namespace Buisness.Core.CustomTrip
                                 return Utilties.Genral.ObjectSerilization.GetSerilizedWithoutObject("You are not authorized to accept this offer", false);
                             }
 
+                            if (tripRequest.ReqStatus == "Accepted")
+                            {
+                                return Utilties.Genral.ObjectSerilization.GetSerilizedWithoutObject("An offer for this request has already been accepted", false);
+                            }
+
                             // Create order with placeholder values
                             var order = new Buisness.Core.DbContext.CustomTripOrder
                             {
@@ -738,6 +765,7 @@ namespace Buisness.Core.CustomTrip
             {
                 using (var db = new Buisness.Core.DbContext.SelriRixEntities())
                 {
+                    var viewer = db.Users.Find(userId);
                     var command = db.Database.Connection.CreateCommand();
                     command.CommandText = "Get_CustomTrip_Details";
                     command.CommandType = CommandType.StoredProcedure;
@@ -844,6 +872,14 @@ namespace Buisness.Core.CustomTrip
                                     Status = Convert.ToString(reader["Status"])
                                 });
                             }
+                        }
+
+                        // Only the traveller, the operator it is addressed to, an operator with an offer on it, or any operator while it is an open broadcast may see it
+                        var request = tripDetails.TripRequest;
+                        if (request.CreatedBy != userId && request.OperatorId != userId && !tempParticipants.Any(p => p.OperatorId == userId)
+                            && !(request.IsBroadCast == true && request.ReqStatus == "Pending" && viewer?.RoleId == 3))
+                        {
+                            return Utilties.Genral.ObjectSerilization.GetSerilizedWithoutObject("You are not authorized to view this trip request", false);
                         }
 
                         // Combine attachments

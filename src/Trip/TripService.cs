@@ -233,15 +233,22 @@ namespace Buisness.Core.Trip
                     db.SaveChanges();
                     transaction.Commit();
                     #region Email To Operator
-                    var Operator = db.Users.Find(UserId);
+                    try
+                    {
+                        var Operator = db.Users.Find(UserId);
 
-                    tripModel.TripBasicInfo.Id = trip.Id;
-                    var fromPlace = db.VisitPlaces.Find(trip.FromVistId);
-                    var toPlace = db.VisitPlaces.Find(trip.ToVistId);
-                    tripModel.TripBasicInfo.FromPlaceName = fromPlace.City.Name;
-                    tripModel.TripBasicInfo.ToPlaceName = toPlace.City.Name;
-                    string OperatorEmail = EmailTemplates.TripPostEmail(tripModel, Operator.FullName);
-                    EmailSender.SendEmail(Operator.Email, "Trip posted successfully", OperatorEmail);
+                        tripModel.TripBasicInfo.Id = trip.Id;
+                        var fromPlace = db.VisitPlaces.Find(trip.FromVistId);
+                        var toPlace = db.VisitPlaces.Find(trip.ToVistId);
+                        tripModel.TripBasicInfo.FromPlaceName = fromPlace.City.Name;
+                        tripModel.TripBasicInfo.ToPlaceName = toPlace.City.Name;
+                        string OperatorEmail = EmailTemplates.TripPostEmail(tripModel, Operator.FullName);
+                        EmailSender.SendEmail(Operator.Email, "Trip posted successfully", OperatorEmail);
+                    }
+                    catch (Exception)
+                    {
+                        // The trip is committed: a mail that cannot be built or sent does not undo the post
+                    }
                     #endregion
                     return ObjectSerilization.GetSerilizedTripPostObject("Trip posted successfully", true, trip.Id);
                 }
@@ -719,7 +726,7 @@ namespace Buisness.Core.Trip
 
                         }
 
-                        var taskNotification = Task.Run(() => NotificationLog(user.Id, $"You have a review of your trip " + trip2.Title, "Trip Review"));
+                        var taskNotification = Task.Run(() => NotificationLog(user.Id, "Trip Review", $"You have a review of your trip " + trip2.Title));
                         taskNotification.Wait();
 
 
@@ -1044,6 +1051,7 @@ namespace Buisness.Core.Trip
                     catch (Exception ex)
                     {
                         transaction.Rollback();
+                        throw;
                     }
                 }
 
@@ -1058,9 +1066,9 @@ namespace Buisness.Core.Trip
                             if (notficationList != null)
                             {
                                 NotificationSender.SendNotification(item.User.FirebaseToken, notficationList.NotificationMessage, notficationList.Title);
+                                var taskNotification = Task.Run(() => NotificationLog(item.User.Id, notficationList.Title, notficationList.NotificationMessage));
+                                taskNotification.Wait();
                             }
-                            var taskNotification = Task.Run(() => NotificationLog(item.User.Id, notficationList.NotificationMessage, notficationList.Title));
-                            taskNotification.Wait();
                         }
                         var StringEmail = SendTripCancelledEmailHtml(item.User.FullName, item.Trip.User.FullName, item.Trip.Title,
                    item.Id.ToString(), "Cancelled", item.Trip.StartDateTime.ToLongDateString(), item.Trip.Duration + " days", item.CreatedDate.ToLongDateString());

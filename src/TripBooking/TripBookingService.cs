@@ -131,36 +131,43 @@ namespace Buisness.Core.TripBooking
                 DbContext.User user = db.Users.Find(tripBookingOBJ.UId);
                 NotificationTrayTbl notificationTrayTbl = db.NotificationTrayTbls.FirstOrDefault(x => x.Title == "BookTripNotification");
                 
-                // send Push Notification
-                if(tripDetails.User.FirebaseToken != null)
+                try
                 {
-                    NotificationSender.SendNotification(tripDetails.User.FirebaseToken, "You have new Booking of Trip " + tripDetails.Title, "Trip Booking");
-                }
-                Task _task  = Task.Run(() => NotificationLog(tripDetails.User.Id, ("You have new Booking of Trip " + tripDetails.Title), "Trip Booking"));
-                _task.Wait();
-
-                // send email to traveler
-                if (user.Email != null)
-                {
-                    string HtmlBody = SendBookedEmailHtml(user.FullName,tripDetails.User.FullName, tripDetails.Title, tripBookingOBJ.Id.ToString(), "Conformed", tripDetails.StartDateTime.ToLongDateString(), tripDetails.Duration + " days", DateTime.Now.ToLongDateString());
-                    EmailSender.SendEmail(user.Email, "Trip Booking Conformation", HtmlBody);
-                }
-
-                // send Email to Operator
-                if (tripDetails.User.Email != null)
-                {
-
-                    string paymentStatus = PaymentStatus.Paid.ToString();
-                    if (tripBookingOBJ.PaymentStatus == PaymentStatus.Paid.ToString())
+                    // send Push Notification
+                    if(tripDetails.User.FirebaseToken != null)
                     {
-                        paymentStatus = PaymentStatus.Paid.ToString();
+                        NotificationSender.SendNotification(tripDetails.User.FirebaseToken, "You have new Booking of Trip " + tripDetails.Title, "Trip Booking");
                     }
-                    else
+                    Task _task  = Task.Run(() => NotificationLog(tripDetails.User.Id, "Trip Booking", ("You have new Booking of Trip " + tripDetails.Title)));
+                    _task.Wait();
+
+                    // send email to traveler
+                    if (user.Email != null)
                     {
-                        paymentStatus = PaymentStatus.UnPaid.ToString();
+                        string HtmlBody = SendBookedEmailHtml(user.FullName,tripDetails.User.FullName, tripDetails.Title, tripBookingOBJ.Id.ToString(), "Conformed", tripDetails.StartDateTime.ToLongDateString(), tripDetails.Duration + " days", DateTime.Now.ToLongDateString());
+                        EmailSender.SendEmail(user.Email, "Trip Booking Conformation", HtmlBody);
                     }
-                    string HtmlBody = Utilties.Genral.EmailTemplates.BookingEmailToOpt(tripDetails.User.FullName, tripDetails.Title, tripBookingOBJ.Id.ToString(),user.FullName, user.PhoneNumber, tripDetails.StartDateTime.ToShortDateString(), tripDetails.EndDateTime.ToShortDateString(), tripDetails.Amount.ToString(), tripDetails.DiscountPercentage.ToString(),  tripBookingOBJ.TotalPrice.ToString(),tripBookingOBJ.NoPersons.ToString(), tripBookingOBJ.Is_PromoApplyed.ToString(), tripBookingOBJ.CreatedDate.ToShortDateString(), paymentStatus);
-                    EmailSender.SendEmail(tripDetails.User.Email, "New Trip Booking", HtmlBody);
+
+                    // send Email to Operator
+                    if (tripDetails.User.Email != null)
+                    {
+
+                        string paymentStatus = PaymentStatus.Paid.ToString();
+                        if (tripBookingOBJ.PaymentStatus == PaymentStatus.Paid.ToString())
+                        {
+                            paymentStatus = PaymentStatus.Paid.ToString();
+                        }
+                        else
+                        {
+                            paymentStatus = PaymentStatus.UnPaid.ToString();
+                        }
+                        string HtmlBody = Utilties.Genral.EmailTemplates.BookingEmailToOpt(tripDetails.User.FullName, tripDetails.Title, tripBookingOBJ.Id.ToString(),user.FullName, user.PhoneNumber, tripDetails.StartDateTime.ToShortDateString(), tripDetails.EndDateTime.ToShortDateString(), tripDetails.Amount.ToString(), tripDetails.DiscountPercentage.ToString(),  tripBookingOBJ.TotalPrice.ToString(),tripBookingOBJ.NoPersons.ToString(), tripBookingOBJ.Is_PromoApplyed.ToString(), tripBookingOBJ.CreatedDate.ToShortDateString(), paymentStatus);
+                        EmailSender.SendEmail(tripDetails.User.Email, "New Trip Booking", HtmlBody);
+                    }
+                }
+                catch (Exception)
+                {
+                    // The booking is saved: a push, log or mail that fails does not undo it
                 }
                 
                 // create a booking id Anonymous type

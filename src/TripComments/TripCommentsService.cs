@@ -44,7 +44,7 @@ namespace Buisness.Core.TripComments
                 TripCommentsReply tripCommentsReply = new TripCommentsReply();
 
                 // check if user is already replyed
-                if (db.TripCommentsReplies.FirstOrDefault(x => x.CommentId == tripReplyComments.CommentId) != null)
+                if (db.TripCommentsReplies.FirstOrDefault(x => x.CommentId == tripReplyComments.CommentId && x.UId == UId) != null)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("You already replyed to this comment", false);
                 }

@@ -88,7 +88,7 @@ namespace BuisnessCore.Tests
 
             const string message = "There is 2 upcoming trips waiting you.";
             Assert.Equal(new[] { "tia-", "tom-" }.Select(x => x + tag + " Upcoming Trips: " + message), Outside.Pushes.Where(p => p.To.EndsWith(tag)).Select(p => p.To + " " + p.Title + ": " + p.Body).OrderBy(x => x));
-            Assert.Equal(new[] { "Tia: ", "Tom: " }.Select(x => x + message + " / Upcoming Trips"), Logged());
+            Assert.Equal(new[] { "Tia: ", "Tom: " }.Select(x => x + "Upcoming Trips / " + message), Logged());
         }
 
         [Fact]
@@ -113,7 +113,7 @@ namespace BuisnessCore.Tests
             var expected = new[] { "tia|Also soon", "tia|Soon", "tom|Soon" }.Select(x => x.Split('|')).ToArray();
             Assert.Equal(expected.Select(x => x[0] + "-" + tag + ": Two days left to start trip " + x[1] + " " + tag),
                 Outside.Pushes.Where(p => p.To.EndsWith(tag) && p.Title == "Be ready to go").Select(p => p.To + ": " + p.Body).OrderBy(x => x, StringComparer.Ordinal));
-            Assert.Equal(expected.Select(x => "T" + x[0].Substring(1) + ": Two days left to start trip " + x[1] + " " + tag + " / Be ready to go"), Logged());
+            Assert.Equal(expected.Select(x => "T" + x[0].Substring(1) + ": Be ready to go / Two days left to start trip " + x[1] + " " + tag), Logged());
         }
     }
 }

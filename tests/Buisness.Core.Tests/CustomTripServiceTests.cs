@@ -117,15 +117,21 @@ namespace BuisnessCore.Tests
         [Fact]
         public void CreateCustomTripRequest_saves_the_request_and_its_uploads_under_the_web_folder()
         {
-            string reply = WebHost.Instance.Run(DataDirectory, input =>
+            var reply = WebHost.Instance.Run(DataDirectory, input =>
             {
                 var trip = Trip("Inca Trail", input.Split('|')[1]);
                 trip.CustomTripReqAttachments.Add(new CustomTripReqAttachmentDTO { AttachmentFile = WebHost.PostedFile("passport.jpg", "image/jpeg", new byte[] { 1, 2, 3 }) });
                 trip.CustomTripReqAttachments.Add(new CustomTripReqAttachmentDTO { AttachmentFile = WebHost.PostedFile("plan.pdf", "application/pdf", new byte[] { 4, 5 }) });
-                return Reply(new CustomTripService().CreateCustomTripRequest(trip, long.Parse(input.Split('|')[0])).Result, "referenceId");
-            }, traveller.Id + "|" + PlaceIds);
+                var script = Trip("Script", input.Split('|')[1]);
+                script.CustomTripReqAttachments.Add(new CustomTripReqAttachmentDTO { AttachmentFile = WebHost.PostedFile("photo.png", "image/png", new byte[] { 6 }) });
+                script.CustomTripReqAttachments.Add(new CustomTripReqAttachmentDTO { AttachmentFile = WebHost.PostedFile("run.aspx", "text/plain", new byte[] { 7 }) });
+                var service = new CustomTripService();
+                return Reply(service.CreateCustomTripRequest(trip, long.Parse(input.Split('|')[0])).Result, "referenceId") + "\n" +
+                    Reply(service.CreateCustomTripRequest(script, long.Parse(input.Split('|')[0])).Result, "referenceId");
+            }, traveller.Id + "|" + PlaceIds).Split('\n');
 
-            var parts = reply.Split('|');
+            Assert.Equal("False|An error occurred while creating custom trip request: Failed to save attachment 'run.aspx': Failed to save attachment: This file type is not allowed|", reply[1]);
+            var parts = reply[0].Split('|');
             Assert.Equal("True|Custom trip request created successfully", parts[0] + "|" + parts[1]);
             using (var db = new SelriRixEntities())
             {
@@ -221,6 +227,10 @@ namespace BuisnessCore.Tests
             Assert.Equal(new[] { "Unrated|0|False", "Great|5|True" }, details.Reviews.Select(r => $"{r.Reviews}|{r.Stars}|{r.IsAdminReviewd}"));
 
             AssertResult(service.GetCustomTripDetails(999, traveller.Id).Result, false, "Trip request not found");
+            const string refused = "You are not authorized to view this trip request";
+            AssertResult(service.GetCustomTripDetails(request.ReferenceId, otherTraveller.Id).Result, false, refused);
+            AssertResult(service.GetCustomTripDetails(other.ReferenceId, traveller.Id).Result, false, refused);
+            Assert.Equal(new[] { "Andes", "Other" }, new[] { request, other }.Select(r => Get<CustomTripDetailsDTO>(service.GetCustomTripDetails(r.ReferenceId, otto.Id).Result, "Data").TripRequest.Title));
         }
 
         [Fact]
@@ -234,19 +244,21 @@ namespace BuisnessCore.Tests
                 return string.Join("\n",
                     Reply(service.SubmitAnOffer(new SubmitOfferDTO { ReqId = id[0], OfferPrice = 1500, Note = "Olga's", Attachments = Files("day1.pdf", "hotel.pdf") }, id[1]).Result, "offerId"),
                     Reply(service.SubmitAnOffer(new SubmitOfferDTO { ReqId = id[0], OfferPrice = 1400, Note = "Otto's", Attachments = new List<CustomTripOfferAttachmentDTO>() }, id[2]).Result, "offerId"),
+                    Reply(service.SubmitAnOffer(new SubmitOfferDTO { ReqId = id[0], OfferPrice = 1400, Note = "Otto's", Attachments = Files("plan.pdf", "tour.aspx") }, id[2]).Result, "offerId"),
                     Reply(service.SubmitAnOffer(new SubmitOfferDTO { ReqId = id[0], OfferPrice = 1400, Note = "Otto's", Attachments = Files("plan.pdf") }, id[2]).Result, "offerId"),
                     Reply(service.SubmitAnOffer(new SubmitOfferDTO { ReqId = id[0], OfferPrice = 1200, Attachments = Files("again.pdf") }, id[1]).Result, "offerId"));
             }, $"{reqId}|{olga.Id}|{otto.Id}").Split('\n');
 
             Assert.StartsWith("True|Offer submitted successfully|", replies[0]);
             Assert.Equal("False|An error occurred while submitting offer: At least one attachment is required|", replies[1]);
-            Assert.StartsWith("True|Offer submitted successfully|", replies[2]);
-            Assert.Equal("False|You have submitted an offer for this request already.|", replies[3]);
+            Assert.Equal("False|An error occurred while submitting offer: Failed to save attachment 'tour.aspx': Failed to save offer attachment: This file type is not allowed|", replies[2]);
+            Assert.StartsWith("True|Offer submitted successfully|", replies[3]);
+            Assert.Equal("False|You have submitted an offer for this request already.|", replies[4]);
             using (var db = new SelriRixEntities())
             {
                 Assert.Equal(new[] { $"{olga.Id}|Pending", $"{otto.Id}|Pending" }, db.CustomTripOfferParticipends.Where(p => p.ReqId == reqId).OrderBy(p => p.ParticipentId).ToList().Select(p => p.OperatorId + "|" + p.Status));
                 var offers = db.CustomTripOffers.OrderBy(o => o.OfferId).ToList();
-                Assert.Equal(new[] { replies[0].Split('|')[2], replies[2].Split('|')[2] }, offers.Select(o => o.OfferId.ToString()));
+                Assert.Equal(new[] { replies[0].Split('|')[2], replies[3].Split('|')[2] }, offers.Select(o => o.OfferId.ToString()));
                 Assert.Equal(new[] { "1500|Submitted|Pending|2", "1400|Submitted|Pending|1" }, offers.Select(o => $"{o.OfferPrice}|{o.TravellerStatus}|{o.OperatorStatus}|{o.CustomTripOfferAttachments.Count}"));
                 foreach (var file in offers.SelectMany(o => o.CustomTripOfferAttachments))
                 {
@@ -305,10 +317,11 @@ namespace BuisnessCore.Tests
             long reqId = Request("Machu Picchu", traveller.Id).ReferenceId;
             Offer(reqId, olga.Id, 900, 3);
             var olgaNew = Offer(reqId, olga.Id, 800, 2);
-            Offer(reqId, otto.Id, 1000, 1);
+            var ottos = Offer(reqId, otto.Id, 1000, 1);
             AssertResult(service.AcceptOffer(new AcceptOfferDTO { OfferId = olgaNew.OfferId }, otherTraveller.Id).Result, false, "You are not authorized to accept this offer");
             var result = service.AcceptOffer(new AcceptOfferDTO { OfferId = olgaNew.OfferId }, traveller.Id).Result;
             AssertResult(result, true, "Offer accepted successfully");
+            AssertResult(service.AcceptOffer(new AcceptOfferDTO { OfferId = ottos.OfferId }, traveller.Id).Result, false, "An offer for this request has already been accepted");
             using (var db = new SelriRixEntities())
             {
                 var order = db.CustomTripOrders.Single();

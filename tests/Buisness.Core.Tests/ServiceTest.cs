@@ -59,6 +59,14 @@ namespace BuisnessCore.Tests
                 .ToList();
         }
 
+        /// <summary>Runs a job while mail cannot be delivered: the pickup folder is away.</summary>
+        protected static T WithoutMail<T>(Func<T> job)
+        {
+            Directory.Move(MailFolder, MailFolder + "-away");
+            try { return job(); }
+            finally { Directory.Move(MailFolder + "-away", MailFolder); }
+        }
+
         /// <summary>A member of a service's result object (IsSuccess, Message, Data, ...).</summary>
         protected static T Get<T>(object result, string name)
         {

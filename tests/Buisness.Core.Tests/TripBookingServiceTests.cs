@@ -36,7 +36,7 @@ namespace BuisnessCore.Tests
 
             long id = Get<long>(Get<object>(first, "Data"), "bId");
             Assert.Equal($"{id} 180 False UnPaid,{id + 1} 210 True UnPaid", Rows<DbBooking>(x => $"{x.Id} {x.TotalPrice} {x.Is_PromoApplyed} {x.PaymentStatus}"));
-            Assert.Equal($"{olga.Id} {news}/Trip Booking,{olga.Id} {news}/Trip Booking", Rows<NotificationHistory>(x => $"{x.UId} {x.Title}/{x.Body}"));
+            Assert.Equal($"{olga.Id} Trip Booking/{news},{olga.Id} Trip Booking/{news}", Rows<NotificationHistory>(x => $"{x.UId} {x.Title}/{x.Body}"));
             Assert.Equal($"Trip Booking/{news},Trip Booking/{news}", J(Outside.Pushes.Where(p => p.To == olga.FirebaseToken).Select(p => p.Title + "/" + p.Body)));
             Assert.Contains("Dear Anna Traveller", MailsTo(anna.Email).Single());
             Assert.Contains("Trip Name:Fjord Cruise", MailsTo(ben.Email).Single());
@@ -49,6 +49,10 @@ namespace BuisnessCore.Tests
             AssertResult(s.BookTrip(new Booking { TId = trip.Id, UId = anna.Id }, null), false,
                 "You have already Booked this Trip! To Rebook please cancel your booking of Trip from Booking Page and re-book this trip again");
             AssertResult(s.BookTrip(new Booking { TId = 9999, UId = anna.Id }, null), false, "Trip not found");
+            var quiet = Trip("Quiet Bay", 100);
+            AssertResult(WithoutMail(() => s.BookTrip(new Booking { TId = quiet.Id, UId = anna.Id, NoPersons = 1 }, null)), true, "Thank you for booking. Your trip has been booked.");
+            AssertResult(s.BookTrip(new Booking { TId = quiet.Id, UId = anna.Id, NoPersons = 1 }, null), false,
+                "You have already Booked this Trip! To Rebook please cancel your booking of Trip from Booking Page and re-book this trip again");
             AssertResult(s.BookTrip(new Booking { TId = Trip("Other", 50).Id, UId = anna.Id, Is_Promo = true, PromoCode = "FJORDK" }, null), false, "Promo code no valid please try an other");
         }
 

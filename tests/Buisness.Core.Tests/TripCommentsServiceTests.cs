@@ -13,14 +13,15 @@ namespace BuisnessCore.Tests
             Add(new TripComment { UId = userId, TId = tripId, Comments = text, IsDeleted = deleted, CreatedDate = DateTime.Now }).Id;
 
         [Fact]
-        public void Comments_and_one_reply_each_are_posted_and_read()
+        public void Comments_and_one_reply_per_user_are_posted_and_read()
         {
             var fjord = Trip("Fjord", 100);
             var s = new TripCommentsService();
             Each(true, "Comments save successufuly posted", s.AddComment(anna.Id, new TravlerComments { TId = 1, Comment = "Lovely views" }), s.AddComment(ben.Id, new TravlerComments { TId = 1, Comment = "Too windy" }),
                 s.AddComment(ben.Id, new TravlerComments { TId = Trip("Coast", 100).Id, Comment = "Other trip" }), s.AddReply(olga.Id, new TripReplyComments { CommentId = 1, ReplyComments = "Thanks" }),
                 s.AddReply(olga.Id, new TripReplyComments { CommentId = 2, ReplyComments = "Wear a jacket" }));
-            AssertResult(s.AddReply(otto.Id, new TripReplyComments { CommentId = 1, ReplyComments = "Again" }), false, "You already replyed to this comment");
+            AssertResult(s.AddReply(olga.Id, new TripReplyComments { CommentId = 1, ReplyComments = "Again" }), false, "You already replyed to this comment");
+            AssertResult(s.AddReply(otto.Id, new TripReplyComments { CommentId = 1, ReplyComments = "Me too" }), true, "Comments save successufuly posted");
             Comment(ben.Id, 1, "Removed", deleted: true);
             Func<object, string> show = r => Show<CommentRow>(r, x => $"{x.CommentId} {x.TripId} {x.TravlerId} {x.TravlerName} {x.TravlerComment} {x.OperatorComments} {x.OperatorReplyDateTime.HasValue}");
             var page = s.GetTripCommentsByTripId(fjord.Id, 1, 1);

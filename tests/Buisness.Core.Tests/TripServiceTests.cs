@@ -81,6 +81,10 @@ namespace BuisnessCore.Tests
                 Assert.Equal(3, trip.TripCurrentStatus.Single(x => x.IsAcive == true).TripStatusId);
             }
             Assert.Contains("Title: Arctic Week", MailsTo(operatorUser.Email).Single());
+
+            AssertResult(WithoutMail(() => new TripService().Addtrip(NewTrip("Mail Down", 900), operatorUser.Id)), true, "Trip posted successfully");
+            using (var db = new SelriRixEntities())
+                Assert.Equal(3, db.Trips.Single(x => x.Title == "Mail Down").TripCurrentStatus.Single().TripStatusId);
         }
 
         [Fact]
@@ -154,6 +158,7 @@ namespace BuisnessCore.Tests
             AssertResult(update(arctic.Id, 4), true, "Status Updated");
             AssertResult(update(soon.Id, 4), false, "You cannot update status of this trip");
             AssertResult(update(arctic.Id, 1), false, "You cannot update status of this trip");
+            Assert.False(Get<bool>(new TripService().UpdateTripStatus(operatorUser.Id, new TripStatus { TripId = arctic.Id, StatusId = 9 }), "IsSuccess"));
             Assert.Empty(Outside.Pushes.Where(p => p.To == travellers[0].FirebaseToken));
             AssertResult(update(arctic.Id, 5), true, "Status Updated");
 
@@ -167,6 +172,16 @@ namespace BuisnessCore.Tests
                 Assert.Equal("A trip you booked has been cancelled by its operator", Outside.Pushes.Single(p => p.To == user.FirebaseToken).Body);
                 Assert.Contains("Subject: Trip Cancelled", MailsTo(user.Email).Single());
             }
+
+            using (var db = new SelriRixEntities())
+            {
+                db.NotificationTrayTbls.RemoveRange(db.NotificationTrayTbls.Where(x => x.Title == "TripCancelled"));
+                db.SaveChanges();
+            }
+            var fjords = AddTrip("Fjords", 800);
+            Add(Booking(fjords, travellers[0]), Booking(fjords, travellers[1]));
+            AssertResult(new TripService().UpdateTripStatus(operatorUser.Id, new TripStatus { TripId = fjords.Id, StatusId = 5 }), true, "Status Updated");
+            Assert.All(travellers, user => Assert.Equal(2, MailsTo(user.Email).Count));
         }
 
         [Fact]
