@@ -49,6 +49,7 @@ namespace Buisness.Core.Account
                 {
                     external.ModifyDate = DateTime.Now;
                     external.Provider = exlink.Issuser;
+                    external.ProviderId = exlink.ProviderId;
                     external.Token = exlink.Token;
                     db.SaveChanges();
                     roleVM.Id = userExist.RoleId;
@@ -96,7 +97,7 @@ namespace Buisness.Core.Account
                         obj.IsUserTypeVarified = true;
                         obj.Gender = "null";
                         obj.IsActive = true;
-                        obj.Password = Guid.NewGuid().ToString("d").Substring(1, 8);
+                        obj.Password = PasswordHash.Hash(Guid.NewGuid().ToString("d").Substring(1, 8));
                         obj.IsDeleted = false;
                         obj.CreatedDate = DateTime.Now;
                         obj.ModifyDate = DateTime.Now;
@@ -122,9 +123,16 @@ namespace Buisness.Core.Account
                         db.SaveChanges();
                         dbTran.Commit();
                         UId = obj.Id;
-                        string email = EmailTemplates.WelcomeEmailString(obj.FullName, obj.Email,obj.Password );
+                        try
+                        {
+                            string email = EmailTemplates.WelcomeEmailString(obj.FullName, obj.Email);
 
-                        SelriRix.Notification.Services.EmailSender.SendEmail(obj.Email, "Welcome to SelriRix", email);
+                            SelriRix.Notification.Services.EmailSender.SendEmail(obj.Email, "Welcome to SelriRix", email);
+                        }
+                        catch (Exception)
+                        {
+                            // The user is committed: a welcome mail that fails does not undo the registration
+                        }
                         return roleVM;
 
                     }
@@ -146,7 +154,7 @@ namespace Buisness.Core.Account
         public bool isActiveUser(string Email)
         {
 
-            return db.Users.Where(x => x.Email == Email).FirstOrDefault().IsActive;
+            return db.Users.Where(x => x.Email == Email).FirstOrDefault()?.IsActive ?? false;
 
 
         }
@@ -229,7 +237,7 @@ namespace Buisness.Core.Account
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("Your password reset request is timeout.Please resend request for opt", false);
                 }
-                userObj.Password = resetPassword.Password;
+                userObj.Password = PasswordHash.Hash(resetPassword.Password);
                 userObj.OPT = null;
                 db.SaveChanges();
 

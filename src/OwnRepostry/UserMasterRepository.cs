@@ -1,6 +1,7 @@
 using Buisness.Core.DbContext;
 using System;
 using System.Linq;
+using Utilties.Genral;
 
 namespace Buisness.Core.OwnRepostry
 {
@@ -16,7 +17,7 @@ namespace Buisness.Core.OwnRepostry
 
         public DbContext.User ValidateUser(string Email, string Password)
         {
-            return context.Users.FirstOrDefault(user => user.Email.Equals(Email, StringComparison.OrdinalIgnoreCase) && user.Password == Password);
+            return context.Users.Where(user => user.Email.Equals(Email, StringComparison.OrdinalIgnoreCase)).AsEnumerable().FirstOrDefault(user => PasswordHash.Verify(Password, user.Password));
         }
     }
     

@@ -32,10 +32,10 @@ namespace Buisness.Core.User
         public object ChangePassword(string CurrentPassword,string NewPassword,long id)
         {
 
-            Buisness.Core.DbContext.User user = db.Users.FirstOrDefault(x => x.Password == CurrentPassword && x.Id == id);
+            Buisness.Core.DbContext.User user = db.Users.Where(x => x.Id == id).AsEnumerable().FirstOrDefault(x => PasswordHash.Verify(CurrentPassword, x.Password));
             if(user != null)
             {
-                user.Password = NewPassword;
+                user.Password = PasswordHash.Hash(NewPassword);
                 db.SaveChanges();
 
                 return ObjectSerilization.GetSerilizedWithoutObject("Password Reseted", true);
@@ -73,13 +73,17 @@ namespace Buisness.Core.User
 
         public UserModel GetUserByEmailAndPassword(string Email, string Password)
         {
-            Buisness.Core.DbContext.User dbUser = db.Users.FirstOrDefault(x => x.Email == Email && x.Password == Password && x.IsActive == true && x.IsDeleted == false);
+            Buisness.Core.DbContext.User dbUser = db.Users.Where(x => x.Email == Email && x.IsActive == true && x.IsDeleted == false).AsEnumerable().FirstOrDefault(x => PasswordHash.Verify(Password, x.Password));
             return UserHelper(dbUser);
         }
 
         public object GetUserById(double Id)
         {
             Buisness.Core.DbContext.User dbUser = db.Users.FirstOrDefault(x => x.Id == Id && x.IsDeleted == false);
+            if (dbUser == null)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("No user found", false);
+            }
 
             if (dbUser.IsUserTypeVarified == null || dbUser.IsUserTypeVarified.Value == true)
             {
@@ -218,7 +222,7 @@ namespace Buisness.Core.User
                     _user.Gender = users.Gender;
                     _user.CreatedDate = DateTime.Now;
                     _user.ModifyBy = 1;
-                    _user.Password = users.Password;
+                    _user.Password = PasswordHash.Hash(users.Password);
                     _user.Remarks = users.Remarks;
                     _user.ModifyDate = DateTime.Now;
                     _user.Email = users.Email;
@@ -303,8 +307,15 @@ namespace Buisness.Core.User
                     }
 
                     transscation.Commit();
-                    var message = EmailTemplates.WelcomeEmailString(users.Name, users.Email, users.Password);
-                    EmailSender.SendEmail(users.Email, "Welcome to SelriRix", message);
+                    try
+                    {
+                        var message = EmailTemplates.WelcomeEmailString(users.Name, users.Email);
+                        EmailSender.SendEmail(users.Email, "Welcome to SelriRix", message);
+                    }
+                    catch (Exception)
+                    {
+                        // The user is committed: a welcome mail that fails does not undo the registration
+                    }
                     return ObjectSerilization.GetSerilizedWithoutObject("Users Registred", true);
 
 
@@ -589,7 +600,7 @@ namespace Buisness.Core.User
                 var activedPackage = db.SubscriptionPackages.FirstOrDefault(x => x.UId == user.Id && x.IsActive == true);
                 if (activedPackage != null)
                 {
-                    user.PackageId = activedPackage.Id;
+                    user.PackageId = activedPackage.OId;
                     // Put This Under Check Because it is somtime giving error becuse of Operator Default Package,
                     user.PackageName = activedPackage.OperatorPackage != null ? activedPackage.OperatorPackage.Name : null;
                 }
@@ -1009,7 +1020,7 @@ namespace Buisness.Core.User
                         return new { isSuccess = false, message = "Email Already Exist" };
 
                     user.Email = userModel.Email;
-                    user.Password = userModel.Password;
+                    user.Password = PasswordHash.Hash(userModel.Password);
                     user.RoleId = userModel.RoleId;
                     
                     user.Gender = userModel.Gender;

@@ -47,8 +47,8 @@ namespace BuisnessCore.Tests
                 var logins = db.ExternalLogins.OrderBy(x => x.UId).ToList();
                 Assert.Equal(new[] { (anaId, "Facebook", "1001", "tok-ana-2"), (olegId, "Facebook", "1002", "tok-oleg") }, logins.Select(x => (x.UId, x.Provider, x.ProviderId, x.Token)));
                 Assert.Equal(new[] { (anaId, (long?)1), (olegId, 1) }, db.SubscriptionPackages.OrderBy(x => x.UId).ToList().Select(x => (x.UId, x.OId)));
-                Assert.Contains("Password: " + users[0].Password, MailsTo(ana).Single());
-                Assert.Contains("Password: " + users[1].Password, MailsTo(oleg).Single());
+                Assert.All(users, x => Assert.StartsWith("PBKDF2$", x.Password));
+                Assert.DoesNotContain("Password", MailsTo(ana).Single() + MailsTo(oleg).Single());
             }
             Assert.Null(await account.GetFacebookResponseAsync("tok-unknown"));
         }
@@ -71,6 +71,8 @@ namespace BuisnessCore.Tests
             AssertResult(account.ResetPassword(new ResetPassword { Email = ann.Email, Opt = annCode, Password = "new-ann" }), true, "Your password has been reset");
             AssertResult(account.ResetPassword(new ResetPassword { Email = ann.Email, Opt = annCode, Password = "again" }), false, "Your opt is not valid");
             Assert.Equal("Ann", new UserSerivce().GetUserByEmailAndPassword(ann.Email, "new-ann").Name);
+            using (var db = new SelriRixEntities())
+                Assert.NotEqual("new-ann", db.Users.Single(x => x.Email == ann.Email).Password);
 
             using (var db = new SelriRixEntities())
             {

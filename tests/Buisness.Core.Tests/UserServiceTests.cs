@@ -83,9 +83,11 @@ namespace BuisnessCore.Tests
             Assert.Equal("Traveller", users.GetUserByEmailAndPassword(ann.Email, "pw-ann").RoleName);
             Assert.Equal(bob.Id, users.GetUserByEmailAndPassword(bob.Email, "pw-bob").Id);
             Assert.Null(users.GetUserByEmailAndPassword(bob.Email, "pw-ann"));
+            var saved = TestData.User(Traveller, "Saved Before");
+            Assert.Equal(saved.Id, users.GetUserByEmailAndPassword(saved.Email, "secret-1").Id);
 
             AssertResult(users.UpdateStatus(bob.Id, false), true, "Users status updated");
-            Assert.Equal((true, false), (new AccountService().isActiveUser(ann.Email), new AccountService().isActiveUser(bob.Email)));
+            Assert.Equal((true, false, false), (new AccountService().isActiveUser(ann.Email), new AccountService().isActiveUser(bob.Email), new AccountService().isActiveUser("nobody@mail.example")));
             Assert.Null(users.GetUserByEmailAndPassword(bob.Email, "pw-bob"));
         }
 
@@ -99,6 +101,7 @@ namespace BuisnessCore.Tests
             AssertResult(users.ChangePassword("pw-bob", "new-bob", bob.Id), true, "Password Reseted");
             Assert.Equal((ann.Id, bob.Id), (users.GetUserByEmailAndPassword(ann.Email, "new-ann").Id, users.GetUserByEmailAndPassword(bob.Email, "new-bob").Id));
             Assert.Null(users.GetUserByEmailAndPassword(ann.Email, "pw-ann"));
+            Assert.DoesNotContain(Read(db => db.Users.Find(ann.Id).Password), new[] { "pw-ann", "new-ann" });
         }
 
         [Fact]
@@ -115,8 +118,10 @@ namespace BuisnessCore.Tests
             Assert.Equal(("Tina", "Traveller", "Bryggen 1", "Bergen", "Bergen Province", "Bergen Land"), (t.Name, t.RoleName, t.FullAddress, t.CityName, t.ProvinceName, t.CountryName));
             var o = new UserSerivce().GetUserByEmail(otto.Email);
             Assert.Equal(("Otto", "Otto Tours", "LIC-7", "Basic", false), (o.Name, o.BuisnessName, o.Licence.LicenceNumber, o.PackageName, o.IsLicenceVarified));
-            Assert.Contains("Password: pw-tina", MailsTo(tina.Email).Single());
-            Assert.Contains("Password: pw-otto", MailsTo(otto.Email).Single());
+            Assert.DoesNotContain("pw-tina", MailsTo(tina.Email).Single());
+            Assert.DoesNotContain("pw-otto", MailsTo(otto.Email).Single());
+            Assert.NotEqual("pw-tina", Read(db => db.Users.Single(x => x.Id == t.Id).Password));
+            AssertResult(WithoutMail(() => users.UserRegistraion(NewUser("Quiet", Traveller))), true, "Users Registred");
 
             tina.Email = tina.Email.ToUpper();
             AssertResult(users.UserRegistraion(tina), false, "Email Aready exist");
@@ -180,6 +185,7 @@ namespace BuisnessCore.Tests
             Db(db => db.Users.Where(x => x.Id == una.Id || x.Id == vic.Id).ToList().ForEach(x => x.IsUserTypeVarified = false));
             AssertResult(users.GetUserById(una.Id), true, "User Founds With Unvarified User Type");
             Assert.Equal(una.Id, Get<NonVarifiedUsers>(users.GetUserById(una.Id), "Data").UserId);
+            AssertResult(users.GetUserById(999), false, "No user found");
 
             Assert.True(users.UpdateUserType(una.Id, Operator));
             Assert.True(users.UpdateUserType(vic.Id, Traveller));

@@ -8,10 +8,10 @@ namespace Utilties.Genral
     /// </summary>
     public static class EmailTemplates
     {
-        public static string WelcomeEmailString(string fullName, string email, string password)
+        public static string WelcomeEmailString(string fullName, string email)
         {
             return "<h4>Dear " + fullName + ",</h4><p>Welcome to SelriRix. Your account has been created.</p>" +
-                   "<ul><li>Email: " + email + "</li><li>Password: " + password + "</li></ul>";
+                   "<ul><li>Email: " + email + "</li></ul>";
         }
 
         public static string resetpass(string fullName, string email, string otp)
