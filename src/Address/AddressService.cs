@@ -336,7 +336,7 @@ namespace Buisness.Core.Address
                     }
 
                     // Check if another province with same name exists in same country
-                    if (province.Name.ToLower() != req.Name.ToLower())
+                    if (province.Name.ToLower() != req.Name.ToLower() || province.CountryId != req.CountryId)
                     {
                         // The duplicate check is scoped to the target CountryId, so the same name
                         // may exist in different countries.
@@ -351,7 +351,7 @@ namespace Buisness.Core.Address
                     province.CountryId = req.CountryId;
                     // Saving an update always sets IsDeleted to false, so updating a deleted
                     // province restores it without a duplicate check against live rows when the
-                    // name is unchanged.
+                    // name and country are unchanged.
                     province.IsDeleted = false;
                     db.SaveChanges();
 
@@ -471,7 +471,7 @@ namespace Buisness.Core.Address
                     }
 
                     // Check if another city with same name exists in same province
-                    if (city.Name.ToLower() != req.Name.ToLower())
+                    if (city.Name.ToLower() != req.Name.ToLower() || city.ProvincesId != req.ProvinceId)
                     {
                         // The duplicate check is scoped to the target ProvinceId, so the same city
                         // name may appear in different provinces.

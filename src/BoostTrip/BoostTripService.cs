@@ -196,8 +196,6 @@ namespace Buisness.Core.BoostTrip
                     promo.Discount = boostPackagesPromo.Discount;
                     promo.ModifyDate = DateTime.Now;
                     promo.ModifyBy = boostPackagesPromo.ModifyBy;
-                    promo.CreatedDate = DateTime.Now;
-                    promo.CreatedBy = boostPackagesPromo.CreatedBy;
                     db.SaveChanges();
                     return ObjectSerilization.GetSerilizedWithoutObject("Boost Promo has been updated", true);
                 }

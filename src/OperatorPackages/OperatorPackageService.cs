@@ -99,11 +99,16 @@ namespace Buisness.Core.OperatorPackages
                 };
                 db.SubscriptionPackages.Add(c);
                 db.SaveChanges();
-              // Find returns null for an unknown uid; the later FullName access then throws, and
-              // the catch reports a generic failure after the subscription has already been saved.
-              var user =  db.Users.Find(uid);
-                string htm = EmailTemplates.profilePkgSubscription(user.FullName, c.OperatorPackage.Name, c.OperatorPackage.Price.ToString(), c.OperatorPackage.LimitaionTrips.ToString());
-                SelriRix.Notification.Services.EmailSender.SendEmail(user.Email, "Package subscription",htm);
+                try
+                {
+                    var user =  db.Users.Find(uid);
+                    string htm = EmailTemplates.profilePkgSubscription(user.FullName, c.OperatorPackage.Name, c.OperatorPackage.Price.ToString(), c.OperatorPackage.LimitaionTrips.ToString());
+                    SelriRix.Notification.Services.EmailSender.SendEmail(user.Email, "Package subscription",htm);
+                }
+                catch (Exception)
+                {
+                    // Both saves are done: a mail that cannot be built or sent does not undo the subscription
+                }
                // The new subscription starts with IS_Payment false, so it waits for payment even
                // though IsActive is true.
                return ObjectSerilization.GetSerilizedWithoutObject("Your subscription request send to Admin for review, Package will be active when you payment is done.", true);
@@ -111,8 +116,8 @@ namespace Buisness.Core.OperatorPackages
             }
             catch (Exception)
             {
-                // Every exception, including a failed email send after both saves, ends up here,
-                // so a failure reply does not mean nothing was written.
+                // Every exception before the mail ends up here, so a failure reply does not mean
+                // nothing was written: a failed insert leaves the old subscription switched off.
                 return ObjectSerilization.GetSerilizedWithoutObject("Some thing went wrong please try again latter", false);
 
             }
@@ -174,12 +179,12 @@ namespace Buisness.Core.OperatorPackages
         }
 
         /// <summary>
-        /// Find ignores Is_Delete, so a soft-deleted package can still be fetched by id.
+        /// A soft-deleted package is not found.
         /// </summary>
         public object GetOperatorPackageById(long Id)
         {
             OperatorPackagesModel packages = new OperatorPackagesModel();
-            var Packages = db.OperatorPackages.Find(Id);
+            var Packages = db.OperatorPackages.FirstOrDefault(x => x.Id == Id && x.Is_Delete != true);
             if (Packages != null)
             {
                 packages.Id = Packages.Id;
@@ -249,9 +254,7 @@ namespace Buisness.Core.OperatorPackages
                 var bp = db.BoostPackages.Find(boostPackage.Id);
                 if (bp != null)
                 {
-                    // An update also resets CreatedDate and turns the package active and undeleted
-                    // again.
-                    bp.CreatedDate = DateTime.Now;
+                    // An update also turns the package active and undeleted again.
                     bp.ModifyDate = DateTime.Now;
                     bp.ModifyBy = UserId;
                     bp.IsActive = true;
@@ -328,7 +331,11 @@ namespace Buisness.Core.OperatorPackages
         public object DeletePromoPackage(long Id, long UserId)
         {
             var bp = db.BoostPackagesPromoes.Find(Id);
-            // Find returns null for an unknown Id, which throws here; UserId is not used.
+            // UserId is not used.
+            if (bp == null)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("Promo code not found", false);
+            }
             bp.Is_Delete = true;
             db.SaveChanges();
             return ObjectSerilization.GetSerilizedWithoutObject("Promo Code Deleted", true);
@@ -359,11 +366,7 @@ namespace Buisness.Core.OperatorPackages
                         return ObjectSerilization.GetSerilizedWithoutObject("Promo code not found", false);
                     }
                     Prm.IsActive = true;
-                    // An update overwrites CreatedBy and CreatedDate too, so they end up showing
-                    // the last editor.
-                    Prm.CreatedBy = UserId;
                     Prm.ModifyBy = UserId;
-                    Prm.CreatedDate = DateTime.Now;
                     Prm.ModifyDate = DateTime.Now;
                     Prm.StartDate = boostPackagesPromo.StartDate;
                     Prm.EndDate = boostPackagesPromo.EndDate;
@@ -378,7 +381,10 @@ namespace Buisness.Core.OperatorPackages
         public object UpdateBoostStatus(bool status, long Id, long UserId)
         {
             var bp = db.BoostPackages.Find(Id);
-            // Find returns null for an unknown Id, which throws here since there is no check.
+            if (bp == null)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("Id not Valid", false);
+            }
             bp.IsActive = status;
             bp.ModifyBy = UserId;
             bp.ModifyDate = DateTime.Now;
@@ -456,8 +462,7 @@ namespace Buisness.Core.OperatorPackages
         }
 
         /// <summary>
-        /// Soft delete; GetAllPackages then hides the row, but GetOperatorPackageById still returns
-        /// it.
+        /// Soft delete; GetAllPackages and GetOperatorPackageById then hide the row.
         /// </summary>
         public object DeleteOperatorPackage(long Id, long UserId)
         {

@@ -329,7 +329,7 @@ namespace Buisness.Core.UtitliesSection
             {
                 System.Net.Http.HttpResponseMessage response = client.GetAsync("").Result;
                 response.EnsureSuccessStatusCode();
-                string result = await response.Content.ReadAsStringAsync();
+                string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 
                 client.Dispose();
                 return result;
@@ -447,6 +447,10 @@ namespace Buisness.Core.UtitliesSection
         public object delLibraryImage(int id)
         {
            var img = db.ImageLibararies.Find(id);
+            if (img == null)
+            {
+                return ObjectSerilization.GetSerilizedWithoutObject("Image not found", false);
+            }
             db.ImageLibararies.Remove(img);
             db.SaveChanges();
             return ObjectSerilization.GetSerilizedWithoutObject("Image has been deleted", true);
@@ -550,7 +554,7 @@ namespace Buisness.Core.UtitliesSection
                     cancellationOption.Charges = item.Charges;
                     cancellationOption.Description = item.Description;
                     cancellationOption.IsActive = item.IsActive ?? false;
-                    cancellationOption.IsDeleted = item.IsDeleted ?? true;
+                    cancellationOption.IsDeleted = item.IsDeleted ?? false;
                     cancellationOption.CreatedDate = item.CreatedDate ?? DateTime.Now;
                     cancellationOption.ModifiedDate = item.ModifiedDate;
                     model.Add(cancellationOption);
@@ -587,7 +591,7 @@ namespace Buisness.Core.UtitliesSection
                 model.Charges = cancellationOption.Charges;
                 model.Description = cancellationOption.Description;
                 model.IsActive = cancellationOption.IsActive ?? false;
-                model.IsDeleted = cancellationOption.IsDeleted ?? true;
+                model.IsDeleted = cancellationOption.IsDeleted ?? false;
                 model.CreatedDate = cancellationOption.CreatedDate ?? DateTime.Now;
                 model.ModifiedDate = cancellationOption.ModifiedDate;
 

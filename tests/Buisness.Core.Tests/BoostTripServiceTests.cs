@@ -65,7 +65,7 @@ namespace BuisnessCore.Tests
             AssertResult(s.UpdateStatus(false, 2, otto.Id), true, "Promo status updated");
             AssertResult(s.DeletePromo(3, otto.Id), true, "Promo has been deleted");
             AssertResult(s.AddNewBoostPromo(new BoostPackagesPromo { Id = 9 }), false, "Promo not exist, no any update commit");
-            Assert.Equal("SPRING2 15 True,SUMMER 10 False", Show<BoostPromo>(new BoostTripService().GetAllPromo(), x => $"{x.PromoCode} {x.Discount} {x.IsActive}"));
+            Assert.Equal("SUMMER 10 False,SPRING2 15 True", Show<BoostPromo>(new BoostTripService().GetAllPromo(), x => $"{x.PromoCode} {x.Discount} {x.IsActive}"));
         }
 
         [Fact]
