@@ -39,11 +39,11 @@ namespace Buisness.Core.Trip
 
         public object ActiveDActiveTip(int id, bool Status)
         {
-            var Q = db.Trips.Find(id);
-            if (Q != null)
+            var trip = db.Trips.Find(id);
+            if (trip != null)
             {
-                Q.IsActive = Status;
-                Q.ActiveBy = 1;
+                trip.IsActive = Status;
+                trip.ActiveBy = 1;
                 db.SaveChanges();
                 return new { IsSuccess = true, Message = "Trip status updated" };
             }
@@ -52,10 +52,10 @@ namespace Buisness.Core.Trip
         public object ActiveDActiveTripReviewById(int id, bool Status)
         {
 
-            var Q = db.TripReviews.Find(id);
-            if (Q != null)
+            var review = db.TripReviews.Find(id);
+            if (review != null)
             {
-                Q.isActive = Status;
+                review.isActive = Status;
                 db.SaveChanges();
                 return new { IsSuccess = true, Message = "Trip Review status updated" };
             }
@@ -63,10 +63,10 @@ namespace Buisness.Core.Trip
         }
         public object ActiveDeActiveTripImage(int Id, bool Status)
         {
-            var Q = db.TripImages.Find(Id);
-            if (Q != null)
+            var tripImage = db.TripImages.Find(Id);
+            if (tripImage != null)
             {
-                Q.IsActive = Status;
+                tripImage.IsActive = Status;
                 db.SaveChanges();
                 return new { IsSuccess = true, Message = "Trip images status updated" };
             }
@@ -82,16 +82,16 @@ namespace Buisness.Core.Trip
                     if (tripModel.IsBoost != null && (bool)tripModel.IsBoost)
                     {
                         if (tripModel.Boost_Code == 0) return ObjectSerilization.GetSerilizedWithoutObject("Boost Code Required", false);
-                        var isBoostCodeVaild = db.BoostPackageSubscriptions.FirstOrDefault(x => x.Id == tripModel.Boost_Code && x.UId == UserId && x.IS_Active == true);
+                        var boostSubscription = db.BoostPackageSubscriptions.FirstOrDefault(x => x.Id == tripModel.Boost_Code && x.UId == UserId && x.IS_Active == true);
 
-                        if (isBoostCodeVaild == null) return ObjectSerilization.GetSerilizedWithoutObject("Boost Code is not vaild", false);
-                        if (isBoostCodeVaild.RemningBoostTrips == 0 || isBoostCodeVaild.RemningBoostTrips < 0) return ObjectSerilization.GetSerilizedWithoutObject("You cannot use this boost code any more.Boost limit Reached", false);
+                        if (boostSubscription == null) return ObjectSerilization.GetSerilizedWithoutObject("Boost Code is not vaild", false);
+                        if (boostSubscription.RemningBoostTrips == 0 || boostSubscription.RemningBoostTrips < 0) return ObjectSerilization.GetSerilizedWithoutObject("You cannot use this boost code any more.Boost limit Reached", false);
 
-                        isBoostCodeVaild.RemningBoostTrips = isBoostCodeVaild.RemningBoostTrips - 1;
+                        boostSubscription.RemningBoostTrips = boostSubscription.RemningBoostTrips - 1;
 
-                        if (isBoostCodeVaild.RemningBoostTrips == 0)
+                        if (boostSubscription.RemningBoostTrips == 0)
                         {
-                            isBoostCodeVaild.IS_Active = false;
+                            boostSubscription.IS_Active = false;
                         }
                         db.SaveChanges();
                     }
@@ -141,13 +141,13 @@ namespace Buisness.Core.Trip
                     //Promo Code Validation Check
                     if (tripModel.tripPrices.HavePromo && !string.IsNullOrEmpty(tripModel.tripPrices.PromoCode))
                     {
-                        var isPromoCodeExist = db.PromoTbls.FirstOrDefault(x => x.Promo_Key == tripModel.tripPrices.PromoCode && x.UId == UserId);
-                        if (isPromoCodeExist != null)
+                        var promo = db.PromoTbls.FirstOrDefault(x => x.Promo_Key == tripModel.tripPrices.PromoCode && x.UId == UserId);
+                        if (promo != null)
                         {
-                            if (isPromoCodeExist.EndDate > DateTime.Now)
+                            if (promo.EndDate > DateTime.Now)
                             {
                                 trip.IS_PROMO_ACTIVE = true;
-                                trip.PROMO_ID = isPromoCodeExist.Id;
+                                trip.PROMO_ID = promo.Id;
                             }
                             else return ObjectSerilization.GetSerilizedWithoutObject("Selected Promo Code not valid any more", false);
                         }
@@ -498,17 +498,17 @@ namespace Buisness.Core.Trip
             {
                 foreach (var item in tripBasicInfo)
                 {
-                    var hitCount = db.TripViews.Where(x => x.TId == item.Id).ToList();
+                    var tripViews = db.TripViews.Where(x => x.TId == item.Id).ToList();
 
-                    foreach (var point in hitCount)
+                    foreach (var tripView in tripViews)
                     {
                         var tripViewsModel = new TripViewsModel();
                         tripViewsModel.TId = item.Id.GetValueOrDefault();
                         tripViewsModel.TripTitle = item.Title;
                         tripViewsModel.TripStatus = item.TripStatus;
-                        tripViewsModel.UId = point.UId;
-                        tripViewsModel.TravName = point.User.FullName;
-                        tripViewsModel.Dtm = point.CreatedDate != null ? (DateTime)point.CreatedDate : DateTime.Now;
+                        tripViewsModel.UId = tripView.UId;
+                        tripViewsModel.TravName = tripView.User.FullName;
+                        tripViewsModel.Dtm = tripView.CreatedDate != null ? (DateTime)tripView.CreatedDate : DateTime.Now;
                         viewList.Add(tripViewsModel);
                     }
                 }
@@ -574,8 +574,8 @@ namespace Buisness.Core.Trip
                 }
                 if (logginuserId != 0)
                 {
-                    var IsMyFavt = db.FavtTrips.Where(x => x.user_id == logginuserId && x.trip_id == tripBasicInfo.Id).FirstOrDefault();
-                    if (IsMyFavt != null)
+                    var favourite = db.FavtTrips.Where(x => x.user_id == logginuserId && x.trip_id == tripBasicInfo.Id).FirstOrDefault();
+                    if (favourite != null)
                         tripModel.IsMyFavt = true;
                     else tripModel.IsMyFavt = false;
                 }
@@ -694,8 +694,8 @@ namespace Buisness.Core.Trip
             try
             {
 
-                var trip = db.TripReviews.Where(x => x.TId == tripReview.TId && x.UId == tripReview.UId).FirstOrDefault();
-                if (trip != null)
+                var existingReview = db.TripReviews.Where(x => x.TId == tripReview.TId && x.UId == tripReview.UId).FirstOrDefault();
+                if (existingReview != null)
                 {
 
 
@@ -718,15 +718,15 @@ namespace Buisness.Core.Trip
 
                     if (user != null)
                     {
-                        var trip2 = db.Trips.Find(tripReview.TId);
+                        var trip = db.Trips.Find(tripReview.TId);
                         if (user.FirebaseToken != null && !string.IsNullOrEmpty(user.FirebaseToken))
                         {
 
-                            NotificationSender.SendNotification(user.FirebaseToken, "You have a review of your trip " + trip2.Title, "Trip Review");
+                            NotificationSender.SendNotification(user.FirebaseToken, "You have a review of your trip " + trip.Title, "Trip Review");
 
                         }
 
-                        var taskNotification = Task.Run(() => NotificationLog(user.Id, "Trip Review", $"You have a review of your trip " + trip2.Title));
+                        var taskNotification = Task.Run(() => NotificationLog(user.Id, "Trip Review", $"You have a review of your trip " + trip.Title));
                         taskNotification.Wait();
 
 
@@ -1242,10 +1242,10 @@ namespace Buisness.Core.Trip
         public object UpdateBookingStatus(DbContext.Trip trip)
         {
             string Message = "";
-            var q = db.Trips.Find(trip.Id);
-            if (q != null)
+            var storedTrip = db.Trips.Find(trip.Id);
+            if (storedTrip != null)
             {
-                q.NO_MORE_BOOKING = trip.NO_MORE_BOOKING;
+                storedTrip.NO_MORE_BOOKING = trip.NO_MORE_BOOKING;
                 db.SaveChanges();
                 Message = trip.NO_MORE_BOOKING == true ? "No  more booking activated" : "No  more booking de activated";
                 return ObjectSerilization.GetSerilizedWithoutObject(Message, true);
@@ -1262,8 +1262,8 @@ namespace Buisness.Core.Trip
             {
                 using (var db = new SelriRixEntities())
                 {
-                    var q = db.TripViews.FirstOrDefault(x => x.UId == UId && x.TId == TId);
-                    if (q == null)
+                    var existingView = db.TripViews.FirstOrDefault(x => x.UId == UId && x.TId == TId);
+                    if (existingView == null)
                     {
                         var tripView = new DbContext.TripView();
                         tripView.TId = TId;
@@ -1315,21 +1315,21 @@ namespace Buisness.Core.Trip
         {
             if (tripDefult != null)
             {
-                var tripId = new DefultTripModal();
+                var savedDraft = new DefultTripModal();
                 if (tripDefult.Id > 0)
                 {
-                    var q = db.TripDefults.Find(tripDefult.Id);
-                    if (q != null)
+                    var draft = db.TripDefults.Find(tripDefult.Id);
+                    if (draft != null)
                     {
 
-                        q.TripString = tripDefult.TripString;
-                        tripId.Id = q.Id;
-                        q.ModifyDate = DateTime.Now;
-                        q.IS_FacilitiesDone = q.IS_FacilitiesDone == false ? tripDefult.IS_FacilitiesDone : true;
-                        q.IS_ItnaryPlaneDone = q.IS_ItnaryPlaneDone == false ? tripDefult.IS_ItnaryPlaneDone : true;
-                        q.IS_TripImagesDone = q.IS_TripImagesDone == false ? tripDefult.IS_TripImagesDone : true;
+                        draft.TripString = tripDefult.TripString;
+                        savedDraft.Id = draft.Id;
+                        draft.ModifyDate = DateTime.Now;
+                        draft.IS_FacilitiesDone = draft.IS_FacilitiesDone == false ? tripDefult.IS_FacilitiesDone : true;
+                        draft.IS_ItnaryPlaneDone = draft.IS_ItnaryPlaneDone == false ? tripDefult.IS_ItnaryPlaneDone : true;
+                        draft.IS_TripImagesDone = draft.IS_TripImagesDone == false ? tripDefult.IS_TripImagesDone : true;
                         db.SaveChanges();
-                        return ObjectSerilization.GetSerilizedObject("Trip Save as defult sucessfully", true, tripId);
+                        return ObjectSerilization.GetSerilizedObject("Trip Save as defult sucessfully", true, savedDraft);
                     }
                 }
                 tripDefult.CreatedDate = DateTime.Now;
@@ -1340,8 +1340,8 @@ namespace Buisness.Core.Trip
                 tripDefult.IS_TripImagesDone = false;
                 db.TripDefults.Add(tripDefult);
                 db.SaveChanges();
-                tripId.Id = tripDefult.Id;
-                return ObjectSerilization.GetSerilizedObject("Trip Save as defult sucessfully", true, tripId);
+                savedDraft.Id = tripDefult.Id;
+                return ObjectSerilization.GetSerilizedObject("Trip Save as defult sucessfully", true, savedDraft);
             }
             else return ObjectSerilization.GetSerilizedWithoutObject("Defult trip data not supplied", false);
         }
@@ -1438,10 +1438,10 @@ namespace Buisness.Core.Trip
         public object GetAllDraftTripsByUsers(long Uid, long DId)
         {
 
-            var data = db.TripDefults.Where(x => x.UId == Uid && x.Id == DId).FirstOrDefault();
-            if (data != null)
+            var draft = db.TripDefults.Where(x => x.UId == Uid && x.Id == DId).FirstOrDefault();
+            if (draft != null)
             {
-                return ObjectSerilization.GetSerilizedObject("Draft Trips Founds", true, data);
+                return ObjectSerilization.GetSerilizedObject("Draft Trips Founds", true, draft);
             }
             return ObjectSerilization.GetSerilizedWithoutObject("No Draft Trips Founds", false);
 
@@ -1561,13 +1561,13 @@ namespace Buisness.Core.Trip
             var result = db.Trips.Find(Id);
             if (result != null)
             {
-                var Images = db.TripImages.Where(x => x.TripId == result.Id).FirstOrDefault();
+                var firstImage = db.TripImages.Where(x => x.TripId == result.Id).FirstOrDefault();
                 var trip = new
                 {
                     Id = result.Id,
                     Title = result.Title,
                     Details = result.Details,
-                    FeaturesImage = Images != null ? Images.ImageUrl : ""
+                    FeaturesImage = firstImage != null ? firstImage.ImageUrl : ""
                 };
                 return ObjectSerilization.GetSerilizedObject("Trip Info Found", true, trip);
             }
