@@ -444,10 +444,10 @@ namespace Buisness.Core.Trip
                     totalTrips.Cancel = grouped.FirstOrDefault(x => x.Key == "Cancel") != null ? grouped.FirstOrDefault(x => x.Key == "Cancel").ToList() : null;
                 }
                 SqlParameter _UserId = new SqlParameter("UserId", SqlDbType.Int) { Value = Id };
-                List<TripBasicInfo> tripBasicInfo2 = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec Get_Trip_By_User_Id_With_Reviews @UserId", _UserId);
-                if (tripBasicInfo2.Any())
+                List<TripBasicInfo> tripsWithReviews = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec Get_Trip_By_User_Id_With_Reviews @UserId", _UserId);
+                if (tripsWithReviews.Any())
                 {
-                    foreach (var trip in tripBasicInfo2)
+                    foreach (var trip in tripsWithReviews)
                     {
                         totalTrips.TopReviews.Add(getGenaricTrip(trip, false, 3, 0));
                     }
@@ -462,11 +462,11 @@ namespace Buisness.Core.Trip
 
         public object GetTripImagesByTripId(long Id)
         {
-            var TripImage = db.Get_TripImage_By_TripId(Id).ToList();
-            if (TripImage.Count > 0)
+            var tripImages = db.Get_TripImage_By_TripId(Id).ToList();
+            if (tripImages.Count > 0)
             {
 
-                return ObjectSerilization.GetSerilizedObject("Trip Images Found", true, TripImage);
+                return ObjectSerilization.GetSerilizedObject("Trip Images Found", true, tripImages);
             }
             else
             {
@@ -1062,11 +1062,11 @@ namespace Buisness.Core.Trip
                     {
                         if (item.User.FirebaseToken != null && !string.IsNullOrEmpty(item.User.FirebaseToken))
                         {
-                            var notficationList = db.NotificationTrayTbls.Where(x => x.Title == "TripCancelled").FirstOrDefault();
-                            if (notficationList != null)
+                            var notification = db.NotificationTrayTbls.Where(x => x.Title == "TripCancelled").FirstOrDefault();
+                            if (notification != null)
                             {
-                                NotificationSender.SendNotification(item.User.FirebaseToken, notficationList.NotificationMessage, notficationList.Title);
-                                var taskNotification = Task.Run(() => NotificationLog(item.User.Id, notficationList.Title, notficationList.NotificationMessage));
+                                NotificationSender.SendNotification(item.User.FirebaseToken, notification.NotificationMessage, notification.Title);
+                                var taskNotification = Task.Run(() => NotificationLog(item.User.Id, notification.Title, notification.NotificationMessage));
                                 taskNotification.Wait();
                             }
                         }
@@ -1088,10 +1088,10 @@ namespace Buisness.Core.Trip
         {
             SqlParameter FromId = new SqlParameter("FromId", SqlDbType.BigInt) { Value = tripComparison.FromId };
             SqlParameter ToId = new SqlParameter("ToId", SqlDbType.BigInt) { Value = tripComparison.ToId };
-            var TripComparison = SpRepository<TripComparison>.GetListWithStoreProcedure("exec Get_TrimpCompression_From_To @FromId,@ToId ", FromId, ToId);
-            if (TripComparison.Count > 0)
+            var tripComparisons = SpRepository<TripComparison>.GetListWithStoreProcedure("exec Get_TrimpCompression_From_To @FromId,@ToId ", FromId, ToId);
+            if (tripComparisons.Count > 0)
             {
-                return ObjectSerilization.GetSerilizedObject("Trip Founds", true, TripComparison);
+                return ObjectSerilization.GetSerilizedObject("Trip Founds", true, tripComparisons);
             }
             else
             {
@@ -1111,13 +1111,13 @@ namespace Buisness.Core.Trip
             SqlParameter Title = new SqlParameter("Title", SqlDbType.VarChar) { Value = tripFilter.Title != null ? tripFilter.Title : "" };
             SqlParameter MinAmount = new SqlParameter("MinAmount", SqlDbType.Float) { Value = tripFilter.MinAmount };
             SqlParameter MaxAmount = new SqlParameter("MaxAmount", SqlDbType.Float) { Value = tripFilter.MaxAmount };
-            var TripFilter = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec Get_Filterd_Trip @FromId,@ToId,@StartDate,@MaxAmount,@MinAmount,@Title", FromId, ToId, StartDate,
+            var tripBasicInfo = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec Get_Filterd_Trip @FromId,@ToId,@StartDate,@MaxAmount,@MinAmount,@Title", FromId, ToId, StartDate,
                MaxAmount, MinAmount, Title);
 
-            if (TripFilter.Count > 0)
+            if (tripBasicInfo.Count > 0)
             {
                 var tripModels = new List<TripModel>();
-                foreach (var trip in TripFilter)
+                foreach (var trip in tripBasicInfo)
                 {
                     tripModels.Add(getGenaricTrip(trip, false, 4, loggedInId));
                 }
@@ -1140,14 +1140,14 @@ namespace Buisness.Core.Trip
             }
             SqlParameter Title = new SqlParameter("Title", SqlDbType.VarChar) { Value = tripFilter.Title != null ? tripFilter.Title : "" };
             SqlParameter ReqType = new SqlParameter("Type", SqlDbType.VarChar) { Value = type };
-            var TripFilter = SpRepository<TripBasicInfo>.GetListWithStoreProcedure(
+            var tripBasicInfo = SpRepository<TripBasicInfo>.GetListWithStoreProcedure(
                 "exec WebFilter @FromId,@ToId,@CatId,@Title,@Type", FromId, ToId,
                catId, Title, ReqType);
 
-            if (TripFilter.Count > 0)
+            if (tripBasicInfo.Count > 0)
             {
                 var tripModels = new List<TripModel>();
-                foreach (var trip in TripFilter)
+                foreach (var trip in tripBasicInfo)
                 {
                     tripModels.Add(getGenaricTrip(trip, false, 4, loggedInId));
                 }
@@ -1214,10 +1214,10 @@ namespace Buisness.Core.Trip
         public object GetTripStatusCount()
         {
             
-            var TripCount = SpRepository<TripStatusCount>.GetListWithStoreProcedure("exec GetTripStatusCounts");
-            if (TripCount.Count > 0)
+            var tripStatusCounts = SpRepository<TripStatusCount>.GetListWithStoreProcedure("exec GetTripStatusCounts");
+            if (tripStatusCounts.Count > 0)
             {
-                return ObjectSerilization.GetSerilizedObject("Trip Count Founds", true, TripCount);
+                return ObjectSerilization.GetSerilizedObject("Trip Count Founds", true, tripStatusCounts);
             }
             else
             {
@@ -1228,10 +1228,10 @@ namespace Buisness.Core.Trip
         public object GetAllTripForAdmin()
         {
            
-            var Trip = SpRepository<DataEntites.Model.Admin.Trip.Trip>.GetListWithStoreProcedure("exec GetTripForAdmin");
-            if (Trip.Count > 0)
+            var trips = SpRepository<DataEntites.Model.Admin.Trip.Trip>.GetListWithStoreProcedure("exec GetTripForAdmin");
+            if (trips.Count > 0)
             {
-                return ObjectSerilization.GetSerilizedObject("Trip Count Founds", true, Trip);
+                return ObjectSerilization.GetSerilizedObject("Trip Count Founds", true, trips);
             }
             else
             {
@@ -1426,10 +1426,10 @@ namespace Buisness.Core.Trip
         public object GetAllDraftTripsByUsers(long Uid)
         {
             SqlParameter uid = new SqlParameter("OptId", SqlDbType.VarChar) { Value = Uid };
-            var draftTrip = SpRepository<DraftModel>.GetListWithStoreProcedure("exec GETDraftTrips @OptId", uid);
-            if (draftTrip.Any())
+            var draftTrips = SpRepository<DraftModel>.GetListWithStoreProcedure("exec GETDraftTrips @OptId", uid);
+            if (draftTrips.Any())
             {
-                return ObjectSerilization.GetSerilizedObject("Draft Trips Founds", true, draftTrip);
+                return ObjectSerilization.GetSerilizedObject("Draft Trips Founds", true, draftTrips);
             }
             return ObjectSerilization.GetSerilizedWithoutObject("No Draft Trips Founds", false);
 
