@@ -1390,9 +1390,9 @@ namespace Buisness.Core.Trip
 
         public object getTripByOptId(long optId, long loggedInId)
         {
-            SqlParameter placeId = new SqlParameter("optId", SqlDbType.VarChar) { Value = optId };
+            SqlParameter operatorId = new SqlParameter("optId", SqlDbType.VarChar) { Value = optId };
 
-            List<TripBasicInfo> tripBasicInfo = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec GetScheduleTripsByOptId @optId", placeId);
+            List<TripBasicInfo> tripBasicInfo = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec GetScheduleTripsByOptId @optId", operatorId);
             if (tripBasicInfo.Any())
             {
                 var tripModels = new List<TripModel>();
