@@ -106,11 +106,11 @@ namespace Buisness.Core.User
         {
             try
             {
-                var ifOperatorWatThere = db.UsersSocialLinks.FirstOrDefault(x => x.TypeId == operatorSocialLinks.TypeId && x.UId == operatorSocialLinks.UId);
+                var existingLink = db.UsersSocialLinks.FirstOrDefault(x => x.TypeId == operatorSocialLinks.TypeId && x.UId == operatorSocialLinks.UId);
 
-                if (ifOperatorWatThere != null)
+                if (existingLink != null)
                 {
-                    ifOperatorWatThere.Url = operatorSocialLinks.Url;
+                    existingLink.Url = operatorSocialLinks.Url;
                     db.SaveChanges();
                     return ObjectSerilization.GetSerilizedWithoutObject("Social Url Updated", true);
 
@@ -206,8 +206,8 @@ namespace Buisness.Core.User
                     }
                     if (users.ContactNumber != null && !string.IsNullOrEmpty(users.ContactNumber))
                     {
-                        var IfNumberAlreadyExist = db.Users.FirstOrDefault(x => x.ContactNumber == users.ContactNumber);
-                        if (IfNumberAlreadyExist != null)
+                        var userFindByNumber = db.Users.FirstOrDefault(x => x.ContactNumber == users.ContactNumber);
+                        if (userFindByNumber != null)
                         {
                             transscation.Rollback();
                             return ObjectSerilization.GetSerilizedWithoutObject("This number already exist associated with with another account", false);
@@ -337,18 +337,18 @@ namespace Buisness.Core.User
                 {
                    
 
-                    var ifUserExist = db.Users.FirstOrDefault(x => x.Email == users.Email && x.Id != users.Id);
+                    var userFindByEmail = db.Users.FirstOrDefault(x => x.Email == users.Email && x.Id != users.Id);
 
 
-                    if (ifUserExist != null)
+                    if (userFindByEmail != null)
                     {
                         transscation.Rollback();
                         return ObjectSerilization.GetSerilizedWithoutObject("Email already exist", false);
                     }
                     if(users.ContactNumber != null && !string.IsNullOrEmpty(users.ContactNumber.Trim()))
                     {
-                        var IfNumberAlreadyExist= db.Users.FirstOrDefault(x => x.ContactNumber == users.ContactNumber && x.Id != users.Id);
-                        if (IfNumberAlreadyExist != null)
+                        var userFindByNumber= db.Users.FirstOrDefault(x => x.ContactNumber == users.ContactNumber && x.Id != users.Id);
+                        if (userFindByNumber != null)
                         {
                             transscation.Rollback();
                             return ObjectSerilization.GetSerilizedWithoutObject("Number already exist with another account", false);
@@ -1015,8 +1015,8 @@ namespace Buisness.Core.User
 
                 if (user != null)
                 {
-                    var ifUserALreadyExist= db.Users.FirstOrDefault(x => x.Email == userModel.Email && x.Id != userModel.Id);
-                    if (ifUserALreadyExist != null)
+                    var userFindByEmail= db.Users.FirstOrDefault(x => x.Email == userModel.Email && x.Id != userModel.Id);
+                    if (userFindByEmail != null)
                         return new { isSuccess = false, message = "Email Already Exist" };
 
                     user.Email = userModel.Email;
@@ -1083,9 +1083,9 @@ namespace Buisness.Core.User
 
         public object UpdateTripReviewsAdmin(DataEntites.Model.Trip.TripReview tripReview)
         {
-            var Reviews = db.TripReviews.Find(tripReview.Id);
-            Reviews.IsAdminReviewd = true;
-            Reviews.Reviews = tripReview.Reviews; 
+            var review = db.TripReviews.Find(tripReview.Id);
+            review.IsAdminReviewd = true;
+            review.Reviews = tripReview.Reviews; 
             db.SaveChanges();
 
             return ObjectSerilization.GetSerilizedWithoutObject("Reviews Updated", true);
@@ -1146,9 +1146,9 @@ namespace Buisness.Core.User
         public object GetUsersPackageSubscription(bool status)
         {
             SqlParameter paramStatus = new SqlParameter("Status", SqlDbType.Bit) { Value = status };
-            var operators = DataEntites.GeneraicRepositroy.SpRepository<OperatorSubPackage>.GetListWithStoreProcedure(@"exec GetUsersPackages @Status", paramStatus);
+            var subscriptions = DataEntites.GeneraicRepositroy.SpRepository<OperatorSubPackage>.GetListWithStoreProcedure(@"exec GetUsersPackages @Status", paramStatus);
 
-            return ObjectSerilization.GetSerilizedObject("Packages List", true, operators);
+            return ObjectSerilization.GetSerilizedObject("Packages List", true, subscriptions);
         }
 
         public object ChangePaymentStatus(long Id,bool status)
@@ -1170,9 +1170,9 @@ namespace Buisness.Core.User
         public object GetUsersBoostPackageSubscription(bool status)
         {
             SqlParameter paramStatus = new SqlParameter("Status", SqlDbType.Bit) { Value = status };
-            var operators = DataEntites.GeneraicRepositroy.SpRepository<OperatorSubPackage>.GetListWithStoreProcedure(@"exec GetUsersBoostSubPackages @Status", paramStatus);
+            var subscriptions = DataEntites.GeneraicRepositroy.SpRepository<OperatorSubPackage>.GetListWithStoreProcedure(@"exec GetUsersBoostSubPackages @Status", paramStatus);
 
-            return ObjectSerilization.GetSerilizedObject("Packages List", true, operators);
+            return ObjectSerilization.GetSerilizedObject("Packages List", true, subscriptions);
         }
 
         public object ChangeBoostPackagePaymentStatus(long Id,bool status)
