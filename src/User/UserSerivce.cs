@@ -654,7 +654,7 @@ namespace Buisness.Core.User
                 operatorInfo.ProfileImage = dbUser.ProfileImagePath;
                 operatorInfo.Email = dbUser.Email;
                 operatorInfo.OperatorId = dbUser.Id;
-                SqlParameter user_id= new SqlParameter("OperatorId", SqlDbType.BigInt) { Value = (object)Id };
+                SqlParameter user_id= new SqlParameter("OperatorId", SqlDbType.BigInt) { Value = Id };
                 var reviews= DataEntites.GeneraicRepositroy.SpRepository<OperatorsReviews>.GetListWithStoreProcedure(@"exec Get_Operators_Review @OperatorId", user_id);
                 operatorInfo.OperatorReviews = reviews;
                 operatorInfo.TotalReviews = reviews.Count();
@@ -703,9 +703,9 @@ namespace Buisness.Core.User
         public object GetComplaintByUserId(long Id,int pageNo,int pageSize)
         {
 
-            SqlParameter userId = new SqlParameter("UserId", SqlDbType.BigInt) { Value = (object)Id };
-            SqlParameter pageNumber= new SqlParameter("PageNumber", SqlDbType.Int) { Value = (object)pageNo };
-            SqlParameter RowOfPageNumber = new SqlParameter("RowOfPage", SqlDbType.Int) { Value = (object)pageSize };
+            SqlParameter userId = new SqlParameter("UserId", SqlDbType.BigInt) { Value = Id };
+            SqlParameter pageNumber= new SqlParameter("PageNumber", SqlDbType.Int) { Value = pageNo };
+            SqlParameter RowOfPageNumber = new SqlParameter("RowOfPage", SqlDbType.Int) { Value = pageSize };
             var userComplaint= DataEntites.GeneraicRepositroy.SpRepository<UsersComplaint>
                 .GetListWithStoreProcedure(@"exec Get_Complaint_BY_UId 
                                 @UserId,@PageNumber,@RowOfPage", userId,pageNumber,RowOfPageNumber);
@@ -851,19 +851,19 @@ namespace Buisness.Core.User
                     trip.tripPrices.HavePromo = tripBasicInfo.Is_Promo;
                     trip.tripPrices.PromoCode = tripBasicInfo.PromoCode;
                     trip.tripPrices.trip_id = (long)tripBasicInfo.Id;
-                        trip.tripPrices.user_id = (long)tripBasicInfo.UId;
+                        trip.tripPrices.user_id = tripBasicInfo.UId;
                     trip.tripPrices.PromoCode = tripBasicInfo.PromoCode;
 
                 }
                 else
                 {
                     trip.tripPrices.ActualAmount = tripBasicInfo.Amount;
-                    trip.tripPrices.CurrentAmount =(double) tripBasicInfo.Amount;
+                    trip.tripPrices.CurrentAmount = tripBasicInfo.Amount;
                     trip.tripPrices.DiscountPercentage = 0;
                     trip.tripPrices.PromoCode = tripBasicInfo.PromoCode;
                     trip.tripPrices.HavePromo = tripBasicInfo.Is_Promo;
                     trip.tripPrices.trip_id = (long)tripBasicInfo.Id;
-                        trip.tripPrices.user_id = (long)tripBasicInfo.UId;
+                        trip.tripPrices.user_id = tripBasicInfo.UId;
                         trip.tripPrices.PromoCode = tripBasicInfo.PromoCode;
 
                 }
@@ -1187,7 +1187,7 @@ namespace Buisness.Core.User
             int discount = 0;
             if (packageSub.IS_Promo == true)
             {
-                discount = (int)packageSub.BoostPackage.BoostPackagesPromo.Discount;
+                discount = packageSub.BoostPackage.BoostPackagesPromo.Discount;
             }
             var user = db.Users.Find(packageSub.UId);
 
