@@ -807,9 +807,7 @@ namespace Buisness.Core.User
                 return tList;
             }
 
-            var list = new List<TripModel>();
-
-            return list;
+            return new List<TripModel>();
 
         }
 
