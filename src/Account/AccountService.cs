@@ -40,10 +40,10 @@ namespace Buisness.Core.Account
         {
             DbContext.Role roleVM = new DbContext.Role();
 
-            var userExist = db.Users.FirstOrDefault(x => x.Email == exlink.Email);
-            if (userExist != null)
+            var existingUser = db.Users.FirstOrDefault(x => x.Email == exlink.Email);
+            if (existingUser != null)
             {
-                var external = db.ExternalLogins.FirstOrDefault(x => x.UId == userExist.Id);
+                var external = db.ExternalLogins.FirstOrDefault(x => x.UId == existingUser.Id);
 
                 if (external != null)
                 {
@@ -52,27 +52,27 @@ namespace Buisness.Core.Account
                     external.ProviderId = exlink.ProviderId;
                     external.Token = exlink.Token;
                     db.SaveChanges();
-                    roleVM.Id = userExist.RoleId;
-                    roleVM.Name = userExist.Role.Name;
-                    UId = userExist.Id;
+                    roleVM.Id = existingUser.RoleId;
+                    roleVM.Name = existingUser.Role.Name;
+                    UId = existingUser.Id;
 
                     return roleVM;
                 }
                 else
                 {
-                    ExternalLogin obj = new ExternalLogin();
-                    obj.CreatedDate = DateTime.Now;
-                    obj.ModifyDate = DateTime.Now;
-                    obj.Token = exlink.Token;
-                    obj.ProviderId = exlink.ProviderId;
-                    obj.Provider = exlink.Issuser;
-                    obj.UId = userExist.Id;
+                    ExternalLogin externalLogin = new ExternalLogin();
+                    externalLogin.CreatedDate = DateTime.Now;
+                    externalLogin.ModifyDate = DateTime.Now;
+                    externalLogin.Token = exlink.Token;
+                    externalLogin.ProviderId = exlink.ProviderId;
+                    externalLogin.Provider = exlink.Issuser;
+                    externalLogin.UId = existingUser.Id;
 
-                    db.ExternalLogins.Add(obj);
+                    db.ExternalLogins.Add(externalLogin);
                     db.SaveChanges();
-                    roleVM.Id = userExist.RoleId;
-                    roleVM.Name = userExist.Role.Name;
-                    UId = userExist.Id;
+                    roleVM.Id = existingUser.RoleId;
+                    roleVM.Name = existingUser.Role.Name;
+                    UId = existingUser.Id;
                     return roleVM;
                 }
             }
@@ -89,45 +89,45 @@ namespace Buisness.Core.Account
                         roleVM.Name = role.Name;
 
 
-                        DbContext.User obj = new DbContext.User();
-                        obj.Email = exlink.Email;
-                        obj.FullName = exlink.Name;
-                        obj.ProfileImagePath = exlink.Picture;
-                        obj.RoleId = role_id;
-                        obj.IsUserTypeVarified = true;
-                        obj.Gender = "null";
-                        obj.IsActive = true;
-                        obj.Password = PasswordHash.Hash(Guid.NewGuid().ToString("d").Substring(1, 8));
-                        obj.IsDeleted = false;
-                        obj.CreatedDate = DateTime.Now;
-                        obj.ModifyDate = DateTime.Now;
-                        db.Users.Add(obj);
+                        DbContext.User user = new DbContext.User();
+                        user.Email = exlink.Email;
+                        user.FullName = exlink.Name;
+                        user.ProfileImagePath = exlink.Picture;
+                        user.RoleId = role_id;
+                        user.IsUserTypeVarified = true;
+                        user.Gender = "null";
+                        user.IsActive = true;
+                        user.Password = PasswordHash.Hash(Guid.NewGuid().ToString("d").Substring(1, 8));
+                        user.IsDeleted = false;
+                        user.CreatedDate = DateTime.Now;
+                        user.ModifyDate = DateTime.Now;
+                        db.Users.Add(user);
                         db.SaveChanges();
 
-                        ExternalLogin obj1 = new ExternalLogin();
-                        obj1.CreatedDate = DateTime.Now;
-                        obj1.ModifyDate = DateTime.Now;
-                        obj1.Token = exlink.Token;
-                        obj1.ProviderId = exlink.ProviderId;
-                        obj1.Provider = exlink.Issuser;
-                        obj1.UId = obj.Id;
+                        ExternalLogin externalLogin = new ExternalLogin();
+                        externalLogin.CreatedDate = DateTime.Now;
+                        externalLogin.ModifyDate = DateTime.Now;
+                        externalLogin.Token = exlink.Token;
+                        externalLogin.ProviderId = exlink.ProviderId;
+                        externalLogin.Provider = exlink.Issuser;
+                        externalLogin.UId = user.Id;
                         SubscriptionPackage sub = new SubscriptionPackage();
                         sub.CreatedDate = DateTime.Now;
                         sub.ModifyDate = DateTime.Now;
-                        sub.UId = obj.Id;
+                        sub.UId = user.Id;
                         sub.IsActive = true;
                         sub.OId = 1;
                         db.SubscriptionPackages.Add(sub);
                         db.SaveChanges();
-                        db.ExternalLogins.Add(obj1);
+                        db.ExternalLogins.Add(externalLogin);
                         db.SaveChanges();
                         dbTran.Commit();
-                        UId = obj.Id;
+                        UId = user.Id;
                         try
                         {
-                            string email = EmailTemplates.WelcomeEmailString(obj.FullName, obj.Email);
+                            string email = EmailTemplates.WelcomeEmailString(user.FullName, user.Email);
 
-                            SelriRix.Notification.Services.EmailSender.SendEmail(obj.Email, "Welcome to SelriRix", email);
+                            SelriRix.Notification.Services.EmailSender.SendEmail(user.Email, "Welcome to SelriRix", email);
                         }
                         catch (Exception)
                         {
@@ -175,16 +175,16 @@ namespace Buisness.Core.Account
 
             if (userObj != null)
             {
-                int r;
+                int otp;
                 using (var rng = RandomNumberGenerator.Create())
                 {
                     byte[] bytes = new byte[4];
                     rng.GetBytes(bytes);
-                    r = BitConverter.ToInt32(bytes, 0) & int.MaxValue;
+                    otp = BitConverter.ToInt32(bytes, 0) & int.MaxValue;
                 }
-               var emailTemplate = EmailTemplates.resetpass(userObj.FullName, userObj.Email, r.ToString());
+               var emailTemplate = EmailTemplates.resetpass(userObj.FullName, userObj.Email, otp.ToString());
                 SelriRix.Notification.Services.EmailSender.SendEmail(userObj.Email, "Reset Password",emailTemplate);
-                userObj.OPT = r;
+                userObj.OPT = otp;
                 userObj.ResetPasswordRequestDate = DateTime.Now;
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("Password reset instructions sent to your email", true);
