@@ -321,11 +321,11 @@ namespace Buisness.Core.CustomTrip
                 // Create SQL parameters
                 var userIdParam = new SqlParameter("UserId", SqlDbType.BigInt) { Value = userId };
 
-                var listData = SpRepository<CustomTripDTO>.GetListWithStoreProcedure("exec Get_CustomTrip_Offers_By_UserId @UserId", userIdParam);
+                var customTripRequests = SpRepository<CustomTripDTO>.GetListWithStoreProcedure("exec Get_CustomTrip_Offers_By_UserId @UserId", userIdParam);
 
-                if (listData != null && listData.Count > 0)
+                if (customTripRequests != null && customTripRequests.Count > 0)
                 {
-                    return Task.FromResult(Utilties.Genral.ObjectSerilization.GetSerilizedObject("Custom trip offers retrieved successfully", true, listData));
+                    return Task.FromResult(Utilties.Genral.ObjectSerilization.GetSerilizedObject("Custom trip offers retrieved successfully", true, customTripRequests));
                 }
                 else
                 {
