@@ -33,10 +33,10 @@ namespace Buisness.Core.UtitliesSection
         public object GetVisitPlaces()
         {
             List<VistPlaces> vistPlaces = new List<VistPlaces>();
-            var pl = db.VisitPlaces.Where(x => x.IsDeleted != true).ToList();
-            if(pl.Count > 0)
+            var visitPlaces = db.VisitPlaces.Where(x => x.IsDeleted != true).ToList();
+            if(visitPlaces.Count > 0)
             {
-                foreach(var item in pl)
+                foreach(var item in visitPlaces)
                 {
                     VistPlaces model = new VistPlaces();
                     model.Id = item.Id;
@@ -61,11 +61,11 @@ namespace Buisness.Core.UtitliesSection
         {
            
             List<VistPlaces> vistPlaces = new List<VistPlaces>();
-            var pl = db.VisitPlaces.Where(x=>x.IsDeleted != true).ToList();
-            if(pl.Count > 0)
+            var visitPlaces = db.VisitPlaces.Where(x=>x.IsDeleted != true).ToList();
+            if(visitPlaces.Count > 0)
             {
 
-                foreach (var item in pl)
+                foreach (var item in visitPlaces)
                 {
                     VistPlaces model = new VistPlaces();
                     model.Id = item.Id;
@@ -90,12 +90,12 @@ namespace Buisness.Core.UtitliesSection
 
 
             List<VistPlaces> vistPlaces = new List<VistPlaces>();
-            var pl = db.VisitPlaces.Where(x => x.CityId == cityId && x.IsDeleted != true).ToList();
+            var visitPlaces = db.VisitPlaces.Where(x => x.CityId == cityId && x.IsDeleted != true).ToList();
 
-            if (pl.Count > 0)
+            if (visitPlaces.Count > 0)
             {
 
-                foreach (var item in pl)
+                foreach (var item in visitPlaces)
                 {
                     VistPlaces model = new VistPlaces();
                     model.Id = item.Id;
@@ -125,21 +125,21 @@ namespace Buisness.Core.UtitliesSection
         {
             if(visitplaceModal.Id > 0)
             {
-                var vp = db.VisitPlaces.Find(visitplaceModal.Id);
-                vp.Place = visitplaceModal.VisitPlace;
-                vp.CityId = visitplaceModal.CityId;
-                vp.img_path = visitplaceModal.ImgPath;
+                var visitPlace = db.VisitPlaces.Find(visitplaceModal.Id);
+                visitPlace.Place = visitplaceModal.VisitPlace;
+                visitPlace.CityId = visitplaceModal.CityId;
+                visitPlace.img_path = visitplaceModal.ImgPath;
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("Visit Places Updated", true);
             }
             else
             {
-                var vp = new VisitPlace();
-                vp.Place = visitplaceModal.VisitPlace;
-                vp.CityId = visitplaceModal.CityId;
-                vp.img_path = visitplaceModal.ImgPath;
-                vp.IsDeleted = false;
-                db.VisitPlaces.Add(vp);
+                var visitPlace = new VisitPlace();
+                visitPlace.Place = visitplaceModal.VisitPlace;
+                visitPlace.CityId = visitplaceModal.CityId;
+                visitPlace.img_path = visitplaceModal.ImgPath;
+                visitPlace.IsDeleted = false;
+                db.VisitPlaces.Add(visitPlace);
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("Visit Places Updated", true);
             }
@@ -149,18 +149,18 @@ namespace Buisness.Core.UtitliesSection
         {
             if (city.Id > 0)
             {
-                var ct = db.Cities.Find(city.Id);
-                ct.Name = city.Name;
-                ct.ProvincesId = city.ProvincesId;
+                var existingCity = db.Cities.Find(city.Id);
+                existingCity.Name = city.Name;
+                existingCity.ProvincesId = city.ProvincesId;
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("City Updated", true);
             }
             else
             {
-                var ct = new City();
-                ct.Name = city.Name;
-                ct.ProvincesId = city.ProvincesId;
-                db.Cities.Add(ct);
+                var newCity = new City();
+                newCity.Name = city.Name;
+                newCity.ProvincesId = city.ProvincesId;
+                db.Cities.Add(newCity);
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("City Updated", true);
             }
