@@ -19,14 +19,14 @@ namespace Buisness.Core.UtitliesSection
         private SelriRixEntities db = new SelriRixEntities();
         public object GetTripStatus()
         {
-            List<TripStatu> status = db.TripStatus.ToList();
+            List<TripStatu> statuses = db.TripStatus.ToList();
             var model = new List<TripStatusDropDown>();
-            foreach (var item in status)
+            foreach (var item in statuses)
             {
-                var s = new TripStatusDropDown();
-                s.Id = item.Id;
-                s.StatusName = item.Name;
-                model.Add(s);
+                var statusModel = new TripStatusDropDown();
+                statusModel.Id = item.Id;
+                statusModel.StatusName = item.Name;
+                model.Add(statusModel);
             }
             return ObjectSerilization.GetSerilizedObject("Trip Status Found", true, model);
         }
@@ -169,16 +169,16 @@ namespace Buisness.Core.UtitliesSection
 
         public object GetTripCategories()
         {
-            var cat = db.TripCategories.Where(x => x.IS_Delted != true).ToList();
+            var categories = db.TripCategories.Where(x => x.IS_Delted != true).ToList();
             var model = new List<TripCategoresModel>();
-            if(cat != null)
+            if(categories != null)
             {
-                foreach (var item in cat)
+                foreach (var item in categories)
                 {
-                    var ca = new TripCategoresModel();
-                    ca.Id = item.Id;
-                    ca.Name = item.Name;
-                    model.Add(ca);
+                    var categoryModel = new TripCategoresModel();
+                    categoryModel.Id = item.Id;
+                    categoryModel.Name = item.Name;
+                    model.Add(categoryModel);
                 }
             }
             return ObjectSerilization.GetSerilizedObject("Catagories Found", true, model);
@@ -242,8 +242,8 @@ namespace Buisness.Core.UtitliesSection
         {
             if(tripCategory != null)
             {
-                var tp = db.TripCategories.Find(tripCategory.Id);
-                tp.Name = tripCategory.Name;
+                var category = db.TripCategories.Find(tripCategory.Id);
+                category.Name = tripCategory.Name;
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("Categories has been updatetd", true);
             }
@@ -253,8 +253,8 @@ namespace Buisness.Core.UtitliesSection
 
         public object DeleteCategory(int Id)
         {
-            var tp = db.TripCategories.Find(Id);
-            tp.IS_Delted = true;
+            var category = db.TripCategories.Find(Id);
+            category.IS_Delted = true;
             db.SaveChanges();
             return ObjectSerilization.GetSerilizedWithoutObject("Categories has been deleted", true);
         }
