@@ -185,13 +185,13 @@ namespace Buisness.Core.UtitliesSection
         }
         public object GetNotificationHistory(long UId, int pageNo, int pageSize)
         {
-            var udOut = new SqlParameter("UserId", SqlDbType.Int) { Value = UId };
-            var s2 = new SqlParameter("PageNumber", SqlDbType.Int) { Value = pageNo };
-            var s3 = new SqlParameter("RowOfPage", SqlDbType.Int) { Value = pageSize };
-            var lst = SpRepository<NotificationHistoryDTO>.GetListWithStoreProcedure("exec Get_Notifications_By_UID @UserId,@PageNumber,@RowOfPage", udOut, s2, s3);
-            if (lst.Count > 0)
+            var userIdParam = new SqlParameter("UserId", SqlDbType.Int) { Value = UId };
+            var pageNumberParam = new SqlParameter("PageNumber", SqlDbType.Int) { Value = pageNo };
+            var rowOfPageParam = new SqlParameter("RowOfPage", SqlDbType.Int) { Value = pageSize };
+            var notifications = SpRepository<NotificationHistoryDTO>.GetListWithStoreProcedure("exec Get_Notifications_By_UID @UserId,@PageNumber,@RowOfPage", userIdParam, pageNumberParam, rowOfPageParam);
+            if (notifications.Count > 0)
             {
-                return ObjectSerilization.GetSerilizedObject("Notification Founds", true, lst,lst[0].PageSize,pageNo,lst[0].TotalPage);
+                return ObjectSerilization.GetSerilizedObject("Notification Founds", true, notifications,notifications[0].PageSize,pageNo,notifications[0].TotalPage);
             }
             else
             {
@@ -201,10 +201,10 @@ namespace Buisness.Core.UtitliesSection
 
         public object DeletNotificationById(long NId)
         {
-            var lst = db.NotificationHistories.Find(NId);
-            if (lst != null)
+            var notification = db.NotificationHistories.Find(NId);
+            if (notification != null)
             {
-                db.NotificationHistories.Remove(lst);
+                db.NotificationHistories.Remove(notification);
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("Notification Deleted", true);
             }
@@ -214,10 +214,10 @@ namespace Buisness.Core.UtitliesSection
 
         public object DeleteAllNotification(long UId)
         {
-            var lst = db.NotificationHistories.Where(x=>x.UId == UId);
-            if (lst != null)
+            var notifications = db.NotificationHistories.Where(x=>x.UId == UId);
+            if (notifications != null)
             {
-                db.NotificationHistories.RemoveRange(lst);
+                db.NotificationHistories.RemoveRange(notifications);
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("All Notification Deleted", true);
             }
