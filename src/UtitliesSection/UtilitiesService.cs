@@ -294,10 +294,10 @@ namespace Buisness.Core.UtitliesSection
 
         public object GetTravCounters()
         {
-            var lst = SpRepository<TravCounterModel>.GetSingleObjectWithStoreProcedure("exec TravellerCounter");
-            if (lst != null)
+            var counters = SpRepository<TravCounterModel>.GetSingleObjectWithStoreProcedure("exec TravellerCounter");
+            if (counters != null)
             {
-                return ObjectSerilization.GetSerilizedObject("Counter", true, lst);
+                return ObjectSerilization.GetSerilizedObject("Counter", true, counters);
             }
             else
             {
@@ -309,12 +309,12 @@ namespace Buisness.Core.UtitliesSection
         {
            
                 var curency = GetRates().Result;
-                var value = new Dictionary<string, double>();
-                value.Add("EURO", 0.23);
-                value.Add("USD", 0.27);
-                value.Add("PKR", 75.13);
-                value.Add("SAR", 1);
-                return ObjectSerilization.GetSerilizedObject("Rates",true, value);
+                var rates = new Dictionary<string, double>();
+                rates.Add("EURO", 0.23);
+                rates.Add("USD", 0.27);
+                rates.Add("PKR", 75.13);
+                rates.Add("SAR", 1);
+                return ObjectSerilization.GetSerilizedObject("Rates",true, rates);
         }
 
         public async static Task<string> GetRates()
@@ -374,7 +374,7 @@ namespace Buisness.Core.UtitliesSection
                     return ObjectSerilization.GetSerilizedWithoutObject("Failed to save file", false);
                 }
 
-                var il = new ImageLibarary()
+                var libraryImage = new ImageLibarary()
                 {
                     ImagePath = img.ImagePath,
                     MimeType = img.MimeType,
@@ -382,9 +382,9 @@ namespace Buisness.Core.UtitliesSection
                     Size = img.Size
                 };
 
-                db.ImageLibararies.Add(il);
+                db.ImageLibararies.Add(libraryImage);
                 db.SaveChanges();
-                img.Id = il.Id;
+                img.Id = libraryImage.Id;
                 return ObjectSerilization.GetSerilizedObject("Image saved to library successfully", true, img);
             }
             catch (InvalidOperationException ex)
@@ -418,7 +418,7 @@ namespace Buisness.Core.UtitliesSection
                 var totalPages = (int)Math.Ceiling((double)totalCount / pageSize);
 
                 // Get paginated results
-                var lst = db.ImageLibararies
+                var images = db.ImageLibararies
                     .OrderByDescending(o => o.Id) // Latest first
                     .Skip(skip)
                     .Take(pageSize)
@@ -426,15 +426,15 @@ namespace Buisness.Core.UtitliesSection
 
                 // Convert to model
                 var model = new List<ImageLibraryDataModel>();
-                foreach (var item in lst)
+                foreach (var item in images)
                 {
-                    var im = new ImageLibraryDataModel();
-                    im.Id = item.Id;
-                    im.ImagePath = item.ImagePath;
-                    im.Size = item.Size;
-                    im.MimeType = item.MimeType;
-                    im.Name = item.Name;
-                    model.Add(im);
+                    var imageModel = new ImageLibraryDataModel();
+                    imageModel.Id = item.Id;
+                    imageModel.ImagePath = item.ImagePath;
+                    imageModel.Size = item.Size;
+                    imageModel.MimeType = item.MimeType;
+                    imageModel.Name = item.Name;
+                    model.Add(imageModel);
                 }
 
                 return ObjectSerilization.GetSerilizedObject("Images found", true, model, pageSize, pageNo, totalPages);
@@ -535,7 +535,7 @@ namespace Buisness.Core.UtitliesSection
                 var totalPages = (int)Math.Ceiling((double)totalCount / pageSize);
 
                 // Get paginated results
-                var lst = db.CancellationOptions
+                var options = db.CancellationOptions
                     .Where(x => x.IsDeleted != true)
                     .OrderByDescending(o => o.Id) // Latest first
                     .Skip(skip)
@@ -544,7 +544,7 @@ namespace Buisness.Core.UtitliesSection
 
                 // Convert to model
                 var model = new List<CancellationOptionDataModel>();
-                foreach (var item in lst)
+                foreach (var item in options)
                 {
                     var cancellationOption = new CancellationOptionDataModel();
                     cancellationOption.Id = item.Id;
@@ -672,10 +672,10 @@ namespace Buisness.Core.UtitliesSection
                 }
 
                 // Check if name already exists for another record
-                var nameExists = db.CancellationOptions
+                var sameNameOption = db.CancellationOptions
                     .FirstOrDefault(x => x.Name == cancellationOption.Name && x.Id != cancellationOption.Id && x.IsDeleted != true);
 
-                if (nameExists != null)
+                if (sameNameOption != null)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("A cancellation option with this name already exists", false);
                 }
