@@ -14,18 +14,18 @@ namespace Buisness.Core.Operator
         SelriRixEntities db = new SelriRixEntities();
         public object GetOperatorTripsWithStatus(long operatorId ,int statusId)
         {
-            SqlParameter val = new SqlParameter("OperatorId", SqlDbType.BigInt)
+            SqlParameter operatorIdParam = new SqlParameter("OperatorId", SqlDbType.BigInt)
             {
                 Value = operatorId
             };
-            SqlParameter val1 = new SqlParameter("StatusId", SqlDbType.Int)
+            SqlParameter statusIdParam = new SqlParameter("StatusId", SqlDbType.Int)
             {
                 Value = statusId
             };
-                var dt = SpRepository<OperatorTripStatus>.GetListWithStoreProcedure("exec Get_Operators_Trips_BY_Operator_Id @OperatorId,@StatusId", val, val1);
-            if (dt.Count > 0)
+                var trips = SpRepository<OperatorTripStatus>.GetListWithStoreProcedure("exec Get_Operators_Trips_BY_Operator_Id @OperatorId,@StatusId", operatorIdParam, statusIdParam);
+            if (trips.Count > 0)
             {
-                return ObjectSerilization.GetSerilizedObject("Trip Founds", true, dt);
+                return ObjectSerilization.GetSerilizedObject("Trip Founds", true, trips);
             }
             else
             {
@@ -36,18 +36,18 @@ namespace Buisness.Core.Operator
 
         public object GetOperatorPackageInfo(long operatorId)
         {
-            SqlParameter val = new SqlParameter("OperatorId", SqlDbType.BigInt)
+            SqlParameter operatorIdParam = new SqlParameter("OperatorId", SqlDbType.BigInt)
             {
                 Value = operatorId
             };
-            var dt = SpRepository<OperatorPackages>.GetListWithStoreProcedure("exec Get_Operator_Packages_Info_By_UId @OperatorId", val);
-            if (dt.Count>0)
+            var packageRules = SpRepository<OperatorPackages>.GetListWithStoreProcedure("exec Get_Operator_Packages_Info_By_UId @OperatorId", operatorIdParam);
+            if (packageRules.Count>0)
             {
                 OperatorPackagesInfo operatorPackagesInfo = new OperatorPackagesInfo();
-                operatorPackagesInfo.PackgeName = dt[0].PackageName;
-                operatorPackagesInfo.LimitedTrip = dt[0].TripLimits;
-                operatorPackagesInfo.PackageDetaisl.Add(new { PackageName = dt[0].TripLimitation });
-                foreach(var item in dt)
+                operatorPackagesInfo.PackgeName = packageRules[0].PackageName;
+                operatorPackagesInfo.LimitedTrip = packageRules[0].TripLimits;
+                operatorPackagesInfo.PackageDetaisl.Add(new { PackageName = packageRules[0].TripLimitation });
+                foreach(var item in packageRules)
                 {
                     operatorPackagesInfo.PackageDetaisl.Add(new { PackageName = item.RulsContent });
                 }
