@@ -37,7 +37,7 @@ namespace Buisness.Core.Promo
                     db.PromoTbls.Add(promo);
                     db.SaveChanges();
                     // for generating promo key
-                    promo.Promo_Key = promo.PromoCode.Substring(0, 3).ToString() + promo.Id.ToString();
+                    promo.Promo_Key = promo.PromoCode.Substring(0, 3) + promo.Id.ToString();
                     db.SaveChanges();
                     return ObjectSerilization.GetSerilizedWithoutObject("New Promo Code is created", true);
                 }
