@@ -61,23 +61,23 @@ namespace Buisness.Core.Promo
 
         public object GetPromoByUserId(long Id,int pageNo,int pageSize)
         {
-            SqlParameter UId = new SqlParameter("UserId", SqlDbType.BigInt)
+            SqlParameter uid = new SqlParameter("UserId", SqlDbType.BigInt)
             {
                 Value = Id
             };
-            SqlParameter pgno = new SqlParameter("PageNumber", SqlDbType.Int)
+            SqlParameter pageNumber = new SqlParameter("PageNumber", SqlDbType.Int)
             {
                 Value = pageNo
             };
-            SqlParameter pgz = new SqlParameter("RowOfPage", SqlDbType.Int)
+            SqlParameter rowOfPage = new SqlParameter("RowOfPage", SqlDbType.Int)
             {
                 Value = pageSize
             };
-            var dt = SpRepository<PromoModel>.GetListWithStoreProcedure("exec Get_PromoCode_By_User @UserId,@PageNumber,@RowOfPage", UId, pgno, pgz);
-            if (dt.Count > 0)
+            var promos = SpRepository<PromoModel>.GetListWithStoreProcedure("exec Get_PromoCode_By_User @UserId,@PageNumber,@RowOfPage", uid, pageNumber, rowOfPage);
+            if (promos.Count > 0)
             {
               
-                    return ObjectSerilization.GetSerilizedObject("Promo Code Founds", true, dt, dt[0].PageSize, dt[0].PageNo, dt[0].TotalPage);
+                    return ObjectSerilization.GetSerilizedObject("Promo Code Founds", true, promos, promos[0].PageSize, promos[0].PageNo, promos[0].TotalPage);
                
             }
             else
@@ -97,10 +97,10 @@ namespace Buisness.Core.Promo
             {
                 Value = PromoKey
             };
-            var dt = SpRepository<PromoModel>.GetListWithStoreProcedure("exec Get_PromoCode_By_User_And_Promo_Key @UserId,@PromoKey" ,uid, key);
-            if (dt.Count > 0)
+            var promos = SpRepository<PromoModel>.GetListWithStoreProcedure("exec Get_PromoCode_By_User_And_Promo_Key @UserId,@PromoKey" ,uid, key);
+            if (promos.Count > 0)
             {
-                return ObjectSerilization.GetSerilizedObject("Promo Code Founds", true, dt);
+                return ObjectSerilization.GetSerilizedObject("Promo Code Founds", true, promos);
             }
             else
             {
@@ -118,16 +118,16 @@ namespace Buisness.Core.Promo
             {
                 Value = TId
             };
-            var dt = SpRepository<PromoModel>.GetSingleObjectWithStoreProcedure("exec Get_Trip_Promo_Verification_On_Booking @PromoCode,@TripId", key,tid);
-            if (dt != null)
+            var promo = SpRepository<PromoModel>.GetSingleObjectWithStoreProcedure("exec Get_Trip_Promo_Verification_On_Booking @PromoCode,@TripId", key,tid);
+            if (promo != null)
             {
-                if (DateTime.Now >= dt.StartDate)
+                if (DateTime.Now >= promo.StartDate)
                 {
-                    return ObjectSerilization.GetSerilizedObject("Promo Code Founds", true, dt);
+                    return ObjectSerilization.GetSerilizedObject("Promo Code Founds", true, promo);
                 }
                 else
                 {
-                    return ObjectSerilization.GetSerilizedWithoutObject("Promo will be applicable on " + dt.StartDate.ToString("MMMM dd, yyyy"), false);
+                    return ObjectSerilization.GetSerilizedWithoutObject("Promo will be applicable on " + promo.StartDate.ToString("MMMM dd, yyyy"), false);
                 }
             }
             else
