@@ -14,10 +14,10 @@ namespace Buisness.Core.PackageSub
         public object GetSubPackagesByUser(long id)
         {
             List<PackageSubModel> packageSubModels = new List<PackageSubModel>();
-            var dt = db.SubscriptionPackages.Where(x => x.UId == id).ToList();
-            if (dt != null)
+            var subscriptions = db.SubscriptionPackages.Where(x => x.UId == id).ToList();
+            if (subscriptions != null)
             {
-                foreach (var item in dt)
+                foreach (var item in subscriptions)
                 {
                     PackageSubModel packageSubModel = new PackageSubModel();
                     packageSubModel.Id = item.Id;
