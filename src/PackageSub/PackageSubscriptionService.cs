@@ -27,8 +27,7 @@ namespace Buisness.Core.PackageSub
                     packageSubModels.Add(packageSubModel);
                 }
             }
-            var res = ObjectSerilization.GetSerilizedObject("User Packages", true, packageSubModels);
-            return res;
+            return ObjectSerilization.GetSerilizedObject("User Packages", true, packageSubModels);
         }
 
         public object NewSubscription(PackageSubModel packageSubModel)
