@@ -22,13 +22,13 @@ namespace Buisness.Core.OperatorPackages
             List<OperatorPackagesModel> packages = new List<OperatorPackagesModel>();
             // Is_Delete is nullable, so "!= true" keeps rows where it is false or null; only rows
             // soft-deleted with true are dropped.
-            var Packages = db.OperatorPackages.Where(x => x.Is_Delete != true).ToList();
+            var dbPackages = db.OperatorPackages.Where(x => x.Is_Delete != true).ToList();
 
             // ToList never returns null, so this is always true; an empty table gives an empty
             // list, not a failure response.
-            if (Packages != null)
+            if (dbPackages != null)
             {
-                foreach (var p in Packages)
+                foreach (var p in dbPackages)
                 {
                     OperatorPackagesModel opm = new OperatorPackagesModel();
                     opm.Id = p.Id;
@@ -73,8 +73,8 @@ namespace Buisness.Core.OperatorPackages
         {
            // Any earlier row for this user and package blocks a new one, whether it is active or
            // not.
-           var aid = db.SubscriptionPackages.Where(s => s.UId == uid && s.OId == pid).FirstOrDefault();
-            if (aid != null)
+           var existingSubscription = db.SubscriptionPackages.Where(s => s.UId == uid && s.OId == pid).FirstOrDefault();
+            if (existingSubscription != null)
             {
                 return ObjectSerilization.GetSerilizedWithoutObject("Package Already in your subscription list", false);
             }
@@ -91,18 +91,18 @@ namespace Buisness.Core.OperatorPackages
                     // subscription is left inactive.
                     db.SaveChanges();
                 }
-                var c = new SubscriptionPackage() { CreatedDate = DateTime.Now,
+                var subscription = new SubscriptionPackage() { CreatedDate = DateTime.Now,
                     IS_Payment = false,
                     ModifyDate = DateTime.Now,
                     IsActive = true,OId = pid, OperatorPackage = db.OperatorPackages.Find(pid),
                     UId = uid
                 };
-                db.SubscriptionPackages.Add(c);
+                db.SubscriptionPackages.Add(subscription);
                 db.SaveChanges();
                 try
                 {
                     var user =  db.Users.Find(uid);
-                    string htm = EmailTemplates.profilePkgSubscription(user.FullName, c.OperatorPackage.Name, c.OperatorPackage.Price.ToString(), c.OperatorPackage.LimitaionTrips.ToString());
+                    string htm = EmailTemplates.profilePkgSubscription(user.FullName, subscription.OperatorPackage.Name, subscription.OperatorPackage.Price.ToString(), subscription.OperatorPackage.LimitaionTrips.ToString());
                     SelriRix.Notification.Services.EmailSender.SendEmail(user.Email, "Package subscription",htm);
                 }
                 catch (Exception)
@@ -162,10 +162,10 @@ namespace Buisness.Core.OperatorPackages
         public object GetBoostPackageByUser(long uid, int pageNo, int pageSize)
         {
 
-            SqlParameter uID = new SqlParameter("UserId", System.Data.SqlDbType.BigInt) { Value = uid };
-            SqlParameter p1 = new SqlParameter("PageNumber", System.Data.SqlDbType.Int) { Value = pageNo };
-            SqlParameter p2 = new SqlParameter("RowOfPage", System.Data.SqlDbType.Int) { Value = pageSize };
-            var list = SpRepository<BoostPackagesUserModal>.GetListWithStoreProcedure("exec GetBoostPackageSubscriptonById @UserId,@PageNumber,@RowOfPage", uID, p1, p2);
+            SqlParameter userId = new SqlParameter("UserId", System.Data.SqlDbType.BigInt) { Value = uid };
+            SqlParameter pageNumber = new SqlParameter("PageNumber", System.Data.SqlDbType.Int) { Value = pageNo };
+            SqlParameter rowOfPage = new SqlParameter("RowOfPage", System.Data.SqlDbType.Int) { Value = pageSize };
+            var list = SpRepository<BoostPackagesUserModal>.GetListWithStoreProcedure("exec GetBoostPackageSubscriptonById @UserId,@PageNumber,@RowOfPage", userId, pageNumber, rowOfPage);
             if (list.Count > 0)
             {
                 // Page size, number and total pages come from the first row, so the procedure must
@@ -183,40 +183,40 @@ namespace Buisness.Core.OperatorPackages
         /// </summary>
         public object GetOperatorPackageById(long Id)
         {
-            OperatorPackagesModel packages = new OperatorPackagesModel();
-            var Packages = db.OperatorPackages.FirstOrDefault(x => x.Id == Id && x.Is_Delete != true);
-            if (Packages != null)
+            OperatorPackagesModel packageModel = new OperatorPackagesModel();
+            var package = db.OperatorPackages.FirstOrDefault(x => x.Id == Id && x.Is_Delete != true);
+            if (package != null)
             {
-                packages.Id = Packages.Id;
-                packages.Name = Packages.Name;
-                packages.LimitaionTrips = Packages.LimitaionTrips;
-                packages.Price = Packages.Price;
-                packages.IsActive = Packages.IsActive;
+                packageModel.Id = package.Id;
+                packageModel.Name = package.Name;
+                packageModel.LimitaionTrips = package.LimitaionTrips;
+                packageModel.Price = package.Price;
+                packageModel.IsActive = package.IsActive;
                 // Same price rule as GetAllPackages: the discount applies only when Is_Discount is
                 // true.
-                if (Packages.Is_Discount.HasValue)
+                if (package.Is_Discount.HasValue)
                 {
-                    if (Packages.Is_Discount.Value)
+                    if (package.Is_Discount.Value)
                     {
 
-                        packages.CurrentPrice = DiscountCalculator.Discount(Convert.ToInt32(Packages.Discount), Convert.ToDouble(Packages.Price));
+                        packageModel.CurrentPrice = DiscountCalculator.Discount(Convert.ToInt32(package.Discount), Convert.ToDouble(package.Price));
                     }
                     else
                     {
-                        packages.CurrentPrice = Packages.Price.HasValue ? Packages.Price.Value : 0;
+                        packageModel.CurrentPrice = package.Price.HasValue ? package.Price.Value : 0;
                     }
 
                 }
                 else
                 {
-                    packages.CurrentPrice = Packages.Price.HasValue ? Packages.Price.Value : 0;
+                    packageModel.CurrentPrice = package.Price.HasValue ? package.Price.Value : 0;
                 }
 
-                packages.Discount = Packages.Discount;
-                packages.CreatedDate = Packages.CreatedDate;
-                packages.IS_Discount = Packages.Is_Discount;
-                packages.Details = Packages.Details;
-                return ObjectSerilization.GetSerilizedObject("Packages", true, packages);
+                packageModel.Discount = package.Discount;
+                packageModel.CreatedDate = package.CreatedDate;
+                packageModel.IS_Discount = package.Is_Discount;
+                packageModel.Details = package.Details;
+                return ObjectSerilization.GetSerilizedObject("Packages", true, packageModel);
             }
             else
             {
@@ -308,8 +308,8 @@ namespace Buisness.Core.OperatorPackages
                 // Codes must be unique among rows whose Is_Delete is false; a row with Is_Delete
                 // null does not count, and this check-then-insert can race with a parallel
                 // request.
-                var promode = db.BoostPackagesPromoes.Where(x => x.PromoCode == boostPackagesPromo.PromoCode && x.Is_Delete == false).FirstOrDefault();
-                if (promode != null)
+                var existingPromo = db.BoostPackagesPromoes.Where(x => x.PromoCode == boostPackagesPromo.PromoCode && x.Is_Delete == false).FirstOrDefault();
+                if (existingPromo != null)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("Promo Code Already Exsit", false);
                 }
@@ -330,13 +330,13 @@ namespace Buisness.Core.OperatorPackages
 
         public object DeletePromoPackage(long Id, long UserId)
         {
-            var bp = db.BoostPackagesPromoes.Find(Id);
+            var promo = db.BoostPackagesPromoes.Find(Id);
             // UserId is not used.
-            if (bp == null)
+            if (promo == null)
             {
                 return ObjectSerilization.GetSerilizedWithoutObject("Promo code not found", false);
             }
-            bp.Is_Delete = true;
+            promo.Is_Delete = true;
             db.SaveChanges();
             return ObjectSerilization.GetSerilizedWithoutObject("Promo Code Deleted", true);
         }
@@ -352,26 +352,26 @@ namespace Buisness.Core.OperatorPackages
             else
             {
                 // The record being edited is left out so that it can keep its own code.
-                var promode = db.BoostPackagesPromoes.Where(x => x.PromoCode == boostPackagesPromo.PromoCode && x.Is_Delete == false && x.Id != boostPackagesPromo.Id).FirstOrDefault();
-                if (promode != null)
+                var existingPromo = db.BoostPackagesPromoes.Where(x => x.PromoCode == boostPackagesPromo.PromoCode && x.Is_Delete == false && x.Id != boostPackagesPromo.Id).FirstOrDefault();
+                if (existingPromo != null)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("Promo Code Already Exsit", false);
                 }
                 else
                 {
 
-                    var Prm = db.BoostPackagesPromoes.Find(boostPackagesPromo.Id);
-                    if (Prm == null)
+                    var promo = db.BoostPackagesPromoes.Find(boostPackagesPromo.Id);
+                    if (promo == null)
                     {
                         return ObjectSerilization.GetSerilizedWithoutObject("Promo code not found", false);
                     }
-                    Prm.IsActive = true;
-                    Prm.ModifyBy = UserId;
-                    Prm.ModifyDate = DateTime.Now;
-                    Prm.StartDate = boostPackagesPromo.StartDate;
-                    Prm.EndDate = boostPackagesPromo.EndDate;
-                    Prm.PromoCode = boostPackagesPromo.PromoCode;
-                    Prm.Discount = boostPackagesPromo.Discount;
+                    promo.IsActive = true;
+                    promo.ModifyBy = UserId;
+                    promo.ModifyDate = DateTime.Now;
+                    promo.StartDate = boostPackagesPromo.StartDate;
+                    promo.EndDate = boostPackagesPromo.EndDate;
+                    promo.PromoCode = boostPackagesPromo.PromoCode;
+                    promo.Discount = boostPackagesPromo.Discount;
                     db.SaveChanges();
                     return ObjectSerilization.GetSerilizedWithoutObject("Promo code updated", true);
                 }
