@@ -343,7 +343,7 @@ namespace Buisness.Core.TripBooking
                 if(tripBasicInfo.DiscountPercentage != null && tripBasicInfo.DiscountPercentage > 0)
                 {
                     tripModel.tripPrices.ActualAmount = tripBasicInfo.Amount;
-                    tripModel.tripPrices.CurrentAmount = (double) (tripBasicInfo.Amount) * (double)(100 - tripBasicInfo.DiscountPercentage) / 100;
+                    tripModel.tripPrices.CurrentAmount = tripBasicInfo.Amount * (double)(100 - tripBasicInfo.DiscountPercentage) / 100;
                     tripModel.tripPrices.DiscountPercentage = (double) (tripBasicInfo.DiscountPercentage);
                     tripModel.tripPrices.HavePromo = tripBasicInfo.Is_Promo;
                     tripModel.tripPrices.PromoCode = tripBasicInfo.PromoCode;
@@ -356,7 +356,7 @@ namespace Buisness.Core.TripBooking
                 else
                 {
                     tripModel.tripPrices.ActualAmount = tripBasicInfo.Amount;
-                    tripModel.tripPrices.CurrentAmount = (double)tripBasicInfo.Amount;
+                    tripModel.tripPrices.CurrentAmount = tripBasicInfo.Amount;
                     tripModel.tripPrices.DiscountPercentage = 0;
                     tripModel.tripPrices.PromoCode = tripBasicInfo.PromoCode;
                     tripModel.tripPrices.HavePromo = tripBasicInfo.Is_Promo;
