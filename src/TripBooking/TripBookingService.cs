@@ -56,8 +56,8 @@ namespace Buisness.Core.TripBooking
                 DbContext.TripBooking tripBookingOBJ = new DbContext.TripBooking();
                
                 double totalPrice;
-                var _tripBookingAlreadyExist = db.TripBookings.FirstOrDefault(x => x.TId == tripBooking.TId && x.UId == tripBooking.UId && x.IsCanclled != true);
-                if(_tripBookingAlreadyExist != null)
+                var existingBooking = db.TripBookings.FirstOrDefault(x => x.TId == tripBooking.TId && x.UId == tripBooking.UId && x.IsCanclled != true);
+                if(existingBooking != null)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("You have already Booked this Trip! To Rebook please cancel your booking of Trip from Booking Page and re-book this trip again", false);
 
@@ -99,8 +99,8 @@ namespace Buisness.Core.TripBooking
                     }
                     tripBookingOBJ.Is_PromoApplyed = true;
               
-                    var getPromoOffPercentage = promoModel.DiscountPercentage;
-                    var promoDiscountOff = (tripBooking.NoPersons * trip.Amount) * getPromoOffPercentage / 100;
+                    var promoOffPercentage = promoModel.DiscountPercentage;
+                    var promoDiscountOff = (tripBooking.NoPersons * trip.Amount) * promoOffPercentage / 100;
                     totalPrice -= promoDiscountOff;
                 }
 
@@ -259,16 +259,16 @@ namespace Buisness.Core.TripBooking
             userId.Value = Id;
             PageNo.Value = pageNo;
             rowOfpage.Value = pageSize;
-            List<TripBasicInfo> tripBooking = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec Get_Trip_By_User_Id @UserId,@PageNumber,@RowOfPage", userId, PageNo, rowOfpage);
-            if (tripBooking.Count > 0)
+            List<TripBasicInfo> trips = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec Get_Trip_By_User_Id @UserId,@PageNumber,@RowOfPage", userId, PageNo, rowOfpage);
+            if (trips.Count > 0)
             {
                 List<TripModel> tripModels = new List<TripModel>() { };
-                foreach (TripBasicInfo trip in tripBooking)
+                foreach (TripBasicInfo trip in trips)
                 {
                     // get a booking history of this trip to display within Operator bookings
                     tripModels.Add(getBookingOfThisTrip(trip));
                 }
-                return ObjectSerilization.GetSerilizedObject("Trip Found", true, tripModels, tripBooking[0].PageSize, tripBooking[0].PageNo, tripBooking[0].TotalPage);
+                return ObjectSerilization.GetSerilizedObject("Trip Found", true, tripModels, trips[0].PageSize, trips[0].PageNo, trips[0].TotalPage);
             }
             else
             {
@@ -284,16 +284,16 @@ namespace Buisness.Core.TripBooking
             userId.Value = Id;
             PageNo.Value = pageNo;
             rowOfpage.Value = pageSize;
-            List<TripBasicInfo> tripBooking = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec GetOperatorOldTrips @UserId,@PageNumber,@RowOfPage", userId, PageNo, rowOfpage);
-            if (tripBooking.Count > 0)
+            List<TripBasicInfo> trips = SpRepository<TripBasicInfo>.GetListWithStoreProcedure("exec GetOperatorOldTrips @UserId,@PageNumber,@RowOfPage", userId, PageNo, rowOfpage);
+            if (trips.Count > 0)
             {
                 List<TripModel> tripModels = new List<TripModel>() { };
-                foreach (TripBasicInfo trip in tripBooking)
+                foreach (TripBasicInfo trip in trips)
                 {
                     // get a booking history of this trip to display within Operator bookings
                     tripModels.Add(getBookingOfThisTrip(trip));
                 }
-                return ObjectSerilization.GetSerilizedObject("Trip Found", true, tripModels, tripBooking[0].PageSize, tripBooking[0].PageNo, tripBooking[0].TotalPage);
+                return ObjectSerilization.GetSerilizedObject("Trip Found", true, tripModels, trips[0].PageSize, trips[0].PageNo, trips[0].TotalPage);
             }
             else
             {
