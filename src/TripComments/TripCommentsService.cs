@@ -123,12 +123,12 @@ namespace Buisness.Core.TripComments
 
         public object UpdateTripComments(DataEntites.Model.Comments.TripComments tripComment)
         {
-            TripComment tripComment1 = db.TripComments.Find(tripComment.CommentId);
-            if(tripComment1 != null)
+            TripComment storedComment = db.TripComments.Find(tripComment.CommentId);
+            if(storedComment != null)
             {
-                tripComment1.Comments = tripComment.TravlerComment;
-                tripComment1.ModifyDate = DateTime.Now;
-                tripComment1.IsAdminReviwed = true;
+                storedComment.Comments = tripComment.TravlerComment;
+                storedComment.ModifyDate = DateTime.Now;
+                storedComment.IsAdminReviwed = true;
                 db.SaveChanges();
                 return ObjectSerilization.GetSerilizedWithoutObject("Comments Modified", true);
             }
