@@ -170,12 +170,12 @@ namespace Buisness.Core.BoostTrip
             }
             else
             {
-                var m = db.BoostPackageSubscriptions.FirstOrDefault(x => x.Id == boostId && x.UId == UId && x.IS_Payment == true && x.IS_Active != false && x.IS_Delted != true);
-                if (m == null)
+                var subscription = db.BoostPackageSubscriptions.FirstOrDefault(x => x.Id == boostId && x.UId == UId && x.IS_Payment == true && x.IS_Active != false && x.IS_Delted != true);
+                if (subscription == null)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("Boost Code is not vaild", false);
                 }
-                else if (m.RemningBoostTrips == 0 || m.RemningBoostTrips < 0)
+                else if (subscription.RemningBoostTrips == 0 || subscription.RemningBoostTrips < 0)
                 {
                     return ObjectSerilization.GetSerilizedWithoutObject("You cannot use this boost code any more.", false);
                 }
