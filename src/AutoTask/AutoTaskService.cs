@@ -22,27 +22,27 @@ namespace Buisness.Core.AutoTask
         #endregion
         public object UpdateStatus()
         {
-            var counts = db.TripCurrentStatus.Where(x => x.IsAcive == true && x.TripStatusId != 5 && x.TripStatusId != 4 && x.TripStatusId != 1).ToList();
-            if (counts.Any())
+            var currentStatuses = db.TripCurrentStatus.Where(x => x.IsAcive == true && x.TripStatusId != 5 && x.TripStatusId != 4 && x.TripStatusId != 1).ToList();
+            if (currentStatuses.Any())
             {
-                foreach (var counter in counts)
+                foreach (var currentStatus in currentStatuses)
                 {
-                    if (counter.Trip.IsActive == true)
+                    if (currentStatus.Trip.IsActive == true)
                     {
-                        if (counter.Trip.StartDateTime.Date == DateTime.Now.Date)
+                        if (currentStatus.Trip.StartDateTime.Date == DateTime.Now.Date)
                         {
                             TripStatus tripStatus = new TripStatus();
                             tripStatus.StatusId = 2;
-                            tripStatus.TripId = counter.TripId;
-                            TripService.UpdateTripStatus(counter.Trip.UId, tripStatus, "Auto");
+                            tripStatus.TripId = currentStatus.TripId;
+                            TripService.UpdateTripStatus(currentStatus.Trip.UId, tripStatus, "Auto");
                         }
-                        else if (counter.Trip.EndDateTime.Date < DateTime.Now.Date)
+                        else if (currentStatus.Trip.EndDateTime.Date < DateTime.Now.Date)
                         {
                             //update status to complete
                             TripStatus tripStatus = new TripStatus();
                             tripStatus.StatusId = 1;
-                            tripStatus.TripId = counter.TripId;
-                            TripService.UpdateTripStatus(counter.Trip.UId, tripStatus, "Auto");
+                            tripStatus.TripId = currentStatus.TripId;
+                            TripService.UpdateTripStatus(currentStatus.Trip.UId, tripStatus, "Auto");
                             //get compete trip detaili
                             SqlParameter tripId = new SqlParameter("TripId", System.Data.SqlDbType.Int) { Value = tripStatus.TripId };
                             CompleteTripModal completeTripModal = SpRepository<CompleteTripModal>.GetSingleObjectWithStoreProcedure("exec Get_Complete_Trip_Report @TripId", tripId);
