@@ -3,8 +3,8 @@ namespace Buisness.Core.DbContext
     using System;
     
     /// <summary>
-    /// Has no key of its own to a User, only a User navigation, so the link sits on the User side
-    /// of the mapping.
+    /// Has no key of its own to a User, only a User navigation: its Id is the Id of its User, so a
+    /// user has at most one address.
     /// </summary>
     public class Address
     {
