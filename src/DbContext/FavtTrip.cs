@@ -6,7 +6,7 @@ namespace Buisness.Core.DbContext
         public long user_id { get; set; }
         public long trip_id { get; set; }
         /// <summary>
-        /// Soft-delete flag: removing a favourite only sets it, so lookups must filter on it.
+        /// Soft-delete flag that lookups must filter on, though removing a favourite deletes the row.
         /// </summary>
         public bool is_delete { get; set; }
     
