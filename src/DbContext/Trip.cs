@@ -72,8 +72,7 @@ namespace Buisness.Core.DbContext
         public virtual ICollection<Facilty> Facilties { get; set; }
         public virtual ICollection<Iternaryplan> Iternaryplans { get; set; }
         /// <summary>
-        /// User has no foreign key property shown here, so its link to UId cannot be confirmed from
-        /// this class.
+        /// User is the trip's operator, linked through UId in the context's mapping.
         /// </summary>
         public virtual User User { get; set; }
         public virtual ICollection<TripBooking> TripBookings { get; set; }
