@@ -65,8 +65,8 @@ namespace Buisness.Core.DbContext
         public bool IsDeleted { get; set; }
     
         /// <summary>
-        /// Both Country and Country1 point to Country, one per foreign key. Which one matches
-        /// FromCountry and which ToCountry is not shown here.
+        /// Both Country and Country1 point to Country, one per foreign key: Country follows
+        /// FromCountry and Country1 ToCountry.
         /// </summary>
         public virtual Country Country { get; set; }
         public virtual Country Country1 { get; set; }
