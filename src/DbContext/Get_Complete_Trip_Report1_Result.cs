@@ -1,7 +1,7 @@
 namespace Buisness.Core.DbContext
 {
   /// <summary>
-  /// Same shape as Get_Complete_Trip_Report_Result; each class maps its own procedure.
+  /// Same shape as Get_Complete_Trip_Report_Result.
   /// </summary>
   public class Get_Complete_Trip_Report1_Result
     {
