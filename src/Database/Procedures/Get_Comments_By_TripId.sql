@@ -1,6 +1,6 @@
 -- @TripId, @PageNumber = 1, @RowOfPage = 10
 -- One page of the trip's comments (not deleted), newest first, each with its operator reply if any and the paging values.
-WITH f AS (
+WITH comments AS (
     SELECT c.[Id] AS [CommentId], c.[TId] AS [TripId], c.[UId] AS [TravlerId], u.[FullName] AS [TravlerName],
            u.[ProfileImagePath] AS [TravlerProfileImageUrl], c.[Comments] AS [TravlerComment], c.[CreatedDate] AS [TravlerPostedDate],
            r.[Id] AS [CommentReplyId], r.[Comments] AS [OperatorComments], r.[CreatedDate] AS [OperatorReplyDateTime],
@@ -10,8 +10,8 @@ WITH f AS (
     LEFT JOIN [TripCommentsReply] r ON r.[Id] = (SELECT MIN(x.[Id]) FROM [TripCommentsReply] x WHERE x.[CommentId] = c.[Id] AND COALESCE(x.[IsDeleted], 0) = 0)
     WHERE c.[TId] = @TripId AND COALESCE(c.[IsDeleted], 0) = 0
 )
-SELECT f.*, @RowOfPage AS [PageSize], @PageNumber AS [PageNo],
-       (SELECT (COUNT(*) + @RowOfPage - 1) / @RowOfPage FROM f) AS [TotalPage]
-FROM f
-ORDER BY f.[TravlerPostedDate] DESC, f.[CommentId] DESC
+SELECT comments.*, @RowOfPage AS [PageSize], @PageNumber AS [PageNo],
+       (SELECT (COUNT(*) + @RowOfPage - 1) / @RowOfPage FROM comments) AS [TotalPage]
+FROM comments
+ORDER BY comments.[TravlerPostedDate] DESC, comments.[CommentId] DESC
 LIMIT @RowOfPage OFFSET (@PageNumber - 1) * @RowOfPage;
